@@ -1,0 +1,203 @@
+using PublicTool.HeplerClass;
+using PublicTool.Forms;
+using Newtonsoft.Json;
+using System;
+using System.Collections.Specialized;
+using System.Net;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using NorviTra.Properties;
+using Tools;
+using SignInHelper;
+
+namespace NorviTra
+{
+	public partial class MainForm : Form
+	{
+		private void LoadToolWebsite()
+		{
+			if (_isApplicationShuttingDown)
+			{
+				return;
+			}
+			try
+			{
+				NameValueCollection nameValueCollection = new NameValueCollection();
+				string text = Post.GettimeStamp(DateTime.Now);
+				nameValueCollection["timestamp"] = text;
+				nameValueCollection["signature"] = Post.SHA(Post.GetStringMd5(Post.appID, text, Post.appKey));
+				nameValueCollection["appId"] = Post.appID;
+				WebClient webClient = new WebClient();
+				webClient.Headers.Add("zhpch_x_requested_language", this.CurrentLanguage);
+				byte[] array;
+				// A false result means the request did not succeed; the method returns quietly and
+				// leaves the link unchanged.
+				if (!TryUploadValues(webClient, MultiLingual.Default.ToolWebsite, nameValueCollection, out array))
+				{
+					return;
+				}
+				// The upload can take a while, so shutdown is checked again before the response is
+				// parsed and the UI is touched.
+				if (this._isApplicationShuttingDown)
+				{
+					return;
+				}
+				string @string = Encoding.UTF8.GetString(array);
+				Post.ToolWebsite toolWebsite = JsonConvert.DeserializeObject<Post.ToolWebsite>(@string);
+				if (toolWebsite != null && toolWebsite.data != null && toolWebsite.data.Count > 0)
+				{
+					// Only the first entry is used. The values are copied to locals before being
+					// handed to the UI thread.
+					string translateName = toolWebsite.data[0].translate_name;
+					string address = toolWebsite.data[0].address;
+					this.RunOnUiThread(delegate
+					{
+						this.ToolWebsite.Text = translateName;
+						this.ToolWebsite.Tag = address;
+					});
+				}
+			}
+			catch (Exception ex)
+			{
+				LogHelper.eventErrorLogUpdata("Error:AddEvent:", ex.Message);
+			}
+		}
+
+		private void TryAutoSignInAfterMusic()
+		{
+			if (_isApplicationShuttingDown)
+			{
+				return;
+			}
+			try
+			{
+				this.LogStartupStage("AutoSignIn attempt: after music");
+				bool flag = false;
+				// A missing or unparsable AutoSignIn value leaves flag false, so sign-in is
+				// skipped.
+				bool.TryParse(LanguageAdmin.Read(AppDomain.CurrentDomain.BaseDirectory + "\\Language.ini", "AutoSignIn", ""), out flag);
+				if (flag)
+				{
+					this.AutomaticLogon();
+					this.LogStartupStage("AutoSignIn completed: after music");
+				}
+				else
+				{
+					this.LogStartupStage("AutoSignIn skipped: after music");
+				}
+			}
+			catch (Exception ex)
+			{
+				this.LogStartupStage("AutoSignIn exception: after music, " + ex.Message);
+				LogHelper.eventErrorLogUpdata("Error:AddEvent:", ex.Message);
+			}
+		}
+
+		private void RunDelayedStartupProbe()
+		{
+			try
+			{
+				int tick = 0;
+				// The 5000 ms wait is split into sleeps of at most 500 ms, so shutdown is noticed
+				// within half a second. Example: ten sleeps of 500 bring tick from 0 to 5000.
+				while (tick < 5000 && !this._isApplicationShuttingDown)
+				{
+					int num = Math.Min(500, 5000 - tick);
+					Thread.Sleep(num);
+					tick += num;
+				}
+				if (this._isApplicationShuttingDown)
+				{
+					return;
+				}
+				this.LogStartupStage("Delayed probe: T+5000ms");
+				this.RunStartupProbe();
+			}
+			catch (Exception ex)
+			{
+				// Exceptions raised during shutdown are not logged.
+				if (!this._isApplicationShuttingDown)
+				{
+					LogHelper.eventErrorLogUpdata("Error:DelayedStartupProbe:", ex.Message);
+				}
+			}
+		}
+
+		private void ResetUserSettingImage()
+		{
+			this.BtnUserSetting.BackgroundImage = Resources.NorviTra_Login;
+		}
+
+		private void ShowUpdateNetFramework()
+		{
+			try
+			{
+				// Substring(0, 2) throws if CurrentLanguage is shorter than two characters; the
+				// catch below logs it.
+				using (UpdateNetFramework updateNetFramework = new UpdateNetFramework(this.CurrentLanguage.Substring(0, 2)))
+				{
+					updateNetFramework.StartPosition = FormStartPosition.CenterParent;
+					updateNetFramework.ShowDialog(this);
+				}
+			}
+			catch (Exception ex)
+			{
+				LogHelper.eventErrorLogUpdata("Error:AddEvent:", ex.Message);
+			}
+		}
+
+		private void UploadAnalytics()
+		{
+			// i picks the event: 0 is the general event and is always sent, 1 is first-run and is
+			// sent only when Create is set, and 2 is the daily open.
+			for (int i = 0; i < 3; i++)
+			{
+				if (this._isApplicationShuttingDown)
+				{
+					return;
+				}
+				string text = "6";
+				string text2 = "Uploading ... timesVersion:" + MultiLingual.Default.MeasurementId + " ApiV:" + MultiLingual.Default.ApiSecret;
+				string sn = LogHelper.sn;
+				string userId = Public.userId;
+				string text3 = "";
+				if (i == 0)
+				{
+					text3 = this.BuildJsonData(sn, text, userId);
+					text3 = text3.Replace("FrontEnd Platform", "Front-End Platform");
+				}
+				else if (i == 1)
+				{
+					if (!MultiLingual.Default.Create)
+					{
+						continue;
+					}
+					text3 = this.BuildJsonData2(sn, userId);
+				}
+				else
+				{
+					// The daily event is sent at most once per calendar date. The date is written
+					// before sending, so a failed post is not retried that day.
+					if (MultiLingual.Default.RecentDate == DateTime.Now.Date.ToString("yyyy/MM/dd"))
+					{
+						continue;
+					}
+					string text4 = Application.StartupPath.ToString() + "\\Config.ini";
+					XmlHelper<object>.Update(text4, "Date", "RecentDate", DateTime.Now.Date.ToString("yyyy/MM/dd"));
+					text3 = this.BuildJsonData3(sn, userId);
+					this.UpdataEveryDayOpen(sn);
+				}
+				// A WebException is ignored, so one failed post does not stop the remaining
+				// events.
+				try
+				{
+					HttpWebResponse httpWebResponse = this.PostData(text2, text3);
+				}
+				catch (WebException)
+				{
+				}
+			}
+		}
+	}
+}
