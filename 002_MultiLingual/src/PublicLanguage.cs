@@ -320,5 +320,38 @@ namespace MultiLingual
         public static string _NoCount;
         public static string _HttpError;
         public static string _MaxPrintCount;
+        public static string _ApplyLanguageSettingsException;
+        public static string _CancelTheShade;
+        public static string _CleanFormRelatedResources;
+        public static string _CountdownTimer2;
+        public static string _DelayTasks;
+        public static string _DelayTasksCompleted;
+        public static string _DockingLayoutCompleted;
+        public static string _DockingLayoutException;
+        public static string _DownloadFail;
+        public static string _DownloadFail_Title;
+        public static string _Exit;
+        public static string _ExitCleanUp;
+        public static string _FailSave;
+        public static string _Hint;
+        public static string _IntervalTier;
+        public static string _Loginstatus;
+        public static string _MissingDeployedFile;
+        public static string _NavigationInitializationCompleted;
+        public static string _NetError;
+        public static string _OpenNavigationExceptionSetParameters;
+        public static string _OpenTemplateFile;
+        public static string _PerformPost;
+        public static string _ProceduresForCachingShadingSTP;
+        public static string _RefreshDataSourceManager;
+        public static string _SetDockFileAndLayout;
+        public static string _Size;
+        public static string _StartingCacheData;
+        public static string _StartupCompleted;
+        public static string _StartupCompletionException;
+        public static string _StartupException;
+        public static string _StartupLoad;
+        public static string _TakeTheLanguageFirst;
+        public static string _exception;
     }
 }

@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using Qiniu.Util;
 using System;
 using System.Collections.Generic;
 using System.IO;
