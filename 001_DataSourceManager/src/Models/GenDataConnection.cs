@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Data.OleDb;
 using MySql.Data.MySqlClient;
-using System.Data.OracleClient;
 
 using System.Data.SqlClient;
 using System.Runtime.CompilerServices;
-using SchemaExplorer;
-using MySchemaExplorer;
 using DataSourceManager.XML;
 
 
@@ -19,7 +16,7 @@ namespace DataSourceManager.Models
     /// IsConnected always returns true, so callers must null-check results instead of trusting
     /// IsConnected.
     /// </summary>
-    class GenDataConnection : DataSourceManager.BaseDataConnection
+    class GenDataConnection : BaseDataConnection
     {
         #region 实现接口代码
 

@@ -174,14 +174,10 @@ public class MySqlDataConnection : BaseDataConnection
     public override DataTable GetDataSQL(string sql)
     {
         DataTable returnTable = new DataTable();
-        using (MySqlConnection conn = new MySqlConnection(sql))
+        MySqlCommand cmd = new MySqlCommand(sql, mysqlcon);
+        using (MySqlDataAdapter da = new MySqlDataAdapter(cmd))
         {
-            conn.Open();
-            MySqlCommand cmd = new MySqlCommand("SELECT * FROM " + QuoteIdentifier(ConnectionItem.TableName), conn);
-            using (MySqlDataAdapter da = new MySqlDataAdapter(cmd))
-            {
-                da.Fill(returnTable);
-            }
+            da.Fill(returnTable);
         }
         return returnTable;
     }

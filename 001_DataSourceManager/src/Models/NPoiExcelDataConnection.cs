@@ -14,7 +14,6 @@ using NPOI.XSSF.UserModel;
 using OfficeOpenXml;
 
 using Tools;
-using Tools.ConfigUtility;
 
 using MultiLingual;
 
@@ -230,7 +229,17 @@ namespace DataSourceManager.Models
         public List<string> GetColumnValuesCached(string xlsxFile, string sheetname, string columnName)
         {
             if (string.IsNullOrEmpty(columnName)) return new List<string>();
-            EnsureSheetColumnCache(xlsxFile, sheetname ?? string.Empty);
+            try
+            {
+                EnsureSheetColumnCache(xlsxFile, sheetname ?? string.Empty);
+            }
+            catch (Exception ex) when (!(ex is FileNotFoundException))
+            {
+                // EPPlus cannot read the file (an .xls workbook): no cache, the slow path below
+                // reads the sheet.
+                LogHelper.eventErrorLogUpdata("异常捕获", ex.Message);
+                ClearSheetColumnCache();
+            }
             List<string> cached;
             if (TryGetCachedColumn(columnName, out cached))
             {

@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Data.OleDb;
 using System.Data.Odbc;
-using System.Data.OracleClient;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;

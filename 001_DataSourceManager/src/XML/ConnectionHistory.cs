@@ -137,10 +137,9 @@ namespace DataSourceManager.XML
             {
                 DataSourceConnItem item = ConnList[i];
 
-                // A match on either Server or Excel under the same Type counts as a duplicate.
-                // Items from the constructor carry "" in both fields, so two items of one type
-                // that share an empty Server also match.
-                if (item.Type.Equals(_item.Type) && (item.Server.Equals(_item.Server) || item.Excel.Equals(_item.Excel)))
+                // A match on Server (a database) or, where Server is empty, on Excel (a file)
+                // under the same Type counts as a duplicate.
+                if (item.Type.Equals(_item.Type) && (item.Server.Length > 0 ? item.Server.Equals(_item.Server) : item.Excel.Equals(_item.Excel)))
                 {
                     repeat_index = i;
                     break;
