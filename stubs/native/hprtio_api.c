@@ -2,9 +2,15 @@
  * GetUsbDescList reports the USB printers named in the environment variable
  * NORVITRA_USB_PRINTERS, written the way the library answers: descriptors separated by '|',
  * fields of a descriptor by ',' (for example "HPRT TP805,USB001|PRT X,USB002").
- * With the variable unset no printer is attached. Built by stubs/native/Native.targets. */
+ * With the variable unset no printer is attached.
+ * WriteData sends a job to the printer: the buffer starts with its own length (4 bytes, little
+ * endian), which must equal buflen. The job's data (after the length) is written as one file to
+ * the folder named by NORVITRA_SPOOL, where a run can read what was printed.
+ * Built by stubs/native/Native.targets. */
+#include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <unistd.h>
 
 int GetUsbDescList(unsigned char *buf, int buflen)
 {
@@ -17,4 +23,22 @@ int GetUsbDescList(unsigned char *buf, int buflen)
     memcpy(buf, devices ? devices : "", len);
     buf[len] = 0;
     return len;
+}
+
+int WriteData(const unsigned char *buf, int buflen)
+{
+    static int jobs = 0;
+    const char *spool = getenv("NORVITRA_SPOOL");
+    char path[4096];
+    if (buflen < 4 || (buf[0] | buf[1] << 8 | buf[2] << 16 | (unsigned)buf[3] << 24) != (unsigned)buflen)
+        return -1;
+    if (spool == NULL)
+        return -1;
+    snprintf(path, sizeof path, "%s/usb-%d-%d.prn", spool, (int)getpid(), ++jobs);
+    FILE *file = fopen(path, "wb");
+    if (file == NULL)
+        return -1;
+    size_t written = fwrite(buf + 4, 1, buflen - 4, file);
+    fclose(file);
+    return (int)written;
 }

@@ -1,6 +1,6 @@
 using FormBase;
 using MultiLingual;
-using PublicTool.HeplerClass.Post;
+using static PublicTool.HeplerClass.Post;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

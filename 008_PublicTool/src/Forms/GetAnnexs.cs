@@ -3,6 +3,18 @@ using Newtonsoft.Json;
 
 namespace PublicTool.Forms
 {
+    /// <summary>
+    /// Request for the driver packages: each public field is posted as a form field of its name.
+    /// </summary>
+    public class GetAnnex
+    {
+        public string product_name = "";
+        public string cn_name = "";
+        public string system_name = "";
+        public string brand_name = "";
+        public string version = "";
+    }
+
     public class GetAnnexRoot
     {
         public int code { get; set; }

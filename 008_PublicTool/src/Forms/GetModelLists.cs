@@ -4,6 +4,14 @@ using Newtonsoft.Json;
 namespace PublicTool.Forms
 {
     /// <summary>
+    /// Request for the model list: each public field is posted as a form field of its name.
+    /// </summary>
+    public class GetModelLis
+    {
+        public string brand_name = "";
+    }
+
+    /// <summary>
     /// Property names match the reply's JSON keys, so renaming one leaves it unfilled. Keys missing
     /// from a reply stay null or zero.
     /// </summary>

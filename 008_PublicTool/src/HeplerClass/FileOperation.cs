@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using ICSharpCode.SharpZipLib.Zip;
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 
 namespace PublicTool.HeplerClass
 {

@@ -275,6 +275,15 @@ namespace PublicTool.HeplerClass
             public string signature;
             public string time_stamp;
             public string appid;
+
+            /// <summary>When the program started using the web services (first use of Post).</summary>
+            public static DateTime launchStartTime = DateTime.Now;
+
+            /// <summary>Now: LaunchEndTime - launchStartTime is the time since the start.</summary>
+            public static DateTime LaunchEndTime
+            {
+                get { return DateTime.Now; }
+            }
         }
 
         /// <summary>
