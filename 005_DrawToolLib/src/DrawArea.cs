@@ -13,6 +13,8 @@ using DrawToolLib.Hepler;
 using MultiLingual;
 using ExpandMethod;
 using DataSourceManager.Models;
+using MeasureUnit = Tools.MeasureUnit;
+using MeasuringUtility = Tools.MeasuringHelper;
 
 
 namespace DrawToolLib
@@ -1972,11 +1974,11 @@ namespace DrawToolLib
             CommandChangeState changeState = new CommandChangeState(graphicsList);
 
 
-            // The state is recorded only when something changed, though this command is not added
-            // to the undo history here.
+            // The state is recorded only when something changed.
             if (this.GraphicsList.ApplyProperties(strKey, objValue))
             {
                 changeState.NewState(this.GraphicsList);
+                AddCommandToHistory(changeState);
                 this.Invalidate();
             }
         }

@@ -73,6 +73,7 @@ namespace DrawToolLib
             {
                 this.Rectangle = new Rectangle(x, y, 40, 40);
             }
+            KeyName = entryImage;
             this.Initialize();
         }
 

@@ -4,7 +4,6 @@ using System.Drawing.Drawing2D;
 using System.Text;
 using System.Windows.Forms;
 using BarcodeLib;
-using DrawToolLib.Design;
 
 
 namespace DrawToolLib

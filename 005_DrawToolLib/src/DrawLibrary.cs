@@ -8,10 +8,8 @@ using System.Windows.Forms;
 using System.Xml;
 using BarcodeLib;
 using BarcodeLib.Symbologies;
-using DrawToolLib.Design;
 using System.Data;
 using DrawToolLib.Hepler;
-using DataSourceManager.DataSource;
 
 using ZXing.Common;
 using System.Linq;
@@ -361,18 +359,16 @@ namespace DrawToolLib
                 ZXing.BarcodeWriter writer = new ZXing.BarcodeWriter
                 {
                     Format = ZXing.BarcodeFormat.CODE_128,
-
+                    Renderer = new ZXing.Rendering.BitmapRenderer { Foreground = ForeColor },
                     Options = new ZXing.Common.EncodingOptions
                     {
                         Height = height,
-                        Zoom = zoom,
-                        Foreground = ForeColor,
                         GS1Format = true,
                         PureBarcode = false
                     },
                 };
 
-                pimg = writer.Write(PrintData);
+                pimg = writer.Write(PrintData, zoom);
                 printwidth = pimg.Width;
             }
             else
@@ -640,15 +636,12 @@ namespace DrawToolLib
                 ZXing.BarcodeWriter writer = new ZXing.BarcodeWriter
                 {
                     Format = ZXing.BarcodeFormat.CODE_128,
-
+                    Renderer = new ZXing.Rendering.BitmapRenderer { Foreground = ForeColor },
                     Options = new ZXing.Common.EncodingOptions
                     {
                         Height = height,
-                        Zoom = zoom,
-                        Foreground = ForeColor,
                         GS1Format = true,
                         PureBarcode = !Chkgenerate,
-                        TextSpacing = 1,
                         Margin = 0
                     },
                 };
@@ -656,7 +649,7 @@ namespace DrawToolLib
                 // drawn over it.
                 if (data != null && data.Length > 0)
                 {
-                    pimg = writer.Write(data);
+                    pimg = writer.Write(data, zoom, 1);
                     if (pimg != null) encodeImage = pimg;
 
                     if (Chkgenerate)
@@ -781,7 +774,7 @@ namespace DrawToolLib
         /// <summary>
         /// Draws the barcode described by the given attribute directly onto a Graphics object.
         /// </summary>
-        public void NorviTraGenerateImage(AttributeHepler.Attribute barCode, Graphics _g)
+        public void NorviTraGenerateImage(Hepler.AttributeHepler.Attribute barCode, Graphics _g)
         {
             if (string.IsNullOrEmpty(barCode.Data)) return;
             // A missing font is filled in on the attribute itself, so the caller's object is
@@ -919,18 +912,16 @@ namespace DrawToolLib
                     ZXing.BarcodeWriter writer = new ZXing.BarcodeWriter
                     {
                         Format = ZXing.BarcodeFormat.CODE_128,
+                        Renderer = new ZXing.Rendering.BitmapRenderer { Foreground = barCode.ForeColor },
                         Options = new ZXing.Common.EncodingOptions
                         {
                             Height = barcodeHeight,
-                            Zoom = barCode.Zoom,
-                            Foreground = barCode.ForeColor,
                             GS1Format = true,
                             PureBarcode = !showReadableChars,
-                            TextSpacing = 1,
                             Margin = 0
                         },
                     };
-                    encodeImage = writer.Write(barCode.Data);
+                    encodeImage = writer.Write(barCode.Data, barCode.Zoom, 1);
                     if (showReadableChars && encodeImage != null)
                     {
                         using (Graphics grap = Graphics.FromImage(encodeImage))

@@ -225,8 +225,7 @@ namespace DrawToolLib
                             Format = BarcodeFormat.PDF_417,
                             Options = (this.EncodingOptions as PDF417EncodingOptions ?? new PDF417EncodingOptions
                             {
-                                Zoom = this.zoom,
-                                AspectRatio = 4,
+                                AspectRatio = (ZXing.PDF417.Internal.PDF417AspectRatio)4,
                                 ErrorCorrection = GetPDF417ECLevel(ECLevel)
                             })
                         };
@@ -245,7 +244,6 @@ namespace DrawToolLib
                             Format = BarcodeFormat.AZTEC,
                             Options = this.EncodingOptions as AztecEncodingOptions ?? new AztecEncodingOptions
                             {
-                                Zoom = this.zoom,
                             }
                         };
                         break;
@@ -256,7 +254,6 @@ namespace DrawToolLib
                             Options = this.EncodingOptions ?? new EncodingOptions
                             {
                                 Height = 60,
-                                Zoom = this.zoom,
                                 GS1Format = true,
                                 PureBarcode = false
                             }
@@ -269,7 +266,6 @@ namespace DrawToolLib
                             Options = this.EncodingOptions as QrCodeEncodingOptions ?? new QrCodeEncodingOptions
                             {
                                 CharacterSet = "UTF-8",
-                                Zoom = this.zoom,
                                 ErrorCorrection = GetECLevel(ECLevel),
                                 Margin = 0
                             }
@@ -279,7 +275,7 @@ namespace DrawToolLib
 
                 // The caption and the encoded data both come from the first value of
                 // DataSourceList, so the two always match.
-                Image = writer.Write(tempData);
+                Image = writer.Write(tempData, this.zoom);
 
                 // The rectangle keeps its position but takes the bitmap size. This means the
                 // stored Rectangle size always follows the generated image, not what the user
@@ -312,8 +308,7 @@ namespace DrawToolLib
                             Format = BarcodeFormat.PDF_417,
                             Options = (this.EncodingOptions as PDF417EncodingOptions ?? new PDF417EncodingOptions
                             {
-                                Zoom = tempZoom,
-                                AspectRatio = 4,
+                                AspectRatio = (ZXing.PDF417.Internal.PDF417AspectRatio)4,
                                 ErrorCorrection = GetPDF417ECLevel(ECLevel)
                             })
                         };
@@ -332,7 +327,6 @@ namespace DrawToolLib
                             Format = BarcodeFormat.AZTEC,
                             Options = this.EncodingOptions as AztecEncodingOptions ?? new AztecEncodingOptions
                             {
-                                Zoom = tempZoom,
                             }
                         };
                         break;
@@ -343,7 +337,6 @@ namespace DrawToolLib
                             Options = this.EncodingOptions ?? new EncodingOptions
                             {
                                 Height = 60,
-                                Zoom = tempZoom,
                                 GS1Format = true,
                                 PureBarcode = false
                             }
@@ -356,7 +349,6 @@ namespace DrawToolLib
                             Options = this.EncodingOptions as QrCodeEncodingOptions ?? new QrCodeEncodingOptions
                             {
                                 CharacterSet = "UTF-8",
-                                Zoom = tempZoom,
                                 ErrorCorrection = GetECLevel(ecLevel),
                                 Margin = 0
                             }
@@ -365,7 +357,7 @@ namespace DrawToolLib
                 }
 
 
-                Image = writer.Write(tempData);
+                Image = writer.Write(tempData, tempZoom);
                 // This also replaces this object's Image and resizes its Rectangle, so previewing
                 // changes the object on the canvas as well.
                 this.SetRectangle(this.Rectangle.X, this.Rectangle.Y, this.Image.Width, this.Image.Height);
@@ -904,7 +896,6 @@ namespace DrawToolLib
 
             return new DatamatrixEncodingOptions
             {
-                Zoom = zoomValue,
                 GS1Format = true,
                 SymbolShape = SymbolShapeHint.FORCE_SQUARE,
                 MinSize = recommendedSize,

@@ -225,7 +225,7 @@ namespace DrawToolLib
         /// <summary>
         /// 水印专用，标签的封装画图函数
         /// </summary>
-        public void NorviTraDraw(AttributeHepler.Attribute TimeTexte, System.Drawing.Graphics _g)
+        public void NorviTraDraw(Hepler.AttributeHepler.Attribute TimeTexte, System.Drawing.Graphics _g)
         {
             DrawPackage(_g, TimeTexte.Data, TimeTexte.Font, TimeTexte.StartX, TimeTexte.StartY, TimeTexte.AngleRound, TimeTexte.TimeType, TimeTexte.TimeFormat, TimeTexte.AutoWrap, TimeTexte.BoxWidth, TimeTexte.DayOffset, TimeTexte.MinuteOffset, TimeTexte.TimeStamp, TimeTexte.Region);
         }

@@ -56,13 +56,13 @@ namespace DrawToolLib
             switch (DashStyle)
             {
                 case 0:
-                    DrawPen.DashStyle = DashStyle.Solid;
+                    DrawPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
                     break;
                 case 1:
-                    DrawPen.DashStyle = DashStyle.Dash;
+                    DrawPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
                     break;
                 case 2:
-                    DrawPen.DashStyle = DashStyle.DashDot;
+                    DrawPen.DashStyle = System.Drawing.Drawing2D.DashStyle.DashDot;
                     break;
             }
             if (Filled)
@@ -80,13 +80,13 @@ namespace DrawToolLib
             switch (DashStyle)
             {
                 case 0:
-                    DrawPen.DashStyle = DashStyle.Solid;
+                    DrawPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
                     break;
                 case 1:
-                    DrawPen.DashStyle = DashStyle.Dash;
+                    DrawPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
                     break;
                 case 2:
-                    DrawPen.DashStyle = DashStyle.DashDot;
+                    DrawPen.DashStyle = System.Drawing.Drawing2D.DashStyle.DashDot;
                     break;
             }
             Point[] pointstry = new Point[3];

@@ -1,11 +1,9 @@
 using DrawToolLib.DrawObjects;
 using System.Windows.Forms;
-using ClipboardHelper;
 using DrawToolLib.Hepler;
 using System.Drawing.Drawing2D;
 using DrawToolLib;
 using DrawToolLib.DrawObjects.DrawEllipse;
-using PrinterManager.Gen;
 using ExpandMethod;
 using PublicTool;
 namespace DrawToolLib.DrawingUtility

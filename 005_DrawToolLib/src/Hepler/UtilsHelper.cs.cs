@@ -410,6 +410,90 @@ namespace DrawToolLib.Hepler
         /// <summary>
         /// Deep copy of DataSourceList (each dict is copied).
         /// </summary>
+        /// <summary>
+        /// Draws every picture again at the size of its rectangle, before a preview draws them.
+        /// </summary>
+        public static void ResetImagesActualSize(List<GraphicsMar> graphicsList)
+        {
+            foreach (DrawImage image in graphicsList.OfType<DrawImage>())
+                image.RenderImage();
+        }
+
+        /// <summary>
+        /// Puts on each object (DataSource.DataList) its value for every record: the values of
+        /// its data entries (DataSourceList1, else DataSourceList) joined record by record. A
+        /// fixed or linked entry gives one value for all records, a column entry the column of
+        /// its Excel sheet, a serial entry Quantity values counting from FirstValue by AddedValue.
+        /// </summary>
+        public static void LoadDataList(List<GraphicsMar> graphicsList)
+        {
+            foreach (DrawObject o in graphicsList.OfType<DrawObject>())
+            {
+                var entries = o.DataSourceList1 != null && o.DataSourceList1.Count > 0 ? o.DataSourceList1 : o.DataSourceList;
+                var columns = new List<List<string>>();
+                foreach (var entry in entries)
+                {
+                    if (entry != null)
+                        columns.Add(EntryValues(entry));
+                }
+                int count = columns.Count == 0 ? 0 : columns.Max(c => c.Count);
+                var values = new List<string>();
+                for (int n = 0; n < count; n++)
+                {
+                    string value = "";
+                    foreach (var column in columns)
+                        value += column.Count == 1 ? column[0] : n < column.Count ? column[n] : "";
+                    values.Add(value);
+                }
+                o.DataSource.DataList = values;
+            }
+        }
+
+        private static List<string> EntryValues(Dictionary<string, string> entry)
+        {
+            string type, first;
+            entry.TryGetValue("Type", out type);
+            entry.TryGetValue("FirstValue", out first);
+            var values = new List<string>();
+            if (type == "1")
+            {
+                string file, sheet, column;
+                entry.TryGetValue("ConnectionStr", out file);
+                entry.TryGetValue("TableName", out sheet);
+                entry.TryGetValue("ColumnName", out column);
+                if (System.IO.File.Exists(file))
+                {
+                    System.Data.DataTable table = new DataSourceManager.Models.NPoiExcelDataConnection().GetSheetDataFromNew(file, sheet, 0);
+                    if (table.Columns.Contains(column))
+                    {
+                        foreach (System.Data.DataRow row in table.Rows)
+                            values.Add(row[column].ToString());
+                        return values;
+                    }
+                }
+            }
+            else if (type == "2")
+            {
+                string added, quantity, mode;
+                entry.TryGetValue("AddedValue", out added);
+                entry.TryGetValue("Quantity", out quantity);
+                entry.TryGetValue("SequenceMode", out mode);
+                bool hex = mode == "Hex";
+                long start, step;
+                int n;
+                if (long.TryParse(first, hex ? System.Globalization.NumberStyles.HexNumber : System.Globalization.NumberStyles.Integer, null, out start)
+                    && long.TryParse(added, out step) && int.TryParse(quantity, out n))
+                {
+                    // Each value keeps the width of the first (leading zeros).
+                    for (int i = 0; i < n; i++)
+                        values.Add((start + step * i).ToString(hex ? "X" + first.Length : "D" + first.Length));
+                    return values;
+                }
+            }
+            values.Add(first ?? "");
+            return values;
+        }
+
         public static List<Dictionary<string, string>> CloneDataSourceList(List<Dictionary<string, string>> source)
         {
             if (source == null) return new List<Dictionary<string, string>>();

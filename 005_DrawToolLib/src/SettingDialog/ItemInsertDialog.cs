@@ -4,6 +4,7 @@ using DataSourceManager.XML;
 using FormBase;
 using MultiLingual;
 using PublicTool.HeplerClass;
+using HttpDown = PublicTool.HeplerClass.HttpDown;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
