@@ -290,7 +290,7 @@ namespace PublicTool.Forms
             // 
             // btnUpload
             // 
-            this.btnUpload.Location = new System.Drawing.Point(364, 364);
+            this.btnUpload.Location = new System.Drawing.Point(318, 364);
             this.btnUpload.Name = "btnUpload";
             this.btnUpload.Size = new System.Drawing.Size(110, 30);
             this.btnUpload.Text = PublicLanguage._UploadTitle;
@@ -301,9 +301,9 @@ namespace PublicTool.Forms
             this.btnOpen.BackColor = System.Drawing.Color.FromArgb(0, 53, 145);
             this.btnOpen.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.btnOpen.ForeColor = System.Drawing.Color.White;
-            this.btnOpen.Location = new System.Drawing.Point(478, 364);
+            this.btnOpen.Location = new System.Drawing.Point(432, 364);
             this.btnOpen.Name = "btnOpen";
-            this.btnOpen.Size = new System.Drawing.Size(110, 30);
+            this.btnOpen.Size = new System.Drawing.Size(156, 30);
             this.btnOpen.Text = PublicLanguage._DoubleClickEdit;
             this.btnOpen.UseVisualStyleBackColor = false;
             this.btnOpen.Click += new System.EventHandler(this.btnOpen_Click);

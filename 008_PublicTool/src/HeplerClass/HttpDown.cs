@@ -18,7 +18,7 @@ namespace PublicTool.HeplerClass
         /// <returns></returns>
         public static bool HttpDownload(string url, string path)
         {
-            string tempPath = path.Substring(0, path.LastIndexOf("\\") + 1);
+            string tempPath = path.Substring(0, Math.Max(path.LastIndexOf('\\'), path.LastIndexOf('/')) + 1);
             if (!Directory.Exists(tempPath))//判断目录是否存在
             {
                 Directory.CreateDirectory(tempPath);  //建立目录 
