@@ -362,7 +362,7 @@ namespace DrawToolLib
             Filled = info.GetBoolean(string.Format(CultureInfo.InvariantCulture, "{0}{1}", entryFilled, orderNumber));
         }
 
-        /// <summary>Writes the ID, the pen and the data source list (unless the object wrote it).</summary>
+        /// <summary>Writes the ID, the pen, and the data source list and Key unless the object wrote them.</summary>
         public virtual void SaveToXML(XmlElement node)
         {
             XmlDocumentHelper.AddXmlElement(node, entryID, ID);
@@ -372,6 +372,8 @@ namespace DrawToolLib
             XmlDocumentHelper.AddXmlElement(node, entryFilled, Filled);
             if (node.SelectSingleNode(entryDataSourceList) == null)
                 XmlDocumentHelper.AddDataSourceList2Xml(node, entryDataSourceList, DataSourceList);
+            if (node.SelectSingleNode(entryKey) == null)
+                XmlDocumentHelper.AddXmlElement(node, entryKey, Key);
         }
 
         public virtual void LoadFromXML(XmlNode node, DrawArea drawArea)
@@ -383,6 +385,8 @@ namespace DrawToolLib
             DashStyle = int.Parse(XmlDocumentHelper.ReadXmlElement(node, entryDashStyle));
             Filled = Convert.ToBoolean(XmlDocumentHelper.ReadXmlElement(node, entryFilled));
             DataSourceList = XmlDocumentHelper.ReadDataSourceList2Xml(node, entryDataSourceList);
+            if (node.SelectSingleNode(entryKey) != null)
+                Key = XmlDocumentHelper.ReadXmlElement(node, entryKey);
         }
         #endregion
     }
