@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using symeDex.AdoNetDB;
 using WeifenLuo.WinFormsUI.Docking;
 using System.Drawing.Text;
 using System.Drawing.Drawing2D;

@@ -293,7 +293,7 @@ namespace DockForms.Hepler
             try
             {
 
-                string lang =MultiLingual.MultiLingual.Default._DefaultLanguage;
+                string lang =MultiLingual.Default._DefaultLanguage;
   
                 using (FontDialogEx fontDialog = new FontDialogEx(font,lang))
                 {

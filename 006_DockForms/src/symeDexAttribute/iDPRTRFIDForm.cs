@@ -826,7 +826,7 @@ namespace DockForms.symeDexAttribute
                     GetSelectedDataPosition(),
                     CmbDataType.SelectedIndex,
                     RFID,
-                    ref error))
+                    out error))
             {
                 return false;
             }

@@ -270,9 +270,9 @@ namespace DockForms.symeDexAttribute
         private void btnAddCloudImage_Click(object sender, EventArgs e)
         {
             // Without a cloud user id the dialog is not shown, and the user is asked to log in.
-            if (HeplerClass.Post.CloudUserid != string.Empty)
+            if (PublicTool.HeplerClass.Post.CloudUserid != string.Empty)
             {
-                using (CloudData dialog = new CloudData(HeplerClass.Post.CloudUserid))
+                using (CloudData dialog = new CloudData(PublicTool.HeplerClass.Post.CloudUserid))
                 {
                     dialog.StartPosition = FormStartPosition.CenterParent;
 
