@@ -183,6 +183,12 @@ namespace DrawToolLib
 
         public override void MoveHandleTo(Point point, int handleNumber)
         {
+            SetRectangle(MovedHandleRectangle(point, handleNumber));
+        }
+
+        /// <summary>The rectangle with the given handle moved to point and the opposite side kept.</summary>
+        protected Rectangle MovedHandleRectangle(Point point, int handleNumber)
+        {
             int left = Rectangle.Left;
             int top = Rectangle.Top;
             int right = Rectangle.Right;
@@ -218,7 +224,7 @@ namespace DrawToolLib
                     left = point.X;
                     break;
             }
-            SetRectangle(left, top, right - left, bottom - top);
+            return new Rectangle(left, top, right - left, bottom - top);
         }
 
         public override bool IntersectsWith(Rectangle rectangle)

@@ -206,25 +206,11 @@ namespace DrawToolLib
         {
             if (handleNumber < 3 || handleNumber > 5)
                 return;
-            int left = Rectangle.Left, top = Rectangle.Top, right = Rectangle.Right, bottom = Rectangle.Bottom;
-            switch (handleNumber)
-            {
-                case 3:
-                    right = point.X;
-                    top = point.Y;
-                    break;
-                case 4:
-                    right = point.X;
-                    break;
-                case 5:
-                    right = point.X;
-                    bottom = point.Y;
-                    break;
-            }
+            Rectangle box = MovedHandleRectangle(point, handleNumber);
             // The text's own width runs down the page at 90 and 270.
             bool turned = AngleRound % 180 != 0;
-            int width = turned ? bottom - top : right - left;
-            int height = turned ? right - left : bottom - top;
+            int width = turned ? box.Height : box.Width;
+            int height = turned ? box.Width : box.Height;
             if (AutoWrap)
             {
                 if (width >= MinWidth)
@@ -234,7 +220,7 @@ namespace DrawToolLib
             {
                 if (width < MinWidth || height < MinHeight || string.IsNullOrEmpty(displayData))
                     return;
-                float size = FontHelper.FitStringRect(displayData, font, new Rectangle(left, top, width, handleNumber == 4 ? int.MaxValue / 2 : height));
+                float size = FontHelper.FitStringRect(displayData, font, new Rectangle(box.X, box.Y, width, handleNumber == 4 ? int.MaxValue / 2 : height));
                 font = new Font(font.FontFamily, Math.Max(4f, size), font.Style);
             }
             RefreshImage();

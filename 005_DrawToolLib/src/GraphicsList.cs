@@ -313,7 +313,10 @@ namespace DrawToolLib
             bool changed = false;
             foreach (DrawObject o in Selection.ToList())
             {
-                PropertyInfo property = o.GetType().GetProperty(key, BindingFlags.Public | BindingFlags.Instance);
+                // The most derived property of that name (a class may hide one of its base).
+                PropertyInfo property = null;
+                for (Type t = o.GetType(); t != null && property == null; t = t.BaseType)
+                    property = t.GetProperty(key, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
                 if (property == null || !property.CanWrite)
                     continue;
                 Type type = property.PropertyType;

@@ -28,6 +28,17 @@ namespace DrawToolLib
             drawArea.SetDirty();
         }
 
+        /// <summary>While the left button is held, drags the given handle of the object just added.</summary>
+        protected void DragNewObjectHandle(DrawArea drawArea, MouseEventArgs e, int handleNumber)
+        {
+            drawArea.Cursor = Cursor;
+            if (e.Button == MouseButtons.Left && drawArea.GraphicsList.Count > 0)
+            {
+                drawArea.GraphicsList[0].MoveHandleTo(GetEventPointInArea(drawArea, e), handleNumber);
+                drawArea.Refresh();
+            }
+        }
+
         public override void OnMouseUp(DrawArea drawArea, MouseEventArgs e)
         {
             if (drawArea.GraphicsList.Count == 0)

@@ -22,13 +22,7 @@ namespace DrawToolLib
 
         public override void OnMouseMove(DrawArea drawArea, MouseEventArgs e)
         {
-            drawArea.Cursor = Cursor;
-            if (e.Button == MouseButtons.Left && drawArea.GraphicsList.Count > 0)
-            {
-                Point point = GetEventPointInArea(drawArea, e);
-                drawArea.GraphicsList[0].MoveHandleTo(point, 5);
-                drawArea.Refresh();
-            }
+            DragNewObjectHandle(drawArea, e, 5);
         }
     }
 }
