@@ -14,7 +14,7 @@ namespace DrawToolLib
     /// Base of every object on the label: selection, handles and tracker, hit testing, moving,
     /// pen and brush, data source and the stream and XML forms.
     /// </summary>
-    public abstract class DrawObject
+    public abstract class DrawObject : GraphicsMar
     {
         #region 常量
         public const string entryKey = "Key";

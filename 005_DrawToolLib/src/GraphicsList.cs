@@ -121,6 +121,12 @@ namespace DrawToolLib
             return new List<DrawObject>(graphicsList);
         }
 
+        /// <summary>The objects, for loading a preview's data.</summary>
+        public static implicit operator List<GraphicsMar>(GraphicsList list)
+        {
+            return list == null ? null : list.graphicsList.Cast<GraphicsMar>().ToList();
+        }
+
         /// <summary>Puts the objects on top, in their order, as the only selection.</summary>
         public bool AddList(List<DrawObject> list)
         {

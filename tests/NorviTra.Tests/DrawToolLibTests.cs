@@ -390,6 +390,28 @@ namespace NorviTra.Tests
         }
 
         [Fact]
+        public void APreviewLoadsOneRecordPerSerialNumberWithTheFixedTextInEach()
+        {
+            DrawObject serial = Draw("Text", 10, 10, 10, 10);
+            area.ApplyProperties("DataSourceList", new List<Dictionary<string, string>>
+            {
+                new Dictionary<string, string> { { "Type", "0" }, { "FirstValue", "No." } },
+                new Dictionary<string, string> { { "Type", "2" }, { "FirstValue", "008" }, { "AddedValue", "2" }, { "Quantity", "3" } }
+            });
+            DrawObject fixedText = Draw("Text", 10, 60, 10, 60);
+            DrawToolLib.Hepler.UtilsHelper.EnsureDataSourceList1(area.GraphicsList);
+
+            // As the main window's preview loads them.
+            List<GraphicsMar> objects = area.GraphicsList;
+            DrawToolLib.Hepler.UtilsHelper.LoadDataList(objects);
+            List<Dictionary<string, string>> records = DrawToolLib.Hepler.LoadData.loadGraphicsDatas(objects, "");
+
+            Assert.Equal(3, GraphicsMar.DataVolume);
+            Assert.Equal(new[] { "No.008", "No.010", "No.012" }, records.Select(r => r[serial.ID.ToString()]));
+            Assert.All(records, r => Assert.Equal("Label Designer", r[fixedText.ID.ToString()]));
+        }
+
+        [Fact]
         public void RawBytesSentToAPrinterLandInTheSpoolFolder()
         {
             string spool = Path.Combine(Path.GetTempPath(), "drawtoollib-spool-" + Guid.NewGuid().ToString("N"));
