@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Reflection;
 using System.Windows.Forms;
 using DataSourceManager.Models;
@@ -12,6 +13,8 @@ using MultiLingual;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using OfficeOpenXml;
+using PublicTool.Forms;
+using PublicTool.HeplerClass;
 using Xunit;
 
 namespace NorviTra.Tests
@@ -222,6 +225,70 @@ namespace NorviTra.Tests
                 Assert.True(conn.Connection(last));
                 Assert.Equal(new[] { "code", "name", "price" }, conn.GetColumns().Select(c => c.Name));
             }
+        }
+
+        [Fact]
+        public void ExcelChosenFromTheCloudIsDownloadedAndItsAddressKept()
+        {
+            string server = OnlineServer.Url;
+            PublicLanguage.GetXMLValue("en-US");
+            string xlsx = MakeWorkbook(".xlsx");
+            string notes = Path.Combine(TestSupport.BaseDir, "notes.txt");
+            File.WriteAllText(notes, "memo");
+            using (WebClient client = new WebClient())
+            {
+                client.UploadFile(Post.CloudDataAddFile + "?user_id=excel-user", xlsx);
+                client.UploadFile(Post.CloudDataAddFile + "?user_id=excel-user", notes);
+            }
+            using (new TestSupport.FileRestorer(Path.Combine(TestSupport.BaseDir, "DataConnCofig.xml")))
+            using (MessageBoxCatcher boxes = new MessageBoxCatcher())
+            using (FrmDsconn dialog = new FrmDsconn())
+            {
+                dialog.Show();
+                Click(dialog, "btnCloudData");
+                Assert.Equal(PublicLanguage._PleaseLogIn, boxes.Texts.Last());
+
+                // The signed-in user's Excel files are listed; the chosen one is downloaded.
+                string[] listed = null;
+                WhenShown<CloudData>(cloud =>
+                {
+                    ListView files = Get<ListView>(cloud, "lvFiles");
+                    listed = files.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+                    files.Items[0].Selected = true;
+                    Click(cloud, "btnOK");
+                });
+                Post.CloudUserid = "excel-user";
+                try
+                {
+                    Click(dialog, "btnCloudData");
+                }
+                finally
+                {
+                    Post.CloudUserid = string.Empty;
+                }
+                Assert.Equal(new[] { "goods.xlsx" }, listed);
+                Assert.Equal(File.ReadAllBytes(xlsx), File.ReadAllBytes(Get<ComboBox>(dialog, "CboexcDsname").Text));
+
+                Restart();
+                Click(dialog, "BtnDsconn");
+                Click(dialog, "BtnSelect");
+                Assert.StartsWith(server + "/", ConnectionHistory.GetInstance().ConnList[0].ExcelUrl);
+            }
+        }
+
+        /// <summary>Runs action on the form of type T as soon as it is open (in its modal loop).</summary>
+        private static void WhenShown<T>(Action<T> action) where T : Form
+        {
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault();
+                if (form == null)
+                    return;
+                timer.Dispose();
+                action(form);
+            };
+            timer.Start();
         }
 
         private static FrmDsconn OpenMySqlTab(DataSourceConnItem item)
