@@ -5,7 +5,9 @@
 // it in the JSON shapes that the program's client classes read. Request signatures are not
 // checked. Start it with:
 //
-//     mono stubs/ApiServer/bin/Debug/ApiServer.exe 18080 <data folder>
+//     mono stubs/ApiServer/bin/Debug/ApiServer.exe 18080 <data folder> [process id]
+//
+// Given a process id, it ends when that process ends (the tests start it so).
 //
 // The shipped settings (Lang\Default.dll) point the service addresses at 127.0.0.1:18080, and the
 // fixed http:// addresses in the code reach it through the <defaultProxy> of each program's
@@ -15,11 +17,13 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Threading;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -67,8 +71,22 @@ namespace ApiServer
             int port;
             if (args.Length < 2 || !int.TryParse(args[0], out port))
             {
-                Console.Error.WriteLine("usage: mono ApiServer.exe PORT DATA_FOLDER");
+                Console.Error.WriteLine("usage: mono ApiServer.exe PORT DATA_FOLDER [PROCESS_ID]");
                 return 2;
+            }
+            if (args.Length > 2)
+            {
+                int owner = int.Parse(args[2]);
+                new Thread(() =>
+                {
+                    // Mono can't wait for a process it did not start: ask every second whether it is there.
+                    while (true)
+                    {
+                        try { Process.GetProcessById(owner).Dispose(); }
+                        catch (ArgumentException) { Environment.Exit(0); }
+                        Thread.Sleep(1000);
+                    }
+                }) { IsBackground = true }.Start();
             }
             DataDir = Path.GetFullPath(args[1]);
             BaseUrl = "http://127.0.0.1:" + port;

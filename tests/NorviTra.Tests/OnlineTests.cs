@@ -47,7 +47,8 @@ namespace NorviTra.Tests
             string address = "http://127.0.0.1:" + port;
             DataDir = Path.Combine(Path.GetTempPath(), "norvitra-api-" + Guid.NewGuid().ToString("N"));
             string exe = Path.Combine(TestSupport.RepoRoot, "stubs", "ApiServer", "bin", "Debug", "ApiServer.exe");
-            Process server = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + port + " \"" + DataDir + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            // The server ends with this process, even when the run is killed.
+            Process server = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + port + " \"" + DataDir + "\" " + Process.GetCurrentProcess().Id) { UseShellExecute = false, RedirectStandardOutput = true });
             server.OutputDataReceived += (sender, e) => { if (e.Data != null) lock (Output) Output.Add(e.Data); };
             server.BeginOutputReadLine();
             AppDomain.CurrentDomain.DomainUnload += (sender, e) =>
