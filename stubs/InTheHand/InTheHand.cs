@@ -3,11 +3,13 @@
 // the environment variable NORVITRA_BT_DEVICES: entries separated by '|', fields by ',' as
 // "name,address[,pin]" (for example "HM-A300-EEFF,001122AAEEFF,0000"). With the variable unset
 // there is no radio and BluetoothClient throws PlatformNotSupportedException, as the library does
-// on a machine without a Bluetooth stack. A device with a PIN is unpaired until PairRequest gives
-// that PIN; one without a PIN pairs with any.
+// on a machine without a Bluetooth stack. Discovery takes two seconds, as a radio's inquiry takes
+// a while. A device with a PIN is unpaired until PairRequest gives that PIN; one without a PIN
+// pairs with any.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Threading;
 using InTheHand.Net.Sockets;
 
 namespace InTheHand.Net
@@ -56,6 +58,7 @@ namespace InTheHand.Net.Sockets
 
         public BluetoothDeviceInfo[] DiscoverDevices()
         {
+            Thread.Sleep(2000);
             return BluetoothDeviceInfo.InRange().ToArray();
         }
 

@@ -7,7 +7,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
 using Docnet.Core;
-using Docnet.Core.Converters;
 using Docnet.Core.Models;
 using Docnet.Core.Readers;
 
@@ -42,13 +41,21 @@ namespace PdfRender
             {
                 int width = page.GetPageWidth();
                 int height = page.GetPageHeight();
-                byte[] bgra = page.GetImage(new NaiveTransparencyRemover(255, 255, 255));
-                Bitmap bitmap = new Bitmap(width, height, PixelFormat.Format32bppArgb);
-                BitmapData data = bitmap.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
-                for (int y = 0; y < height; y++)
-                    Marshal.Copy(bgra, y * width * 4, data.Scan0 + y * data.Stride, width * 4);
-                bitmap.UnlockBits(data);
-                return bitmap;
+                byte[] bgra = page.GetImage();
+                using (Bitmap drawn = new Bitmap(width, height, PixelFormat.Format32bppArgb))
+                {
+                    BitmapData data = drawn.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
+                    for (int y = 0; y < height; y++)
+                        Marshal.Copy(bgra, y * width * 4, data.Scan0 + y * data.Stride, width * 4);
+                    drawn.UnlockBits(data);
+                    Bitmap bitmap = new Bitmap(width, height, PixelFormat.Format32bppArgb);
+                    using (Graphics g = Graphics.FromImage(bitmap))
+                    {
+                        g.Clear(Color.White);
+                        g.DrawImageUnscaled(drawn, 0, 0);
+                    }
+                    return bitmap;
+                }
             }
         }
     }

@@ -1,10 +1,23 @@
 /* Stand-in for ImageProcessDll.dll, the image library that turns pictures black and white for
  * printing. Reads the source PNG, writes the result as a PNG (libpng), and answers as its callers
  * expect: 0 done, -1 the source can't be read, -2 the result can't be made or written. Transparent
- * pixels count as white paper. Built by stubs/native/Native.targets (linked with -lpng). */
+ * pixels count as white paper. The callers build Windows paths ('\\' between folders) and save
+ * and load the pictures with System.Drawing, which under Mono takes such a path as it is written;
+ * so does this library, and a source not found so is looked for with '/' for each '\\', as Mono's
+ * file functions do (MONO_IOMAP). Built by stubs/native/Native.targets (linked with -lpng). */
 #include <png.h>
 #include <stdlib.h>
 #include <string.h>
+
+/* The path with '/' for each '\\' (to be freed). */
+static char *unix_path(const char *path)
+{
+    char *copy = strdup(path);
+    for (char *c = copy; c != NULL && *c; c++)
+        if (*c == '\\')
+            *c = '/';
+    return copy;
+}
 
 static unsigned char *read_gray(const char *path, int *width, int *height)
 {
@@ -12,7 +25,15 @@ static unsigned char *read_gray(const char *path, int *width, int *height)
     memset(&image, 0, sizeof image);
     image.version = PNG_IMAGE_VERSION;
     if (!png_image_begin_read_from_file(&image, path))
-        return NULL;
+    {
+        char *mapped = unix_path(path);
+        memset(&image, 0, sizeof image);
+        image.version = PNG_IMAGE_VERSION;
+        int opened = mapped != NULL && png_image_begin_read_from_file(&image, mapped);
+        free(mapped);
+        if (!opened)
+            return NULL;
+    }
     image.format = PNG_FORMAT_RGBA;
     unsigned char *rgba = malloc(PNG_IMAGE_SIZE(image));
     if (rgba == NULL || !png_image_finish_read(&image, NULL, rgba, 0, NULL))

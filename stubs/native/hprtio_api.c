@@ -4,13 +4,10 @@
  * fields of a descriptor by ',' (for example "HPRT TP805,USB001|PRT X,USB002").
  * With the variable unset no printer is attached.
  * WriteData sends a job to the printer: the buffer starts with its own length (4 bytes, little
- * endian), which must equal buflen. The job's data (after the length) is written as one file to
- * the folder named by NORVITRA_SPOOL, where a run can read what was printed.
+ * endian), which must equal buflen. The job's data (after the length) is written as one file in
+ * the spool folder of spool.h, where a run can read what was printed.
  * Built by stubs/native/Native.targets. */
-#include <stdio.h>
-#include <stdlib.h>
-#include <string.h>
-#include <unistd.h>
+#include "spool.h"
 
 int GetUsbDescList(unsigned char *buf, int buflen)
 {
@@ -27,15 +24,9 @@ int GetUsbDescList(unsigned char *buf, int buflen)
 
 int WriteData(const unsigned char *buf, int buflen)
 {
-    static int jobs = 0;
-    const char *spool = getenv("NORVITRA_SPOOL");
-    char path[4096];
     if (buflen < 4 || (buf[0] | buf[1] << 8 | buf[2] << 16 | (unsigned)buf[3] << 24) != (unsigned)buflen)
         return -1;
-    if (spool == NULL)
-        return -1;
-    snprintf(path, sizeof path, "%s/usb-%d-%d.prn", spool, (int)getpid(), ++jobs);
-    FILE *file = fopen(path, "wb");
+    FILE *file = spool_open("USB");
     if (file == NULL)
         return -1;
     size_t written = fwrite(buf + 4, 1, buflen - 4, file);

@@ -23,6 +23,7 @@ namespace FormBase
             FormBorderStyle = FormBorderStyle.None;
             StartPosition = FormStartPosition.CenterParent;
             Padding = new Padding(1);
+            BackColor = Color.FromArgb(129, 146, 178);
 
             TitleBar.Dock = DockStyle.Top;
             TitleBar.Height = 45;

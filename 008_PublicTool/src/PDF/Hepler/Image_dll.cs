@@ -22,7 +22,7 @@ namespace PublicTool.PDF.Hepler
         /// <param name="isCrop">是否切割，当为trun,切割空白，图片切割至内容</param>
         /// <param name="processType">处理黑白图片的类型 1：ordered 2:FloydSteinberg 3:threshold</param>
         /// <param name="threshold">黑白两色转化的阈值</param>
-        /// <returns>1 ok;-1 getimage error; -2 convert error </returns>
+        /// <returns>0 ok;-1 getimage error; -2 convert error </returns>
         [DllImport("ImageProcessDll.dll", CharSet = charSet, EntryPoint = "ImageCropBinaryDitherProcess", CallingConvention = CallingConvention.StdCall)]
         public static extern int ImageCropBinaryDitherProcess(string strPath, string strDestPath, bool isCrop, int processType, int threshold);
 
@@ -32,7 +32,7 @@ namespace PublicTool.PDF.Hepler
         /// <param name="strPath">原图片地址</param>
         /// <param name="strDestPath">处理图片后的地址 </param>
         /// <param name="threshold">黑白两色转化的阈值 单位：厘米</param>
-        /// <returns>1 ok;-1 getimage error; -2 convert error</returns>
+        /// <returns>0 ok;-1 getimage error; -2 convert error</returns>
         [DllImport("ImageProcessDll.dll", CharSet = charSet, EntryPoint = "ImageProcessColor", CallingConvention = CallingConvention.StdCall)]
         public static extern int ImageProcessColor(string strPath, string strDestPath, double threshold);
 
@@ -44,7 +44,7 @@ namespace PublicTool.PDF.Hepler
         /// <param name="canvasWidth">画布宽度，单位：厘米</param>
         /// <param name="canvasHeight">画布高度，单位：厘米</param>
         /// <param name="type">重力类型：1 左上（默认）2 右上 3 左下 4 右下 5 居中 </param>
-        /// <returns>1 ok;-1 getimage error; -2 convert error </returns>
+        /// <returns>0 ok;-1 getimage error; -2 convert error </returns>
         [DllImport("ImageProcessDll.dll", CharSet = charSet, EntryPoint = "ImageSortProcess", CallingConvention = CallingConvention.StdCall)]
         public static extern int ImageSortProcess(string strPath, string strDestPath, int canvasWidth, int canvasHeight, int type);
     }
