@@ -6,8 +6,11 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
+using System.Windows.Forms;
+using CustomControls;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using PublicTool.Forms;
 using PublicTool.HeplerClass;
 using Tools;
 using Xunit;
@@ -151,6 +154,37 @@ namespace NorviTra.Tests
             Post.NewRoot.Root1 reply = JsonConvert.DeserializeObject<Post.NewRoot.Root1>(System.Text.Encoding.UTF8.GetString(client.UploadValues(Post.GetMemberStatus, "POST", parameters)));
             Assert.Equal(200, reply.code);
             return reply.data;
+        }
+
+        [Fact]
+        public void DriverDownloadListsTheCataloguesModelsAndDownloadsThePackageOfOne()
+        {
+            string server = OnlineServer.Url;
+            MultiLingual.PublicLanguage.GetXMLValue("en-US");
+            string unpacked = Path.Combine(TestSupport.BaseDir, "Test", "readme.txt");
+            File.Delete(unpacked);
+            using (DriverDownload dialog = new DriverDownload())
+            {
+                dialog.Show();
+                ComboBox models = (ComboBox)dialog.Controls.Find("CmbModelList", true)[0];
+                Assert.Equal(new[] { "TP805", "TP806" }, models.Items.Cast<string>());
+
+                // TP806 is one of the models that the TP805 package serves.
+                models.Text = "TP806";
+                typeof(DriverDownload).GetMethod("BtnSearchFor_Click", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(dialog, new object[] { null, EventArgs.Empty });
+                PrinterManagement_Download row = dialog.Controls.Find("FlpNotInstalled", true)[0].Controls.OfType<PrinterManagement_Download>().Single();
+                Assert.Equal(server + "/files/drivers/tp805-driver.zip", row.Url);
+
+                // The package is downloaded and unpacked; it holds no installer, as none can run here.
+                row.Install();
+                for (int wait = 0; wait < 300 && row.State == MultiLingual.PublicLanguage._Installing; wait++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(50);
+                }
+                Assert.Equal(MultiLingual.PublicLanguage._InstallationFailed, row.State);
+                Assert.Contains("Printer driver package", File.ReadAllText(unpacked));
+            }
         }
     }
 }
