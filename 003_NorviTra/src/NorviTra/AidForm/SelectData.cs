@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using DrawToolLib.Hepler;
-using FormBase;
 using MultiLingual;
 
 namespace NorviTra.AidForm

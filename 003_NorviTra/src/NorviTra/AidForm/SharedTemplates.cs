@@ -1,11 +1,10 @@
 namespace NorviTra.AidForm
 {
-    using CustomControls;
     using CustomControls.CloudControls;
     using CustomControls.CYK;
     using Hepler;
     using MultiLingual;
-    using MultiLingual.StructHelper;
+    using static MultiLingual.StructHelper;
     using Newtonsoft.Json;
     using PublicTool.HeplerClass;
     using System;

@@ -86,7 +86,7 @@ namespace NorviTra.Hepler
                 {
                     try
                     {
-                        XmlNode BasicElementNode = n.SelectSingleNode(string.Format("//{0}", Constant.XmlElementType));
+                        XmlNode BasicElementNode = n.SelectSingleNode(string.Format("./{0}", Constant.XmlElementType));
                         string Type = BasicElementNode.InnerText;
 
                         WriteTxt(Type, n, sw);

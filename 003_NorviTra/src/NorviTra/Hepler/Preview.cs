@@ -13,7 +13,7 @@ using DockForms;
 using DrawToolLib;
 using DrawToolLib.Hepler;
 using DataSourceManager.Models;
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 using ICSharpCode.SharpZipLib.Zip;
 using MultiLingual;
 using MySql.Data.MySqlClient;
@@ -25,8 +25,7 @@ using NPOI.XSSF.UserModel;
 using PublicTool.HeplerClass;
 using Tools;
 using Image = System.Drawing.Image;
-using DrawResetPaper = Tools.DrawResetPaper;
-using szTBLXTable = DrawToolLib.szTBLXTable;
+using HttpDown = PublicTool.HeplerClass.HttpDown;
 
 namespace NorviTra.Hepler
 {
@@ -440,8 +439,8 @@ namespace NorviTra.Hepler
 
                         var str = DataSource[Managsent.Dicdatavalue];
                         var num1 = long.Parse(str);
-                        var num2 = long.Parse(DataSource[Managsent.Dicdatarow]);
-                        var num3 = long.Parse(DataSource[Managsent.Dicdatacolumn]);
+                        var num2 = long.Parse(DataSource[Managsent.Dicserialstep]);
+                        var num3 = long.Parse(DataSource[Managsent.Dicserialcount]);
                         for (var index = 0; index < num3; ++index)
                             singleQuantity.Add(((long)index * num2 + num1).ToString().PadLeft(str.Length, '0'));
                         if (printPagination > 1)

@@ -105,6 +105,7 @@ namespace NorviTra.SignIn
             getUserInfo.fun = "user.info";
             getUserInfo.requestType = "info";
             getUserInfo.appId = SignInHelper.Struct.appId;
+            getUserInfo.signature = "";
         }
         private void FormLogIn_Load(object sender, EventArgs e)
         {
@@ -558,6 +559,7 @@ namespace NorviTra.SignIn
                     getThirdOpenid.fun = "member.getThirdOpenid";
                     getThirdOpenid.requestType = "info";
                     getThirdOpenid.appId = SignInHelper.Struct.appId;
+                    getThirdOpenid.signature = "";
 
                     SignInHelper.Struct.VerifyThird verifyThird = new SignInHelper.Struct.VerifyThird();
                     verifyThird.fun = "member.verifyThird";

@@ -6,9 +6,9 @@ using System.Net;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
-using NorviTra.SignIn.SignInHelper;
+using SignInHelper;
 using Newtonsoft.Json;
-using Struct = NorviTra.SignIn.SignInHelper.Struct;
+using Struct = SignInHelper.Struct;
 using MultiLingual;
 
 namespace NorviTra.SignIn
@@ -61,12 +61,12 @@ namespace NorviTra.SignIn
 					if (formLogIn.ShowDialog() == DialogResult.OK)
 					{
 						accountNumber = Struct.accountNumber;
-						userId = NorviTra.SignIn.SignInHelper.Public.userId;
-						head_pic = NorviTra.SignIn.SignInHelper.Public.head_pic;
-						token = NorviTra.SignIn.SignInHelper.Public.token;
+						userId = SignInHelper.Public.userId;
+						head_pic = SignInHelper.Public.head_pic;
+						token = SignInHelper.Public.token;
 						phone = "";
-						userName = NorviTra.SignIn.SignInHelper.Public.userName;
-						email = NorviTra.SignIn.SignInHelper.Public.email;
+						userName = SignInHelper.Public.userName;
+						email = SignInHelper.Public.email;
 						result = true;
 					}
 					else
@@ -100,7 +100,7 @@ namespace NorviTra.SignIn
 					string text = "";
 					Struct.appKey = LogIn.appKey;
 					Struct.appId = LogIn.appId;
-					if (NorviTra.SignIn.SignInHelper.Public.IsEmail(xle.Replace(" ", "")))
+					if (SignInHelper.Public.IsEmail(xle.Replace(" ", "")))
 					{
 						Struct.SignInEmail signInEmail = default(Struct.SignInEmail);
 						signInEmail.phone = "";
@@ -120,7 +120,7 @@ namespace NorviTra.SignIn
 						{
 							ServicePointManager.Expect100Continue = true;
 							ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
-							signInEmail.timestamp = NorviTra.SignIn.SignInHelper.Public.GettimeStamp(DateTime.Now);
+							signInEmail.timestamp = SignInHelper.Public.GettimeStamp(DateTime.Now);
 							IDictionary<string, string> dictionary = new SortedDictionary<string, string>();
 							foreach (FieldInfo fieldInfo in signInEmail.GetType().GetFields())
 							{
@@ -133,7 +133,7 @@ namespace NorviTra.SignIn
 									dictionary.Add(fieldInfo.Name, fieldInfo.GetValue(signInEmail).ToString());
 								}
 							}
-							signInEmail.signature = NorviTra.SignIn.SignInHelper.Public.SHA(NorviTra.SignIn.SignInHelper.Public.GetSignContent(dictionary));
+							signInEmail.signature = SignInHelper.Public.SHA(SignInHelper.Public.GetSignContent(dictionary));
 							NameValueCollection nameValueCollection = new NameValueCollection();
 							foreach (FieldInfo fieldInfo2 in signInEmail.GetType().GetFields())
 							{
@@ -146,12 +146,12 @@ namespace NorviTra.SignIn
 							Json.RegistrationReturn1 registrationReturn = JsonConvert.DeserializeObject<Json.RegistrationReturn1>(text);
 							if (registrationReturn != null && registrationReturn.Success != null && registrationReturn.Success.ToLower() == "true")
 							{
-								NorviTra.SignIn.SignInHelper.Public.userId = registrationReturn.data.userid;
-								NorviTra.SignIn.SignInHelper.Public.head_pic = registrationReturn.data.head_pic;
-								NorviTra.SignIn.SignInHelper.Public.token = registrationReturn.data.token;
-								NorviTra.SignIn.SignInHelper.Public.phone = registrationReturn.data.phone;
-								NorviTra.SignIn.SignInHelper.Public.email = registrationReturn.data.email;
-								NorviTra.SignIn.SignInHelper.Public.userName = registrationReturn.data.username;
+								SignInHelper.Public.userId = registrationReturn.data.userid;
+								SignInHelper.Public.head_pic = registrationReturn.data.head_pic;
+								SignInHelper.Public.token = registrationReturn.data.token;
+								SignInHelper.Public.phone = registrationReturn.data.phone;
+								SignInHelper.Public.email = registrationReturn.data.email;
+								SignInHelper.Public.userName = registrationReturn.data.username;
 								Struct.accountNumber = signInEmail.email;
 								return true;
 							}
@@ -160,7 +160,7 @@ namespace NorviTra.SignIn
 							return false;
 						}
 					}
-					else if (NorviTra.SignIn.SignInHelper.Public.IsPhoneNumber(xle.Replace(" ", "")))
+					else if (SignInHelper.Public.IsPhoneNumber(xle.Replace(" ", "")))
 					{
 						Struct.SignIn signIn = default(Struct.SignIn);
 						signIn.phone = xle.Replace(" ", "");
@@ -175,7 +175,7 @@ namespace NorviTra.SignIn
 							Tools.LogHelper.eventErrorLogUpdata("AutomaticLogon", PublicLanguage._Plsbb);
 							return false;
 						}
-						signIn.timestamp = NorviTra.SignIn.SignInHelper.Public.GettimeStamp(DateTime.Now);
+						signIn.timestamp = SignInHelper.Public.GettimeStamp(DateTime.Now);
 						IDictionary<string, string> dictionary2 = new SortedDictionary<string, string>();
 						foreach (FieldInfo fieldInfo3 in signIn.GetType().GetFields())
 						{
@@ -188,7 +188,7 @@ namespace NorviTra.SignIn
 								dictionary2.Add(fieldInfo3.Name, fieldInfo3.GetValue(signIn).ToString());
 							}
 						}
-						signIn.signature = NorviTra.SignIn.SignInHelper.Public.SHA(NorviTra.SignIn.SignInHelper.Public.GetSignContent(dictionary2));
+						signIn.signature = SignInHelper.Public.SHA(SignInHelper.Public.GetSignContent(dictionary2));
 						NameValueCollection nameValueCollection2 = new NameValueCollection();
 						foreach (FieldInfo fieldInfo4 in signIn.GetType().GetFields())
 						{
@@ -203,12 +203,12 @@ namespace NorviTra.SignIn
 						Json.RegistrationReturn1 registrationReturn = JsonConvert.DeserializeObject<Json.RegistrationReturn1>(text);
 						if (registrationReturn != null && registrationReturn.Success != null && registrationReturn.Success.ToLower() == "true")
 						{
-							NorviTra.SignIn.SignInHelper.Public.userId = registrationReturn.data.userid;
-							NorviTra.SignIn.SignInHelper.Public.head_pic = registrationReturn.data.head_pic;
-							NorviTra.SignIn.SignInHelper.Public.token = registrationReturn.data.token;
-							NorviTra.SignIn.SignInHelper.Public.phone = registrationReturn.data.phone;
-							NorviTra.SignIn.SignInHelper.Public.email = registrationReturn.data.email;
-							NorviTra.SignIn.SignInHelper.Public.userName = registrationReturn.data.username;
+							SignInHelper.Public.userId = registrationReturn.data.userid;
+							SignInHelper.Public.head_pic = registrationReturn.data.head_pic;
+							SignInHelper.Public.token = registrationReturn.data.token;
+							SignInHelper.Public.phone = registrationReturn.data.phone;
+							SignInHelper.Public.email = registrationReturn.data.email;
+							SignInHelper.Public.userName = registrationReturn.data.username;
 							Struct.accountNumber = signIn.phone;
 							LogIn.GetUserInfo();
 							return true;
@@ -236,9 +236,9 @@ namespace NorviTra.SignIn
 				getUserInfo.fun = "C.app.getUserInfo";
 				getUserInfo.requestType = "A0";
 				getUserInfo.appId = Struct.appId;
-				getUserInfo.timestamp = NorviTra.SignIn.SignInHelper.Public.GettimeStamp(DateTime.Now);
+				getUserInfo.timestamp = SignInHelper.Public.GettimeStamp(DateTime.Now);
 				getUserInfo.signature = string.Empty;
-				getUserInfo.userId = NorviTra.SignIn.SignInHelper.Public.userId;
+				getUserInfo.userId = SignInHelper.Public.userId;
 				IDictionary<string, string> dictionary = new SortedDictionary<string, string>();
 				foreach (FieldInfo fieldInfo in getUserInfo.GetType().GetFields())
 				{
@@ -251,7 +251,7 @@ namespace NorviTra.SignIn
 						dictionary.Add(fieldInfo.Name, fieldInfo.GetValue(getUserInfo).ToString());
 					}
 				}
-				getUserInfo.signature = NorviTra.SignIn.SignInHelper.Public.SHA(NorviTra.SignIn.SignInHelper.Public.GetSignContent(dictionary));
+				getUserInfo.signature = SignInHelper.Public.SHA(SignInHelper.Public.GetSignContent(dictionary));
 				NameValueCollection nameValueCollection = new NameValueCollection();
 				foreach (FieldInfo fieldInfo2 in getUserInfo.GetType().GetFields())
 				{
@@ -266,7 +266,7 @@ namespace NorviTra.SignIn
 					string nickname = registrationReturn.data.nickname;
 					if (!string.IsNullOrEmpty(nickname))
 					{
-						NorviTra.SignIn.SignInHelper.Public.userName = nickname;
+						SignInHelper.Public.userName = nickname;
 					}
 				}
 			}
@@ -287,7 +287,7 @@ namespace NorviTra.SignIn
 				webClient.Headers.Add("equipment", "PC");
 				webClient.Headers.Add("X-Token", token);
 				NameValueCollection nameValueCollection = new NameValueCollection();
-				nameValueCollection["timestamp"] = NorviTra.SignIn.SignInHelper.Public.GettimeStamp(DateTime.Now);
+				nameValueCollection["timestamp"] = SignInHelper.Public.GettimeStamp(DateTime.Now);
 				nameValueCollection["fun"] = "c.tpp.edition.findFirst";
 				nameValueCollection["appId"] = Struct.appId;
 				nameValueCollection["userId"] = userId;
@@ -321,7 +321,7 @@ namespace NorviTra.SignIn
 				webClient.Headers.Add("equipment", "PC");
 				webClient.Headers.Add("X-Token", token);
 				NameValueCollection nameValueCollection = new NameValueCollection();
-				nameValueCollection["timestamp"] = NorviTra.SignIn.SignInHelper.Public.GettimeStamp(DateTime.Now);
+				nameValueCollection["timestamp"] = SignInHelper.Public.GettimeStamp(DateTime.Now);
 				nameValueCollection["fun"] = "c.tpp.edition.findFirst";
 				nameValueCollection["appId"] = Struct.appId;
 				nameValueCollection["userId"] = userId;

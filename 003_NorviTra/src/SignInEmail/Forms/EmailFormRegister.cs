@@ -10,7 +10,8 @@ using Tools;
 using MultiLingual;
 using Newtonsoft.Json;
 using SignInHelper;
-using SignInHelper.Json;
+using static SignInHelper.Json;
+using Struct = SignInHelper.Struct;
 using System.Net;
 using System.Reflection;
 
@@ -395,12 +396,12 @@ namespace SignInEmail.Forms
                     t--;
                     if (BtnGetVerificationCode.InvokeRequired)
                     {
-                        Action<string> actionDelegate = x => { BtnGetVerificationCode.Text = PublicLanguage._RIS.Replace("{n}", x.ToString()); };
+                        Action<string> actionDelegate = x => { BtnGetVerificationCode.Text = PublicLanguage._RIS.Replace("$S$", x.ToString()); };
                         BtnGetVerificationCode.Invoke(actionDelegate, t.ToString());
                     }
                     else
                     {
-                        BtnGetVerificationCode.Text = PublicLanguage._RIS.Replace("{n}", t.ToString());
+                        BtnGetVerificationCode.Text = PublicLanguage._RIS.Replace("$S$", t.ToString());
                     }
 
                     Thread.Sleep(1000);

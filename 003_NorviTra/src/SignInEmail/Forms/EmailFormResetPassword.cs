@@ -6,17 +6,14 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.Net;
-using symeDex.SQLServerDALSC;
 using System.Collections.Specialized;
 using System.Threading;
-using SignInEmail.Ctrl;
 using Newtonsoft.Json;
-using SignInHelper.Json;
+using static SignInHelper.Json;
+using Struct = SignInHelper.Struct;
 using SignInHelper;
-using PrintSetting.Ctrl;
 using System.Reflection;
 using Tools;
-using symeDex.Model;
 using MultiLingual;
 
 namespace SignInEmail.Forms
@@ -473,12 +470,12 @@ namespace SignInEmail.Forms
                     i--;
                     if (BtnGetVerificationCode.InvokeRequired)
                     {
-                        Action<string> actionDelegate = (x) => { BtnGetVerificationCode.Text = PublicLanguage._RIS.Replace("N", x.ToString()); };
+                        Action<string> actionDelegate = (x) => { BtnGetVerificationCode.Text = PublicLanguage._RIS.Replace("$S$", x.ToString()); };
                         this.BtnGetVerificationCode.Invoke(actionDelegate, i.ToString());
                     }
                     else
                     {
-                        BtnGetVerificationCode.Text = PublicLanguage._RIS.Replace("N", i.ToString());
+                        BtnGetVerificationCode.Text = PublicLanguage._RIS.Replace("$S$", i.ToString());
                     }
 
                     Thread.Sleep(1000);

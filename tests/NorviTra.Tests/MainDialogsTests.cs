@@ -1,0 +1,174 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using MultiLingual;
+using NorviTra.AidForm;
+using NorviTra.Hepler;
+using NorviTra.SplashScreen;
+using PublicTool.Forms;
+using PublicTool.HeplerClass;
+using Xunit;
+
+namespace NorviTra.Tests
+{
+    /// <summary>The update check, AI recognition, splash screen and the helpers of preview and export.</summary>
+    public class MainDialogsTests
+    {
+        public MainDialogsTests()
+        {
+            PublicLanguage.GetXMLValue("en-US");
+            Localization.Load("en-US");
+            string server = OnlineServer.Url;
+        }
+
+        private static void Newest(string version, bool force)
+        {
+            File.WriteAllText(Path.Combine(OnlineServer.DataDir, "update.json"), "{ \"version\": \"" + version + "\", \"is_force\": \"" + force.ToString().ToLower() + "\", \"url\": \"files/update/setup.exe\", \"content\": \"What changed\" }");
+        }
+
+        [Fact]
+        public void UpdateDialogShowsTheServersVersionAndWhetherItIsForced()
+        {
+            using (new TestSupport.FileRestorer(Path.Combine(OnlineServer.DataDir, "update.json")))
+            using (new TestSupport.FileRestorer(Path.Combine(TestSupport.BaseDir, "Lang", "Default.dll")))
+            {
+                UpdateJson.ReturnUpdateJson info;
+                XmlHelper<object>.Update(Path.Combine(TestSupport.BaseDir, "Lang", "Default.dll"), "Default", "VersionNumber", "V1.0.9");
+
+                Newest("V1.0.9", false);
+                Assert.False(Update.GetVersionNoUID("en", out info));
+                using (UpdateDialog latest = new UpdateDialog("en", true))
+                {
+                    Assert.True(latest.ShouldDisplay);
+                    Assert.Equal("You are already using the latest version. (Latest version: V1.0.9)", Script.Get<Label>(latest, "lbVersion").Text);
+                }
+                using (UpdateDialog quiet = new UpdateDialog("en", false))
+                    Assert.False(quiet.ShouldDisplay);
+
+                // Versions compare part by part as numbers: 1.0.10 is newer than 1.0.9.
+                Newest("V1.0.10", false);
+                Assert.True(Update.GetVersionNoUID("en", out info));
+                using (UpdateDialog optional = new UpdateDialog("en", true))
+                using (Script script = new Script())
+                {
+                    script.When<UpdateDialog>(f =>
+                    {
+                        Assert.Equal("New version found: V1.0.10", Script.Get<Label>(f, "lbVersion").Text);
+                        Assert.True(Script.Get<Button>(f, "btnNotUpdated").Visible);
+                        Script.Click(f, "btnNotUpdated_Click");
+                    });
+                    Assert.Equal(DialogResult.Cancel, optional.ShowDialog());
+                }
+
+                Newest("V1.0.10", true);
+                using (UpdateDialog forced = new UpdateDialog("en", true))
+                using (Script script = new Script())
+                {
+                    script.When<UpdateDialog>(f =>
+                    {
+                        Assert.False(Script.Get<Button>(f, "btnNotUpdated").Visible);
+                        f.Close();
+                        Assert.True(f.Visible);
+                        f.DialogResult = DialogResult.OK;
+                    });
+                    Assert.Equal(DialogResult.OK, forced.ShowDialog());
+                }
+            }
+        }
+
+        [Fact]
+        public void AiRecognitionMakesALabelFromAPictureUntilTheUsesRunOut()
+        {
+            string userId = SignInTests.NewUser();
+            string picture = Path.Combine(TestSupport.BaseDir, "ai-picture.png");
+            using (Bitmap bitmap = new Bitmap(320, 240))
+                bitmap.Save(picture, ImageFormat.Png);
+            AccountUseCount count = UploadTemplate.GetAccountUseCount(userId);
+            Assert.Equal(0, count.how_many);
+
+            using (var boxes = new DataSourceManagerTests.MessageBoxCatcher())
+            using (AIRecognitionCheck dialog = new AIRecognitionCheck(false, count.how_many, count.not_member, count.Member, userId))
+            using (Script script = new Script())
+            {
+                script.When<AIRecognitionCheck>(f => Script.Click(f, "btnRecognition_Click"));
+                TemplatesTests.PickFile(script, picture);
+                script.When<AIRecognitionCheck>(f => f.Close(), f => boxes.Texts.Count == 1);
+                dialog.ShowDialog();
+
+                string saved = boxes.Texts[0].Split('\n')[1];
+                Assert.StartsWith("Download successful", boxes.Texts[0]);
+                Assert.Equal(Path.Combine(TestSupport.BaseDir, "Template\\AI\\ai-picture_1.xml"), saved);
+                Assert.Contains("<LabelWidth>40</LabelWidth>", File.ReadAllText(saved));
+                Assert.Equal("Free user uses: 1/" + count.not_member, Script.Get<Label>(dialog, "lbUserCount").Text);
+            }
+            Assert.Equal(1, UploadTemplate.GetAccountUseCount(userId).how_many);
+
+            using (var boxes = new DataSourceManagerTests.MessageBoxCatcher())
+            using (AIRecognitionCheck dialog = new AIRecognitionCheck(false, count.not_member, count.not_member, count.Member, userId))
+            using (Script script = new Script())
+            {
+                script.When<AIRecognitionCheck>(f => { Script.Click(f, "btnRecognition_Click"); f.Close(); });
+                dialog.ShowDialog();
+                Assert.Equal(new[] { PublicLanguage._NoCount }, boxes.Texts);
+            }
+        }
+
+        [Fact]
+        public void SplashShowsTheStartUpStatusUntilClosed()
+        {
+            Splasher.Show(typeof(Yaowi.SplashScreen));
+            Assert.True(Splasher.WaitUntilReady(8000));
+            Splasher.Status = PublicLanguage._Loading;
+            Form splash = (Form)typeof(Splasher).GetField("splashForm", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            for (int i = 0; i < 50 && splash.Controls["lbStatus"].Text != PublicLanguage._Loading; i++)
+                Thread.Sleep(50);
+            Assert.Equal(PublicLanguage._Loading, splash.Controls["lbStatus"].Text);
+
+            Splasher.Close();
+            for (int i = 0; i < 50 && !splash.IsDisposed; i++)
+                Thread.Sleep(50);
+            Assert.True(splash.IsDisposed);
+        }
+
+        [Fact]
+        public void PreviewExpandsFixedValuesAndSerialNumbers()
+        {
+            MethodInfo parse = typeof(Preview).GetMethod("ParseDataSourceList", BindingFlags.NonPublic | BindingFlags.Static);
+            Func<Dictionary<string, string>, List<string>> values = source =>
+            {
+                object[] args = { source, new List<string>(), null, 1, null };
+                parse.Invoke(null, args);
+                return (List<string>)args[1];
+            };
+
+            Assert.Equal(new[] { "Price" }, values(new Dictionary<string, string> { { "Type", "0" }, { "FirstValue", "Price" } }));
+            Assert.Equal(new[] { "007", "010", "013" }, values(new Dictionary<string, string> { { "Type", "2" }, { "FirstValue", "007" }, { "AddedValue", "3" }, { "Quantity", "3" } }));
+        }
+
+        [Fact]
+        public void CpclExportWritesEachElementWithItsOwnType()
+        {
+            string folder = Path.Combine(Environment.CurrentDirectory, "PrintTemplant");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "label-cpcl.hpj"),
+                "<NorviTraEditForm><SetPageForm><PageSize Height=\"30\" Width=\"40\" /></SetPageForm><Data>"
+                + "<Node><__type__>矩形</__type__><x>10</x><y>20</y><final_x>110</final_x><final_y>80</final_y><Thickness>2</Thickness></Node>"
+                + "<Node><__type__>圆形</__type__><x>5</x><y>5</y><width>40</width><height>20</height><Thickness>1</Thickness></Node>"
+                + "</Data></NorviTraEditForm>");
+            string output = Path.Combine(TestSupport.BaseDir, "label-cpcl.hpj");
+
+            ConvertTOCPCL.TOTxt(output);
+
+            string[] lines = File.ReadAllLines(output);
+            Assert.Equal("CLS", lines[1]);
+            Assert.Equal("GW 10,20,110,80,2", lines[2]);
+            Assert.Equal("GW 5,5,45,25,1", lines[3]);
+            Assert.Equal("PRINT 1,1", lines[lines.Length - 1]);
+        }
+    }
+}
