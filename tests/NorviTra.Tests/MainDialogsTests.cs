@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -11,6 +12,7 @@ using NorviTra.AidForm;
 using NorviTra.Hepler;
 using NorviTra.SplashScreen;
 using PublicTool.Forms;
+using PublicTool.PDF.Forms;
 using PublicTool.HeplerClass;
 using Xunit;
 
@@ -169,6 +171,54 @@ namespace NorviTra.Tests
             Assert.Equal("GW 10,20,110,80,2", lines[2]);
             Assert.Equal("GW 5,5,45,25,1", lines[3]);
             Assert.Equal("PRINT 1,1", lines[lines.Length - 1]);
+        }
+
+        [Fact]
+        public void DocumentPrintingShowsTheOpenedPictureAndGoesBackToTheDesigner()
+        {
+            string picture = Path.Combine(TestSupport.BaseDir, "document.png");
+            using (Bitmap bitmap = new Bitmap(200, 100))
+            {
+                using (Graphics g = Graphics.FromImage(bitmap))
+                    g.FillRectangle(Brushes.Black, 0, 0, 50, 100);
+                bitmap.Save(picture, ImageFormat.Png);
+            }
+            int shownAgain = 0;
+            PDFEdit edit = new PDFEdit();
+            edit.EventHandler += () => shownAgain++;
+            using (Script script = new Script())
+            {
+                script.When<PDFEdit>(f => Script.Click(f, "btnOpen_Click"));
+                TemplatesTests.PickFile(script, picture);
+                script.When<PDFEdit>(f =>
+                {
+                    Assert.Equal("1 / 1 Page", Script.Get<ToolStripLabel>(f, "lbPage").Text);
+                    Bitmap page = (Bitmap)Script.Get<PictureBox>(f, "picPage").Image;
+                    Assert.Equal(new Size(200, 100), page.Size);
+                    Assert.Equal(Color.Black.ToArgb(), page.GetPixel(10, 50).ToArgb());
+                    Script.Click(f, "btnDesigner_Click");
+                }, f => Script.Get<PictureBox>(f, "picPage").Image != null);
+                Assert.Equal(DialogResult.OK, edit.ShowDialog());
+            }
+            Assert.Equal(1, shownAgain);
+
+            // Closing the window instead answers Cancel, on which the main window ends the program.
+            using (Script script = new Script())
+            {
+                script.When<PDFEdit>(f => f.Close());
+                Assert.Equal(DialogResult.Cancel, edit.ShowDialog());
+            }
+            Assert.Equal(2, shownAgain);
+        }
+
+        [Fact]
+        public void JumpToListsTheToolWebsitesInTheInterfaceLanguage()
+        {
+            using (FormJumpTo form = new FormJumpTo())
+            {
+                form.Show();
+                Assert.Equal(new[] { "Help centre" }, Script.Get<ListBox>(form, "lstSites").Items.Cast<string>().Select(s => s.Split(new[] { "  " }, StringSplitOptions.None)[0]));
+            }
         }
     }
 }

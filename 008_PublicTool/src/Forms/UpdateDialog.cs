@@ -105,17 +105,17 @@ namespace PublicTool.Forms
             this.lbVersion.Font = new System.Drawing.Font("Microsoft YaHei", 11F);
             this.lbVersion.Location = new System.Drawing.Point(20, 16);
             this.lbVersion.Name = "lbVersion";
-            this.lbVersion.Size = new System.Drawing.Size(400, 28);
+            this.lbVersion.Size = new System.Drawing.Size(400, 50);
             // 
             // txtContent
             // 
             this.txtContent.BackColor = System.Drawing.Color.White;
-            this.txtContent.Location = new System.Drawing.Point(20, 52);
+            this.txtContent.Location = new System.Drawing.Point(20, 72);
             this.txtContent.Multiline = true;
             this.txtContent.Name = "txtContent";
             this.txtContent.ReadOnly = true;
             this.txtContent.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
-            this.txtContent.Size = new System.Drawing.Size(400, 150);
+            this.txtContent.Size = new System.Drawing.Size(400, 130);
             this.txtContent.TabStop = false;
             // 
             // btnUpdateNow

@@ -21,6 +21,7 @@ namespace PublicTool.PDF.Forms
         private int pageCount;
         private int pageIndex;
         private int printIndex;
+        private bool toDesigner;
 
         private ToolStrip toolStrip;
         private ToolStripButton btnOpen;
@@ -125,8 +126,15 @@ namespace PublicTool.PDF.Forms
 
         private void btnDesigner_Click(object sender, EventArgs e)
         {
-            DialogResult = DialogResult.OK;
+            toDesigner = true;
             Close();
+        }
+
+        /// <summary>OK only through the designer button, also when the window is shown again.</summary>
+        private void PDFEdit_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            DialogResult = toDesigner ? DialogResult.OK : DialogResult.Cancel;
+            toDesigner = false;
         }
 
         private void PDFEdit_FormClosed(object sender, FormClosedEventArgs e)
@@ -182,6 +190,7 @@ namespace PublicTool.PDF.Forms
             this.Controls.Add(this.toolStrip);
             this.Name = "PDFEdit";
             this.Text = PublicLanguage._Print;
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.PDFEdit_FormClosing);
             this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.PDFEdit_FormClosed);
             this.ResumeLayout(false);
             this.PerformLayout();
