@@ -276,8 +276,8 @@ namespace PublicTool.HeplerClass
             public string time_stamp;
             public string appid;
 
-            /// <summary>When the program started using the web services (first use of Post).</summary>
-            public static DateTime launchStartTime = DateTime.Now;
+            /// <summary>When the program started. A property, so the GetFields loops that post this struct's fields leave it out.</summary>
+            public static DateTime launchStartTime { get; } = System.Diagnostics.Process.GetCurrentProcess().StartTime;
 
             /// <summary>Now: LaunchEndTime - launchStartTime is the time since the start.</summary>
             public static DateTime LaunchEndTime
