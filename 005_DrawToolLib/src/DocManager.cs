@@ -19,7 +19,7 @@ namespace DrawToolLib
     /// Opens and saves label documents: asks for the file, opens the stream, and has the owner
     /// read or write it through LoadEvent and SaveEvent (the owner's canvas writes the label XML).
     /// </summary>
-    public class DocManager
+    public partial class DocManager
     {
         public delegate void SaveEventHandler(object sender, SerializationEventArgs e);
 
@@ -98,8 +98,10 @@ namespace DrawToolLib
 
         /// <summary>
         /// Writes the document as the working copy Path + RecordFileName + extension, which the
-        /// caller turns into the file it exports. With SaveNew the user first picks the target
-        /// file (fileName gets it; openPath is the folder offered). False when cancelled or failed.
+        /// caller turns into the file it exports, and for ".txt" and ".hpj" the printer-command
+        /// template of fileName that the TSPL or CPCL converter reads. With SaveNew the user first
+        /// picks the target file (fileName gets it; openPath is the folder offered). False when
+        /// cancelled or failed.
         /// </summary>
         public bool SaveDocumen(SaveType type, ref string fileName, string openPath, string extension)
         {
@@ -107,7 +109,13 @@ namespace DrawToolLib
                 return false;
             string folder = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Path);
             Directory.CreateDirectory(folder);
-            return Write(System.IO.Path.Combine(folder, RecordFileName + extension));
+            string record = System.IO.Path.Combine(folder, RecordFileName + extension);
+            if (!Write(record))
+                return false;
+            string template = CommandTemplatePath(extension, fileName);
+            if (template != null)
+                WriteCommandTemplate(record, template, extension == ".txt");
+            return true;
         }
 
         /// <summary>

@@ -1,7 +1,7 @@
 /* Stand-in for the Windows spooler winspool.drv (a printer is a device): every printer name
  * opens, and each RAW document (StartDocPrinter to EndDocPrinter) is written as one file in the
- * spool folder of spool.h. DocumentPropertiesW reports the resolution in NORVITRA_PRINTER_DPI
- * (203 when unset). Built by stubs/native/Native.targets; mapped with
+ * spool folder of spool.h. DocumentPropertiesW and DeviceCapabilitiesW report the resolution in
+ * NORVITRA_PRINTER_DPI (203 when unset). Built by stubs/native/Native.targets; mapped with
  * <dllmap dll="winspool.drv" target="winspool.dll" />. */
 #include "spool.h"
 #include <stdint.h>
@@ -74,11 +74,17 @@ int ClosePrinter(void *handle)
     return 1;
 }
 
+/* The printer's resolution (dots an inch). */
+static short printer_dpi(void)
+{
+    const char *env = getenv("NORVITRA_PRINTER_DPI");
+    return (short)(env ? atoi(env) : 203);
+}
+
 /* DEVMODEW: 220 bytes; dmSize at 68, dmFields at 72, dmPrintQuality at 90, dmYResolution at 96. */
 int DocumentPropertiesW(void *hwnd, void *handle, const uint16_t *device, void *out, void *in, int mode)
 {
-    const char *env = getenv("NORVITRA_PRINTER_DPI");
-    short dpi = (short)(env ? atoi(env) : 203);
+    short dpi = printer_dpi();
     unsigned char *dm = out;
     if (mode == 0)
         return 220;
@@ -90,4 +96,10 @@ int DocumentPropertiesW(void *hwnd, void *handle, const uint16_t *device, void *
     *(int16_t *)(dm + 90) = dpi;
     *(int16_t *)(dm + 96) = dpi;
     return 1;
+}
+
+/* Asked for LOGPIXELSX (88) or LOGPIXELSY (90), the resolution; nothing else is known (-1). */
+int DeviceCapabilitiesW(const uint16_t *device, const uint16_t *port, int capability, void *output, void *devMode)
+{
+    return capability == 88 || capability == 90 ? printer_dpi() : -1;
 }

@@ -152,7 +152,7 @@ namespace NorviTra.Hepler
                         pairs = XmlDocumentHelper.ReadDataSourceList2Xml(node, "ROWS");
                         for (int i = 0; i < pairs.Count; i++)
                         {
-                            data += pairs[i]["Column"];
+                            data += pairs[i]["FirstValue"];
                         }
                         font = XmlDocumentHelper.ReadFont2Xml(node, "Font");
                         // Converts point size to pixels at 96 per inch, for example 12 pt gives
@@ -209,7 +209,7 @@ namespace NorviTra.Hepler
                         pairs = XmlDocumentHelper.ReadDataSourceList2Xml(node, "ROWS");
                         for (int i = 0; i < pairs.Count; i++)
                         {
-                            data += pairs[i]["Column"];
+                            data += pairs[i]["FirstValue"];
                         }
                         font = XmlDocumentHelper.ReadFont2Xml(node, "Font");
                         extend = XmlDocumentHelper.ReadXmlElement(node, "extend");
@@ -280,7 +280,7 @@ namespace NorviTra.Hepler
                         pairs = XmlDocumentHelper.ReadDataSourceList2Xml(node, "ROWS");
                         for (int i = 0; i < pairs.Count; i++)
                         {
-                            data += pairs[i]["Column"];
+                            data += pairs[i]["FirstValue"];
                         }
                         // The stored module setting is reduced by 1 to give the cell width. For
                         // example, 4 gives 3.
