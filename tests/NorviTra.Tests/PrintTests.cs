@@ -27,6 +27,7 @@ namespace NorviTra.Tests
         private readonly Form form = new Form { ClientSize = new Size(500, 400) };
         private readonly DrawArea area = new DrawArea { Dock = DockStyle.Fill, eventManager = new EventManager() };
         private readonly DrawObject text, code, qr, line;
+        private readonly string book = DataSourceManagerTests.MakeWorkbook(".xlsx");
 
         public PrintTests()
         {
@@ -40,10 +41,9 @@ namespace NorviTra.Tests
             area.PictureArea.AreaSize = new Size(210, 119);
             area.AreaSizeChange(area.ClientRectangle);
 
-            string book = DataSourceManagerTests.MakeWorkbook(".xlsx");
-            text = Bind(Draw("Text", 10, 10, 10, 10), book, "name", "Apple");
-            code = Bind(Draw("GeneralBarCode", 10, 40, 10, 40), book, "code", "A001");
-            qr = Bind(Draw("QRCode", 150, 10, 150, 10), book, "code", "A001");
+            text = Bind(Draw("Text", 10, 10, 10, 10), "name", "Apple");
+            code = Bind(Draw("GeneralBarCode", 10, 40, 10, 40), "code", "A001");
+            qr = Bind(Draw("QRCode", 150, 10, 150, 10), "code", "A001");
             line = Draw("LineHorizontal", 10, 105, 190, 105);
         }
 
@@ -69,7 +69,7 @@ namespace NorviTra.Tests
         }
 
         /// <summary>Binds the (selected) object to a column of the sheet Goods, as its property page does.</summary>
-        private DrawObject Bind(DrawObject o, string book, string column, string first)
+        private DrawObject Bind(DrawObject o, string column, string first)
         {
             area.ApplyProperties("DataSourceList", new List<Dictionary<string, string>>
             {
@@ -191,6 +191,24 @@ namespace NorviTra.Tests
             Assert.Equal(jobs[2], jobs[3]);
             Assert.NotEqual(jobs[0], jobs[2]);
             Assert.Equal("ZDesigner GK888t", area.CurrentPrinter.Name);
+        }
+
+        [Fact]
+        public void AnRfidLabelIsPrintedWithTheWriteOfItsTagAfterTheTagSetup()
+        {
+            Bind(Draw("RFID", 120, 60, 150, 80), "code", "A001");
+            using (PrintPreview preview = OpenPreview())
+            {
+                Get<TextBox>(preview, "txtRows").Text = "3";
+                Get<ComboBox>(preview, "cboPrinter").Text = "ZDesigner GK888t";
+                Click(preview, "btnPrint_Click");
+            }
+            // The RFID setup, the print width, then the label's graphic with the row's EPC (hex).
+            string[] jobs = Jobs();
+            Assert.Equal(3, jobs.Length);
+            Assert.StartsWith("^XA^RS8,", jobs[0]);
+            Assert.Equal("^XA^PW424^XZ", jobs[1]);
+            Assert.Matches(@"^\^XA\^PON\^FO0,0\^GFA,[^\^]+\^FS\^RFW,H,2,2,1\^FDC003\^FS\^XZ$", jobs[2]);
         }
 
         [Fact]
