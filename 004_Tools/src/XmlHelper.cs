@@ -50,7 +50,15 @@ public static class XmlHelper<T>
         }
         XmlNode element = parent.SelectSingleNode(child) ?? parent.AppendChild(doc.CreateElement(child));
         element.InnerText = value;
-        doc.Save(file);
+        // Written beside the file and then put in its place, so a reader never finds it half
+        // written, nor emptied: Mono truncates a file that it then refuses to open for writing
+        // because a reader has it open.
+        string temp = file + ".tmp";
+        doc.Save(temp);
+        if (File.Exists(file))
+            File.Replace(temp, file, null);
+        else
+            File.Move(temp, file);
     }
 
     /// <summary>

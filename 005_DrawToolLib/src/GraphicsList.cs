@@ -71,9 +71,11 @@ namespace DrawToolLib
             get { return graphicsList.Count; }
         }
 
+        /// <summary>The object at index; null where there is none (the property window asks for
+        /// object 0 of an empty label).</summary>
         public DrawObject this[int index]
         {
-            get { return graphicsList[index]; }
+            get { return index >= 0 && index < graphicsList.Count ? graphicsList[index] : null; }
         }
 
         /// <summary>Puts the object on top.</summary>

@@ -16,8 +16,10 @@ namespace DrawToolLib
             Bitmap bitmap = null;
             try
             {
+                // Read through a stream: the picture's path may be written with "\", which only
+                // the file API maps under Mono (MONO_IOMAP), not GDI+.
                 if (!string.IsNullOrEmpty(drawArea.ImageFilePath))
-                    bitmap = new Bitmap(drawArea.ImageFilePath);
+                    bitmap = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(drawArea.ImageFilePath)));
             }
             catch (Exception ex)
             {

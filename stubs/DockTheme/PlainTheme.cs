@@ -109,7 +109,19 @@ namespace DockTheme
                 }
             }
 
-            protected override void OnRefreshChanges() => Invalidate();
+            // DockPanelSuite learns which document is active from Windows focus hooks, which Mono
+            // lacks: when another document's tab comes to the front, have the panel look again
+            // (resuming its layout refreshes the active window).
+            protected override void OnRefreshChanges()
+            {
+                Invalidate();
+                DockPanel panel = DockPane.DockPanel;
+                if (IsDocument && DockPane.ActiveContent != null && panel.ActiveDocument != DockPane.ActiveContent)
+                {
+                    panel.SuspendLayout(true);
+                    panel.ResumeLayout(true, true);
+                }
+            }
         }
 
         /// <summary>The title bar of a tool-window pane: the active window's text.</summary>

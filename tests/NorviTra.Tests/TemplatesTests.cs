@@ -48,8 +48,8 @@ namespace NorviTra.Tests
             ((Button)Script.Get<FlowLayoutPanel>(form, "flpTitleItems").Controls["btn" + id + "||" + name]).PerformClick();
         }
 
-        /// <summary>Picks the file in the open-file dialog that the program shows.</summary>
-        internal static void PickFile(Script script, string file)
+        /// <summary>Picks the file in the open-file (or, with "Save", the save-file) dialog that the program shows.</summary>
+        internal static void PickFile(Script script, string file, string button = "Open")
         {
             script.When<Form>(dialog =>
             {
@@ -58,7 +58,7 @@ namespace NorviTra.Tests
                 walk = c => { foreach (Control child in c.Controls) { all.Add(child); walk(child); } };
                 walk(dialog);
                 all.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
-                all.OfType<Button>().First(b => b.Text.Replace("&", "") == "Open").PerformClick();
+                all.OfType<Button>().First(b => b.Text.Replace("&", "") == button).PerformClick();
             }, f => f.GetType().Name == "DialogForm");
         }
 

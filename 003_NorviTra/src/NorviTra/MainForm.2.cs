@@ -9,8 +9,6 @@ using WeifenLuo.WinFormsUI.Docking;
 using DockForms;
 using NorviTra.Hepler;
 using DrawToolLib;
-using DrawToolLib.Tools;
-using DrawToolLib.Shapes;
 using PublicTool.Forms;
 using PublicTool;
 using PublicTool.HeplerClass;
@@ -85,8 +83,8 @@ namespace NorviTra
 
 
         /// <summary>
-        /// Exports printer command text. The chosen .txt path ends up holding a copy of the .tbt
-        /// record file from the working directory.
+        /// Exports printer command text. The chosen .txt path ends up holding the TSPL commands that
+        /// ConvertTOTSPL wrote into the temp folder beside the program.
         /// </summary>
         private void ExportTSPL_Click(object sender, System.EventArgs e)
         {
@@ -117,9 +115,8 @@ namespace NorviTra
                         File.Delete(FileName);
                     }
 
-                    File.Copy(path + DocManager.RecordFileName + ".tbt", FileName);
-                    // The suffixed record file is removed after the copy, and only the .tbt copy
-                    // is kept.
+                    File.Copy(Application.StartupPath + @"\temp\" + Path.GetFileName(FileName), FileName);
+                    // The suffixed record file is removed after the copy.
                     File.Delete(path + DocManager.RecordFileName + MultiLingual.Default.Suffix);
                 }
                 else
@@ -481,7 +478,7 @@ namespace NorviTra
 
         /// <summary>
         /// Only dirty documents closed by the user get a prompt. "0" keeps the document open, and
-        /// "1" saves it through the menu save handler before it closes.
+        /// "1" saves it through the save handler before it closes.
         /// </summary>
         private void FormDocClose(object sender, System.Windows.Forms.FormClosingEventArgs e)
         {
@@ -498,7 +495,7 @@ namespace NorviTra
                     }
                     else if (result == "1")
                     {
-                        MenuItemFileSave_Click(sender, e);
+                        but_BarButtonSave_Click(sender, e);
                     }
                 }
             }
@@ -574,28 +571,28 @@ namespace NorviTra
                             frmMenbro.Show(this);
                     }
                     break;
-                // Each tag opens the list of the button after it. For example, the "LineList" tag
-                // shows TextList. Each list is offset 82 to the right and by a fixed height below
+                // Each element button's tag names its tool, which is chosen first; the button then
+                // opens its list. Each list is offset 82 to the right and by a fixed height below
                 // its anchor button.
-                case "LineList":
+                case "WinText":
                     DrawToolTree_Click(sender, e);
                     this.TextList.Show();
-                    point = this.PointToScreen(TextList.Location);
+                    point = this.PointToScreen(WinText.Location);
                     this.TextList.Location = new System.Drawing.Point(point.X + 82, point.Y + 133);
                     break;
-                case "ShapeList":
+                case "Line":
                     DrawToolTree_Click(sender, e);
                     this.LineList.Show();
                     point = this.PointToScreen(Line.Location);
                     this.LineList.Location = new System.Drawing.Point(point.X + 82, point.Y + 402);
                     break;
-                case "RectangleList":
+                case "Rectangle":
                     DrawToolTree_Click(sender, e);
                     this.ShapeList.Show();
                     point = this.PointToScreen(Rectangle.Location);
                     this.ShapeList.Location = new System.Drawing.Point(point.X + 82, point.Y + 471);
                     break;
-                case "ImageList":
+                case "Image":
                     DrawToolTree_Click(sender, e);
                     frm?.Close();
                     if (frm == null || (frm != null && frm.IsDisposed))

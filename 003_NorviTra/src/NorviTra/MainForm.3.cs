@@ -19,6 +19,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Xml;
 using DrawToolLib.PrinterData;
+using HttpDown = PublicTool.HeplerClass.HttpDown;
 using Tools;
 
 namespace NorviTra
@@ -381,7 +382,7 @@ namespace NorviTra
                 string tempPath = plan.FileName;
                 // tempPath is passed by ref and holds the saved .hpj path afterwards. The
                 // converter reads that path.
-                bool saveResult = docManager.SaveDocumen(DrawToolLib.Document.SaveType.SaveNew, ref tempPath, plan.OpentFilePath, ".hpj");
+                bool saveResult = docManager.SaveDocumen(DrawToolLib.SaveType.SaveNew, ref tempPath, plan.OpentFilePath, ".hpj");
                 if (saveResult)
                 {
                     // Success is reported only when the save succeeded. A cancelled save shows
@@ -571,6 +572,80 @@ namespace NorviTra
                 // Invoke blocks until _uploadTemplate finishes on the UI thread. Without a window
                 // handle, the upload is skipped silently.
                 if (this.IsHandleCreated) this.Invoke(paintsure, new object[] { "" });
+            }
+            catch (Exception ex)
+            {
+                LogHelper.eventErrorLogUpdata("NorviTra", ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// 上传模板: the active label is written to the working copy, the file goes to the cloud
+        /// storage, and the template is added to the user's cloud templates.
+        /// </summary>
+        /// <param name="remark">备注</param>
+        private void _uploadTemplate(string remark)
+        {
+            try
+            {
+                DockForms.LabelDoc doc = currentDoc;
+                string fileName = doc.FileName;
+                if (!docManager.SaveDocumen(DrawToolLib.SaveType.Save, ref fileName, doc.OpentFilePath, MultiLingual.Default.Suffix))
+                {
+                    MessageBoxEx.Show(this, MultiLingual.PublicLanguage._UploadFailed);
+                    return;
+                }
+                string record = AppDomain.CurrentDomain.BaseDirectory + DrawToolLib.DocManager.Path + DrawToolLib.DocManager.RecordFileName + MultiLingual.Default.Suffix;
+                UploadToQiniuCloud.QiniuResult file = UploadToQiniuCloud.UploadData1(doc.DocName + MultiLingual.Default.Suffix, record, true, Post.CloudUserid, "template");
+                if (file == null)
+                {
+                    MessageBoxEx.Show(this, MultiLingual.PublicLanguage._UploadFailed);
+                    return;
+                }
+                PrinterManager.Model.LabelPage labelPage = currentDrawArea.PictureArea.PageSetting;
+                Post.Upload upload = new Post.Upload
+                {
+                    name = doc.DocName,
+                    template = file.key,
+                    version = MultiLingual.Default.VersionNumber,
+                    remark = remark,
+                    width = labelPage.LabelWidth.ToString(System.Globalization.CultureInfo.InvariantCulture),
+                    height = labelPage.LabelHeight.ToString(System.Globalization.CultureInfo.InvariantCulture),
+                    img = "",
+                    url = file.key
+                };
+                postStruct.time_stamp = Post.GettimeStamp(DateTime.Now);
+                postStruct.appid = Post.appID;
+                postStruct.signature = Post.SHA(Post.GetStringMd5(postStruct.appid, postStruct.time_stamp, Post.appKey));
+                NameValueCollection httpPostedParam = new NameValueCollection();
+                foreach (FieldInfo f in postStruct.GetType().GetFields())
+                {
+                    httpPostedParam.Add(f.Name, f.GetValue(postStruct).ToString());
+                }
+                foreach (FieldInfo f in upload.GetType().GetFields())
+                {
+                    httpPostedParam.Add(f.Name, f.GetValue(upload).ToString());
+                }
+                httpPostedParam["user_id"] = Post.CloudUserid;
+                byte[] responseBytes = new WebClient().UploadValues(Post.urlupload1, "POST", httpPostedParam);
+                Post.UploadReturn reply = JsonConvert.DeserializeObject<Post.UploadReturn>(Encoding.UTF8.GetString(responseBytes));
+                MessageBoxEx.Show(this, reply != null && reply.code == 200 ? MultiLingual.PublicLanguage._UploadSucceeded : MultiLingual.PublicLanguage._UploadFailed);
+            }
+            catch (Exception ex)
+            {
+                LogHelper.eventErrorLogUpdata("NorviTra", ex.Message);
+                MessageBoxEx.Show(this, MultiLingual.PublicLanguage._UploadFailed);
+            }
+        }
+
+        /// <summary>
+        /// 打开网页: the page in url (member centre, manuals, welcome page) in the browser
+        /// </summary>
+        private void ThreadMethod()
+        {
+            try
+            {
+                System.Diagnostics.Process.Start(url);
             }
             catch (Exception ex)
             {

@@ -3,9 +3,13 @@ using PublicTool.Forms;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Specialized;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
 using System.Net;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using NorviTra.Properties;
 using Tools;
@@ -198,6 +202,198 @@ namespace NorviTra
 				{
 				}
 			}
+		}
+
+		/// <summary>
+		/// 访客登录: in the background the website link is loaded and the user of the last
+		/// session signed in again.
+		/// </summary>
+		private void VisitorLogin()
+		{
+			Task.Factory.StartNew(delegate
+			{
+				this.LoadToolWebsite();
+				this.TryAutoSignInAfterMusic();
+			});
+		}
+
+		/// <summary>
+		/// 数据埋点: the start, first-run and daily events are sent in the background.
+		/// </summary>
+		private void BuryingPoint()
+		{
+			Task.Factory.StartNew(this.UploadAnalytics);
+		}
+
+		/// <summary>
+		/// 静默安装: after a delay the start-up probe checks for a USB printer and installs its
+		/// driver silently.
+		/// </summary>
+		private void SilentInstallation()
+		{
+			Task.Factory.StartNew(this.RunDelayedStartupProbe);
+		}
+
+		/// <summary>
+		/// Signs in with the account kept from the last session and shows the user's avatar and
+		/// member badge.
+		/// </summary>
+		private void AutomaticLogon()
+		{
+			if (!NorviTra.SignIn.LogIn.AutomaticLogon())
+			{
+				return;
+			}
+			Post.CloudUserid = Public.userId;
+			this.userName = Public.userName;
+			this.phone = Public.phone;
+			this.email = Public.email;
+			this.token = Public.token;
+			this.head_pic = Public.head_pic;
+			this.RunOnUiThread(delegate
+			{
+				this.ResetUserSettingImage();
+				this.GetMemberStatus(this.CurrentLanguage);
+			});
+		}
+
+		/// <summary>
+		/// Runs the start-up probe (QualaDor.exe beside the program) and waits for it; shutdown
+		/// stops it through StopStartupProbe.
+		/// </summary>
+		private void RunStartupProbe()
+		{
+			string path = AppDomain.CurrentDomain.BaseDirectory + "QualaDor.exe";
+			if (!File.Exists(path))
+			{
+				this.LogStartupStage(MultiLingual.PublicLanguage._MissingDeployedFile + path);
+				return;
+			}
+			Process process = new Process();
+			process.StartInfo = new ProcessStartInfo(path)
+			{
+				UseShellExecute = false,
+				CreateNoWindow = true,
+				WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory
+			};
+			lock (this._startupProbeLock)
+			{
+				if (this._isApplicationShuttingDown)
+				{
+					return;
+				}
+				process.Start();
+				this._startupProbeProcess = process;
+			}
+			process.WaitForExit();
+			this.LogStartupStage("Startup probe exit code: " + process.ExitCode);
+			lock (this._startupProbeLock)
+			{
+				if (this._startupProbeProcess != process)
+				{
+					return;
+				}
+				this._startupProbeProcess = null;
+			}
+			process.Dispose();
+		}
+
+		/// <summary>
+		/// Posts the form; false (and the error logged) when the request fails.
+		/// </summary>
+		private bool TryUploadValues(WebClient webClient, string address, NameValueCollection values, out byte[] response)
+		{
+			try
+			{
+				response = webClient.UploadValues(address, "POST", values);
+				return true;
+			}
+			catch (Exception ex)
+			{
+				response = null;
+				LogHelper.eventErrorLogUpdata("Error:UploadValues:" + address, ex.Message);
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// The analytics event (Measurement Protocol body) of a start: device, user, the kind of
+		/// client and the version.
+		/// </summary>
+		private string BuildJsonData(string sn, string type, string userId)
+		{
+			return this.BuildEvent(sn, userId, "app_start", type);
+		}
+
+		/// <summary>The event of the first run.</summary>
+		private string BuildJsonData2(string sn, string userId)
+		{
+			return this.BuildEvent(sn, userId, "first_open", "");
+		}
+
+		/// <summary>The event of the first start of the day.</summary>
+		private string BuildJsonData3(string sn, string userId)
+		{
+			return this.BuildEvent(sn, userId, "daily_open", "");
+		}
+
+		private string BuildEvent(string sn, string userId, string name, string type)
+		{
+			return JsonConvert.SerializeObject(new
+			{
+				client_id = sn,
+				user_id = userId ?? "",
+				events = new[]
+				{
+					new
+					{
+						name = name,
+						@params = new
+						{
+							platform = "FrontEnd Platform",
+							client_type = type,
+							app_version = MultiLingual.Default.VersionNumber,
+							language = this.CurrentLanguage
+						}
+					}
+				}
+			});
+		}
+
+		/// <summary>
+		/// Reports the daily open of this device (and user) to the daily activity receiver.
+		/// </summary>
+		private void UpdataEveryDayOpen(string sn)
+		{
+			NameValueCollection nameValueCollection = new NameValueCollection();
+			string text = Post.GettimeStamp(DateTime.Now);
+			nameValueCollection["time_stamp"] = text;
+			nameValueCollection["signature"] = Post.SHA(Post.GetStringMd5(Post.appID, text, Post.appKey));
+			nameValueCollection["appid"] = Post.appID;
+			nameValueCollection["sn"] = sn;
+			nameValueCollection["user_id"] = Post.CloudUserid;
+			nameValueCollection["version"] = MultiLingual.Default.VersionNumber;
+			byte[] array;
+			this.TryUploadValues(new WebClient(), Post.urlDailyActivityReceiver, nameValueCollection, out array);
+		}
+
+		/// <summary>
+		/// Sends an analytics event (JSON) to the Measurement Protocol collector with the
+		/// measurement id and API secret of the settings; text is written to the log.
+		/// </summary>
+		private HttpWebResponse PostData(string text, string json)
+		{
+			SimpleLog.Log(text, "Analytics");
+			string address = string.Format("https://www.google-analytics.com/mp/collect?measurement_id={0}&api_secret={1}", Uri.EscapeDataString(MultiLingual.Default.MeasurementId), Uri.EscapeDataString(MultiLingual.Default.ApiSecret));
+			HttpWebRequest request = (HttpWebRequest)WebRequest.Create(address);
+			request.Method = "POST";
+			request.ContentType = "application/json";
+			byte[] bytes = Encoding.UTF8.GetBytes(json);
+			using (Stream stream = request.GetRequestStream())
+			{
+				stream.Write(bytes, 0, bytes.Length);
+			}
+			return (HttpWebResponse)request.GetResponse();
 		}
 	}
 }

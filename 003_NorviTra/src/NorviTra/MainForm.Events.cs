@@ -1,9 +1,6 @@
 using NorviTra.Hepler;
-using NorviTra.Models;
 using NorviTra.Properties;
 using NorviTra.SplashScreen;
-using NorviTra.Tools;
-using symeDex.Model;
 using PrinterManager;
 using PublicLanguage = MultiLingual.PublicLanguage;
 using System;
@@ -23,46 +20,19 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Xml;
 using CustomControls;
-using DataSourceManager.Model;
-using DataSourceManager.SqlHelper;
-using DataToolBase.XmlClass;
 using DockForms;
 using DockForms.Properties;
 using DrawToolLib;
-using DrawToolLib.Drawing;
 using FormBase;
-using MarkDrawTool;
 using MySql.Data.MySqlClient;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using PDA.SQLLite;
-using PDA.SQLLite.Model;
-using PDA.SQLLite.SQLLite;
-using PDA.SQLLite.SQLLite.Model;
-using PDA.WinUI.DropDownButton;
-using PDA.WinUI.DropDownButton.ViewModels;
-using PDA.WinUI.MessageBox;
-using PDA.WinUI.MessageBox.ViewModels;
 using PublicTool;
 using PublicTool.HeplerClass;
 using PublicTool.Forms;
-using PublicTool.HeplerClass.Editor;
-using PublicTool.HeplerClass.Excel;
-using PublicTool.HeplerClass.Post;
-using PublicTool.HeplerClass.Updata;
-using PublicTool.HeplerClass.Word;
-using PublicTool.HeplerClass.XMLClass;
-using PublicTool.JXClass;
-using PublicTool.JXClass.GoogleSheets.SheetsService;
-using PublicTool.JXClass.OAII;
-using PublicTool.JXClass.OAII.APIClass;
-using PublicTool.JXClass.Order;
-using PublicTool.JXClass.Template;
 using PublicTool.PDF.Forms;
-using Publish.HMPublish;
 using Tools;
 using WeifenLuo.WinFormsUI.Docking;
-using MsgBoxEx = NorviTra.Forms.MsgBoxEx;
 
 namespace NorviTra
 {
@@ -206,6 +176,7 @@ namespace NorviTra
         private System.Windows.Forms.ToolStripButton AI;
         private readonly object _pendingUiActionsLock = new object();
         private readonly List<Action> _pendingUiActions = new List<Action>();
+        private bool _pendingUiActionsFlushed;
 
         /// <summary>
         /// 文件>PDF
@@ -774,6 +745,105 @@ namespace NorviTra
             {
                 LogHelper.eventErrorLogUpdata(MultiLingual.PublicLanguage._RefreshDataSourceManager, ex.Message);
             }
+        }
+
+        /// <summary>
+        /// 空闲时刷新按钮状态
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void Application_Idle(object sender, EventArgs e)
+        {
+            // The handler stays on Application.Idle after the form closes, so a closed form is
+            // left alone.
+            if (this.IsDisposed || _isApplicationShuttingDown) return;
+            SetStateOfControl();
+        }
+
+        /// <summary>
+        /// Runs an action on the UI thread. Until startup is complete the action is queued, and
+        /// FlushPendingUiActions runs it.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void RunOnUiThread(Action action)
+        {
+            if (_isApplicationShuttingDown || this.IsDisposed) return;
+            lock (_pendingUiActionsLock)
+            {
+                if (!_pendingUiActionsFlushed)
+                {
+                    _pendingUiActions.Add(action);
+                    return;
+                }
+            }
+            try
+            {
+                if (this.InvokeRequired)
+                    this.BeginInvoke(action);
+                else
+                    action();
+            }
+            catch (ObjectDisposedException)
+            {
+            }
+            catch (InvalidOperationException)
+            {
+            }
+        }
+
+        /// <summary>
+        /// Runs the UI actions queued during startup; later ones run as they come.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void FlushPendingUiActions()
+        {
+            List<Action> actions;
+            lock (_pendingUiActionsLock)
+            {
+                _pendingUiActionsFlushed = true;
+                actions = new List<Action>(_pendingUiActions);
+                _pendingUiActions.Clear();
+            }
+            foreach (Action action in actions)
+            {
+                try
+                {
+                    action();
+                }
+                catch (Exception ex)
+                {
+                    LogHelper.eventErrorLogUpdata(MultiLingual.PublicLanguage._exception, ex.Message);
+                }
+            }
+        }
+
+        /// <summary>
+        /// 刷新设计数据源: the values of the current label's Excel columns are read again, then the
+        /// binding source and the label show them.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void RefreshDesignSourceList(BindingSource designSource)
+        {
+            RefreshCurrentDrawAreaDataSourceSafe();
+            RunOnUiThread(delegate
+            {
+                designSource.ResetBindings(false);
+                if (currentDrawArea != null)
+                    currentDrawArea.Invalidate();
+            });
+        }
+
+        /// <summary>
+        /// Started at load on thread-pool threads. No table of lines or barcodes is kept or read
+        /// anywhere in this program, so there is nothing to build.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void CreateLineTable()
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void CreateBarCodeTable()
+        {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System;
 using System.Globalization;
-using Yaowi.Common.XmlSerializer;
 using NorviTra.Hepler;
 using PublicTool.HeplerClass;
 using MultiLingual;
@@ -69,6 +68,10 @@ namespace NorviTra
                     area.Width = (int)(XmlDocumentHelper.Dpi * frmLabelPage.LabelPage.LabelWidth * frmLabelPage.LabelPage.Note / 8);
                     area.Height = (int)(XmlDocumentHelper.Dpi * frmLabelPage.LabelPage.LabelHeight * frmLabelPage.LabelPage.Note / 8);
                     currentDrawArea.PictureArea.AreaSize = area;
+                    // The background picture chosen in the dialog is kept by the dialog, not by
+                    // its LabelPage.
+                    if (frmLabelPage.image1 != null)
+                        frmLabelPage.LabelPage.CanvasImage = frmLabelPage.image1;
                     currentDrawArea.PictureArea.PageSetting = frmLabelPage.LabelPage;
                     currentDrawArea.RulerUnit(frmLabelPage.LabelPage.Unit);
                     // The document is initialised again with the name typed in the dialog, which
@@ -103,7 +106,7 @@ namespace NorviTra
             {
                 try
                 {
-                    Action action = new Action(AddDrawBarcode3);
+                    Action action = new Action(AddNavigation);
                     if (IsHandleCreated)
                         BeginInvoke(action);
                 }
@@ -551,6 +554,25 @@ namespace NorviTra
 
             SetExplorerForm();
             SetPropertyForm();
+        }
+
+        /// <summary>
+        /// The failure messages read "Open failed: file" or "Save failed: file", then the reason
+        /// on the next line.
+        /// </summary>
+        private string LoadFailed
+        {
+            get { return PublicLanguage._OpenFailed + ": "; }
+        }
+
+        private string SaveFailed
+        {
+            get { return PublicLanguage._SaveFailed + ": "; }
+        }
+
+        private string LoadFailedReason
+        {
+            get { return "\r\n"; }
         }
 
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
