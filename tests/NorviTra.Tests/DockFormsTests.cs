@@ -117,6 +117,7 @@ namespace NorviTra.Tests
                 ("GeneralBarCode", "BarCode", "symeDexBarcodeForm"), ("QRCode", "QRCode", "iDPRTQRCodeForm"),
                 ("Rectangle", "Rectangle", "symeDexShapeForm"),
                 ("Ellipse", "Ellipse", "symeDexShapeForm"), ("LineHorizontal", "LineHorizontal", "symeDexShapeForm"),
+                ("RFID", "RFID", "iDPRTRFIDForm"),
             };
             int y = 5;
             foreach (var c in cases)
@@ -127,12 +128,6 @@ namespace NorviTra.Tests
                 Select(o);
                 Assert.Equal(c.page, Page().GetType().Name);
             }
-            // An RFID as a label file brings it, with its data source.
-            DrawRFID rfid = new DrawRFID(200, 60, 40, 40);
-            rfid.DataSourceList.Add(new System.Collections.Generic.Dictionary<string, string> { { "Type", "0" }, { "FirstValue", "1234" } });
-            area.GraphicsList.Add(rfid);
-            Select(rfid);
-            Assert.Equal("iDPRTRFIDForm", Page().GetType().Name);
 
             doc.SetActiveTool(picture);
             Point p = area.TrackMouse(new Point(200, 5));
