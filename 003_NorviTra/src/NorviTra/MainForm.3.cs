@@ -53,10 +53,10 @@ namespace NorviTra
                     {
                         // Without a cloud user id, this falls back to the sign-in flow instead of
                         // opening the page.
-                        MenbroReturn("btn_SignIn");
+                        MenbroReturn("LogIn");
                     }
                     break;
-                case "SignOut":
+                case "LogOut":
                     // Clearing the id makes every login-gated branch here route to sign-in from
                     // now on.
                     Post.CloudUserid = String.Empty;
@@ -95,7 +95,7 @@ namespace NorviTra
                 case Language.ES_ES:
                     LanguageSet(tag);
                     break;
-                case "btn_UploadManual":
+                case "HelperCenter":
                     if (!string.IsNullOrEmpty(Post.CloudUserid))
                     {
                         page = "Reference-material.asp";
@@ -105,13 +105,13 @@ namespace NorviTra
                     }
                     else
                     {
-                        MenbroReturn("btn_SignIn");
+                        MenbroReturn("LogIn");
                     }
                     break;
-                case "btn_SignIn":
+                case "LogIn":
                     btn_SignIn_Click(null, null);
                     break;
-                case "DetectUpdates":
+                case "Update":
                     DetectUpdates_Click(null, null);
                     break;
 
@@ -123,7 +123,9 @@ namespace NorviTra
                     task = new Task(ThreadMethod);
                     task.Start();
                     break;
-                case "Btn_ServicesSetting":
+                case "OpenMember":
+                case "Renew":
+                case "Expansion":
                     if (!string.IsNullOrEmpty(Post.CloudUserid))
                     {
                         page = "Personal-center.asp";
@@ -133,10 +135,10 @@ namespace NorviTra
                     }
                     else
                     {
-                        MenbroReturn("btn_SignIn");
+                        MenbroReturn("LogIn");
                     }
                     break;
-                case "btn_LogInMemberCentre":
+                case "PersonCenter":
                     if (!string.IsNullOrEmpty(Post.CloudUserid))
                     {
                         page = "Personal-center.asp";
@@ -146,7 +148,7 @@ namespace NorviTra
                     }
                     else
                     {
-                        MenbroReturn("btn_SignIn");
+                        MenbroReturn("LogIn");
                     }
                     break;
                 case Language.W1250:

@@ -548,7 +548,7 @@ namespace NorviTra.SignIn
         {
             try
             {
-                FormThirdLogin formThirdLogin = new FormThirdLogin(thirdType);
+                FormThirdLogin formThirdLogin = new FormThirdLogin(thirdType == "wechat" ? "WX" : "QQ");
                 if (formThirdLogin.ShowDialog() == DialogResult.OK)
                 {
                     if (string.IsNullOrEmpty(formThirdLogin.code)) thirdLogin();

@@ -20,7 +20,7 @@ namespace NorviTra.SignIn
 		public static bool Signin(string languge, Color Back, out string accountNumber, out string userId, out string head_pic, out string phone, out string email, out string token, out string userName)
 		{
 			string xle = languge;
-			if (xle == "SimpleChinese")
+			if (xle == "SimpleChinese" || xle == "zh-CN")
 			{
 				languge = "Simple Chinese";
 			}
