@@ -301,6 +301,8 @@ namespace NorviTra
             // language fails.
             LogStartupStage(MultiLingual.PublicLanguage._TakeTheLanguageFirst);
             CurrentLanguage = MultiLingual.Default.ReadDefaultLanguage();
+            // The upload token address and bucket are those of the edition in the settings.
+            global::Tools.VersionSwitching.Version = (global::Tools.Versionenumeration)MultiLingual.Default.Version;
             // The UI culture must be set before InitializeComponent so that localized resources
             // load in the chosen language.
             ApplyStartupCulture(CurrentLanguage);

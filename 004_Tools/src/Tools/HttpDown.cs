@@ -15,9 +15,9 @@ namespace Tools
         /// <returns></returns>
         public static bool HttpDownload(string url, string path)
         {
-            // This is the directory part including the trailing backslash, e.g. C:\dl\a.zip gives
-            // C:\dl\. path is expected to contain a backslash.
-            string tempPath = path.Substring(0, path.LastIndexOf("\\") + 1);
+            // This is the directory part including the trailing separator (\ or /), e.g.
+            // C:\dl\a.zip gives C:\dl\.
+            string tempPath = path.Substring(0, Math.Max(path.LastIndexOf('\\'), path.LastIndexOf('/')) + 1);
             if (!Directory.Exists(tempPath))
             {
                 //Determines whether the temporary path exists and is created if it does not exists

@@ -23,8 +23,8 @@ namespace Tools
     public class VersionSwitching
     {
         /// <summary>
-        /// This file never assigns it. The default value 0 selects OfficialVersionzh until it is
-        /// set.
+        /// The main window sets it from the settings' edition (MultiLingual.Default.Version) at
+        /// start. The default value 0 selects OfficialVersionzh until it is set.
         /// </summary>
         public  static Versionenumeration Version;
 
