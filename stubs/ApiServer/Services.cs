@@ -312,14 +312,27 @@ namespace ApiServer
             if (used >= (member ? AiMember : AiNotMember))
                 return new { Code = 403, Message = "No recognitions left" };
             int width, height;
-            using (Image image = Image.FromStream(new MemoryStream(picture.Data)))
+            try
             {
-                width = image.Width;
-                height = image.Height;
+                using (Image image = Image.FromStream(new MemoryStream(picture.Data)))
+                {
+                    width = image.Width;
+                    height = image.Height;
+                }
             }
-            // 8 dots a millimetre (203 dpi).
-            string label = "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<PrtLable>\n  <PageSetting><Unit>Mm</Unit><LabelWidth>" + width / 8 + "</LabelWidth><LabelHeight>" + height / 8 + "</LabelHeight></PageSetting>\n"
-                + "  <Image><StartX>0</StartX><StartY>0</StartY><Width>" + width + "</Width><Height>" + height + "</Height><OriginalImage>" + Convert.ToBase64String(picture.Data) + "</OriginalImage></Image>\n</PrtLable>\n";
+            catch (ArgumentException)
+            {
+                return new { Code = 415, Message = "The file is not a picture" };
+            }
+            // The label in the program's label file format (DrawArea.Save2XML): the page at the
+            // picture's size, 8 dots a millimetre (203 dpi), and the picture filling it; the
+            // canvas counts 31.7 units (XmlDocumentHelper.Dpi) per 8 mm.
+            int areaWidth = (int)(31.7 * (width / 8) / 8), areaHeight = (int)(31.7 * (height / 8) / 8);
+            string label = "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<PrtLable>\n  <PictureArea><AreaSize Height=\"" + areaHeight + "\" Width=\"" + areaWidth + "\" /><PageShape>Normal</PageShape><Rotion>0</Rotion>\n"
+                + "    <PageSetting><Rows>1</Rows><Columns>1</Columns><RowSpacing>0</RowSpacing><ColumnSpacing>0</ColumnSpacing><LeftMargin>0</LeftMargin><RightMargin>0</RightMargin><UpperMargin>0</UpperMargin><LowerMargin>0</LowerMargin>"
+                + "<LabelWidth>" + width / 8 + "</LabelWidth><LabelHeight>" + height / 8 + "</LabelHeight><Note>1</Note><Unit>mm</Unit><Canvas></Canvas><URLNumber>0</URLNumber></PageSetting></PictureArea>\n"
+                + "  <GraphicsList><DrawObject Type=\"DrawToolLib.DrawImage\"><OriginalImage>" + Convert.ToBase64String(picture.Data) + "</OriginalImage><Mirror>None</Mirror><Inverse>False</Inverse><Halftone>None</Halftone><Lock>False</Lock>"
+                + "<StartX>0</StartX><StartY>0</StartY><Height>" + areaHeight + "</Height><Width>" + areaWidth + "</Width><AngleRound>0</AngleRound><ID>1</ID><Color>-16777216</Color><PenWidth>1</PenWidth><DashStyle>0</DashStyle><Filled>False</Filled><DataSourceList /></DrawObject></GraphicsList>\n</PrtLable>\n";
             string path = Program.Keep("ai/" + user["userid"] + "/" + Guid.NewGuid().ToString("N"), new Upload { FileName = Path.GetFileNameWithoutExtension(picture.FileName) + ".xml", Data = Encoding.UTF8.GetBytes(label) });
             user["ai_used"] = used + 1;
             Program.Save("users.json", users);
