@@ -1,14 +1,18 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Text.RegularExpressions;
+using System.Threading;
 using System.Windows.Forms;
 using MultiLingual;
 using NorviTra.SignIn;
+using PublicTool.Forms;
 using PublicTool.HeplerClass;
 using SignInEmail.Forms;
 using SignInHelper;
@@ -262,6 +266,124 @@ namespace NorviTra.Tests
                     Assert.True(Script.Get<CheckBox>(next, "cbxRememberPassword").Checked);
                     Assert.Equal(email, Script.Get<TextBox>(next, "tbxPhoneNumber").Text);
                     Assert.Equal("secret1", Script.Get<TextBox>(next, "tbxPassword").Text);
+                }
+            }
+        }
+
+        [Fact]
+        public void LogInByCodeTakesTheCodeSentToThePhoneOnly()
+        {
+            string phone = "1" + new Random().Next(100000000, 999999999) + "0";
+            Register(phone, "secret1");
+            using (var boxes = new DataSourceManagerTests.MessageBoxCatcher())
+            {
+                string userId, userName;
+                Script script = new Script()
+                    .When<FormLogIn>(f => { Script.Click(f, "btnSMSLogin_Click"); Script.Type(f, "tbxPhoneNumber", phone); Script.Click(f, "btnVerifyCode_Click"); })
+                    .When<FormLogIn>(f => { Script.Type(f, "tbxPassword", "000000"); Script.Click(f, "btnSignIn_Click"); })
+                    .When<FormLogIn>(f => { Script.Type(f, "tbxPassword", CodeFor(phone)); Script.Click(f, "btnSignIn_Click"); });
+                Assert.True(Signin(script, out userId, out userName));
+
+                Assert.Equal(new[] { "The verification code is wrong or has expired" }, boxes.Texts);
+                Assert.Equal(phone, userName);
+            }
+        }
+
+        /// <summary>
+        /// Plays the browser of FormThirdLogin, which Mono's Windows Forms can't show: signs in as name
+        /// on the third party's page and hands the address it sends back on to the form.
+        /// </summary>
+        private static void ThirdPartyPage(FormThirdLogin form, string page, string name)
+        {
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(page + "/authorize?name=" + name);
+            request.AllowAutoRedirect = false;
+            using (WebResponse response = request.GetResponse())
+            {
+                Uri back = new Uri(new Uri(page), response.Headers["Location"]);
+                form.GetType().GetMethod("webBrowser1_Navigated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, new WebBrowserNavigatedEventArgs(back) });
+            }
+        }
+
+        [Fact]
+        public void WeChatSignInBindsAnAccountOnceAndThenSignsInWithTheReturnedCode()
+        {
+            string email = NewEmail(), name = Guid.NewGuid().ToString("N");
+            Register(email, "secret1");
+            using (var boxes = new DataSourceManagerTests.MessageBoxCatcher())
+            {
+                string userId, userName, again, againName;
+                Script script = new Script()
+                    .When<FormLogIn>(f => Script.Click(f, "btnWeChatLogin_Click"))
+                    .When<FormThirdLogin>(f => ThirdPartyPage(f, Default.WeChatLoginCode, name))
+                    .When<FormBindAccount>(f => { Script.Type(f, "tbxAccount", email); Script.Type(f, "tbxPassword", "wrong12"); Script.Click(f, "btnBind_Click"); })
+                    .When<FormBindAccount>(f => { Script.Type(f, "tbxPassword", "secret1"); Script.Click(f, "btnBind_Click"); });
+                Assert.True(Signin(script, out userId, out userName));
+                script = new Script()
+                    .When<FormLogIn>(f => Script.Click(f, "btnWeChatLogin_Click"))
+                    .When<FormThirdLogin>(f => ThirdPartyPage(f, Default.WeChatLoginCode, name));
+                Assert.True(Signin(script, out again, out againName));
+
+                Assert.Equal(new[] { "Wrong account or password" }, boxes.Texts);
+                Assert.Equal(userId, again);
+                Assert.Equal(email, againName);
+            }
+        }
+
+        /// <summary>Opens the account popup as the account button does and clicks one of its items.</summary>
+        private static void Choose(MainForm main, string item)
+        {
+            MethodInfo mouseDown = typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance);
+            MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0);
+            mouseDown.Invoke(Script.Get<Button>(main, "BtnUserSetting"), new object[] { click });
+            mouseDown.Invoke(Script.Get<Button>(Script.Get<frmMenbro>(main, "frmMenbro"), item), new object[] { click });
+        }
+
+        [Fact]
+        public void AccountPopupSignsInOpensTheMemberCentreAndSignsOut()
+        {
+            string email = NewEmail();
+            Register(email, "secret1");
+            string userFile = Path.Combine(TestSupport.BaseDir, "language", "en-US", "en-US.xml");
+            CultureInfo culture = Thread.CurrentThread.CurrentUICulture;
+            using (new TestSupport.FileRestorer(Path.Combine(TestSupport.BaseDir, "Lang", "Default.dll")))
+            using (new TestSupport.FileRestorer(userFile))
+            using (MainForm main = new MainForm(""))
+            {
+                try
+                {
+                    main.Show();
+                    for (int i = 0; i < 200 && Script.Get<Timer>(main, "_startupHeartbeatTimer") == null; i++)
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(20);
+                    }
+                    using (new Script().When<FormLogIn>(f => { Script.Type(f, "tbxPhoneNumber", email); Script.Type(f, "tbxPassword", "secret1"); Script.Click(f, "btnSignIn_Click"); }))
+                        Choose(main, "BtnLogIn");
+                    Assert.Equal(Public.userId, Post.CloudUserid);
+                    Assert.True(Script.Get<Panel>(main, "plMember").Visible);
+                    // The avatar the server gave, downloaded to userPic.png.
+                    Assert.Equal(new Size(64, 64), Script.Get<Button>(main, "BtnUserSetting").BackgroundImage.Size);
+
+                    // The member centre opens in the browser (none here: see README) on the user's page.
+                    Choose(main, "BtnPersonCenter");
+                    Assert.Contains(email, new WebClient().DownloadString(Script.Get<string>(main, "url")));
+
+                    Choose(main, "BtnLogOut");
+                    Assert.Equal("", Post.CloudUserid);
+                    Assert.False(Script.Get<Panel>(main, "plMember").Visible);
+                    Assert.Equal(PublicLanguage._Loginstatus, LanguageAdmin.Read(userFile, "userid", ""));
+
+                    // Signed out, the member items ask for sign-in first.
+                    using (new Script().When<FormLogIn>(f => Script.Click(f, "btnClose_Click")))
+                        Choose(main, "BtnOpenMember");
+                }
+                finally
+                {
+                    Post.CloudUserid = string.Empty;
+                    Thread.CurrentThread.CurrentUICulture = culture;
+                    main.Close();
+                    // Background reads of the settings started by the window end before they are restored.
+                    Thread.Sleep(300);
                 }
             }
         }
