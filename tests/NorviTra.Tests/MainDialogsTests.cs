@@ -7,6 +7,8 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using DockForms;
+using DrawToolLib;
 using MultiLingual;
 using NorviTra.AidForm;
 using NorviTra.Hepler;
@@ -118,6 +120,47 @@ namespace NorviTra.Tests
                 dialog.ShowDialog();
                 Assert.Equal(new[] { PublicLanguage._NoCount }, boxes.Texts);
             }
+        }
+
+        [Fact]
+        public void TheMainWindowsAiRecognitionRefusesAFileThatIsNoPictureAndItsLabelOpens()
+        {
+            string picture = Path.Combine(TestSupport.BaseDir, "ai-main.png"), notes = Path.Combine(TestSupport.BaseDir, "ai-notes.png");
+            using (Bitmap bitmap = new Bitmap(240, 160))
+                bitmap.Save(picture, ImageFormat.Png);
+            File.WriteAllText(notes, "not a picture");
+            TemplatesTests.InMainWindow((window, main) =>
+            {
+                using (var boxes = new DataSourceManagerTests.MessageBoxCatcher())
+                {
+                    Post.CloudUserid = SignInTests.NewUser();
+                    try
+                    {
+                        using (Script script = new Script())
+                        {
+                            script.When<AIRecognitionCheck>(f => Script.Click(f, "btnRecognition_Click"));
+                            TemplatesTests.PickFile(script, notes);
+                            script.When<AIRecognitionCheck>(f =>
+                            {
+                                Assert.Equal("Free user uses: 0/3", Script.Get<Label>(f, "lbUserCount").Text);
+                                Script.Click(f, "btnRecognition_Click");
+                            }, f => boxes.Texts.Count == 1);
+                            TemplatesTests.PickFile(script, picture);
+                            script.When<AIRecognitionCheck>(f => f.Close(), f => boxes.Texts.Count == 2);
+                            TemplatesTests.Invoke(main, "AI_Click", null, EventArgs.Empty);
+                        }
+                    }
+                    finally
+                    {
+                        Post.CloudUserid = string.Empty;
+                    }
+                    Assert.Equal("The file is not a picture", boxes.Texts[0]);
+                    main.OpenTheFile(boxes.Texts[1].Split('\n')[1]);
+                }
+                DrawArea area = TemplatesTests.Doc(window, main).GetDrawArea();
+                Assert.Equal(30, area.PictureArea.PageSetting.LabelWidth);
+                Assert.IsType<DrawImage>(area.GraphicsList[0]);
+            });
         }
 
         [Fact]

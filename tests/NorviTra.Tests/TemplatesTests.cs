@@ -1,13 +1,17 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Reflection;
+using System.Text;
 using System.Windows.Forms;
 using System.Xml;
 using CustomControls.CloudControls;
+using DockForms;
+using DrawToolLib;
 using MultiLingual;
 using Newtonsoft.Json.Linq;
 using NorviTra.AidForm;
@@ -32,9 +36,24 @@ namespace NorviTra.Tests
             return Script.Get<FlowLayoutPanel>(form, "flowLayoutPanel1").Controls.Cast<Control>().Select(c => ((Post.SharedCidTempListItem)c.Tag).name).ToList();
         }
 
-        private static void Invoke(object owner, string method, params object[] args)
+        internal static object Invoke(object owner, string method, params object[] args)
         {
-            owner.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, args);
+            return owner.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static).Invoke(owner, args);
+        }
+
+        /// <summary>
+        /// Runs a job in the main window that MainFormTests starts (its helpers are called on it);
+        /// the window closes and the settings come back afterwards.
+        /// </summary>
+        internal static void InMainWindow(Action<MainFormTests, MainForm> job)
+        {
+            using (MainFormTests window = new MainFormTests())
+                job(window, Script.Get<MainForm>(window, "main"));
+        }
+
+        internal static LabelDoc Doc(MainFormTests window, MainForm main)
+        {
+            return (LabelDoc)Invoke(window, "Doc", main);
         }
 
         /// <summary>Opens the category entry (a ucSharedTemplateItems) as its click does.</summary>
@@ -235,6 +254,105 @@ namespace NorviTra.Tests
 
             Assert.True(form.IsDisposed);
             Assert.Equal(File.ReadAllBytes(Path.Combine(OnlineServer.DataDir, "files", "icons", "star.png")), File.ReadAllBytes(chosen));
+        }
+
+        [Fact]
+        public void ASharedTemplateChosenOpensAsALabelInTheMainWindow()
+        {
+            InMainWindow((window, main) =>
+            {
+                using (Script script = new Script())
+                {
+                    script.When<SharedTemplates>(f => Invoke(f, "Download_MouseDoubleClick", Script.Get<FlowLayoutPanel>(f, "flowLayoutPanel1").Controls[2], new MouseEventArgs(MouseButtons.Left, 2, 10, 10, 0)), f => Tiles(f).Count == 3);
+                    Invoke(main, "toolBarButtonSharedTemplates_Click", null, EventArgs.Empty);
+                }
+                LabelDoc doc = Doc(window, main);
+                Assert.Equal("Asset tag", doc.Text);
+                Assert.Equal(50, doc.GetDrawArea().PictureArea.PageSetting.LabelWidth);
+                Assert.Equal(25, doc.GetDrawArea().PictureArea.PageSetting.LabelHeight);
+            });
+        }
+
+        [Fact]
+        public void ACloudTemplateOpenedOpensAsALabelInTheMainWindow()
+        {
+            InMainWindow((window, main) =>
+            {
+                string label = (string)Invoke(window, "LabelFile", "cloud-open");
+                Post.CloudUserid = SignInTests.NewUser();
+                try
+                {
+                    WebClient client = new WebClient();
+                    string folder = JObject.Parse(Encoding.UTF8.GetString(client.UploadValues(Post.urlCloudTemplateAddFolder, new NameValueCollection { { "user_id", Post.CloudUserid }, { "name", "Shop" } })))["data"].ToString();
+                    client.UploadFile(Post.urlCloudTemplateAddFile + "?user_id=" + Post.CloudUserid + "&class_id=" + folder, label);
+                    using (Script script = new Script())
+                    {
+                        script.When<CloudShareTemplates>(f =>
+                        {
+                            Script.Get<ListView>(f, "lvTemplates").Items[0].Selected = true;
+                            Script.Click(f, "btnOpen_Click");
+                        }, f => Script.Get<ListView>(f, "lvTemplates").Items.Count == 1);
+                        Invoke(main, "Cloud_Click", Script.Get<ToolStripButton>(main, "toolBarButtonCloudTemplate"), EventArgs.Empty);
+                    }
+                }
+                finally
+                {
+                    Post.CloudUserid = string.Empty;
+                }
+                Assert.Equal("cloud-open", Doc(window, main).Text);
+                Assert.Equal(2, Doc(window, main).GetDrawArea().GraphicsList.Count);
+            });
+        }
+
+        [Fact]
+        public void TheOpenLabelIsUploadedAsTheUsersCloudTemplate()
+        {
+            InMainWindow((window, main) =>
+            {
+                DrawArea area = ((LabelDoc)Invoke(window, "NewLabel", 60m, 40m, null)).GetDrawArea();
+                area.SetActiveTool("Text", "");
+                Invoke(window, "Draw", area, 10, 10, 10, 10);
+                Tools.Versionenumeration edition = Tools.VersionSwitching.Version;
+                // The settings' edition takes its upload token from a fixed https address, which
+                // fails offline; the test edition's plain http one reaches the stand-in server.
+                Tools.VersionSwitching.Version = Tools.Versionenumeration.TestVersionzh;
+                Post.CloudUserid = SignInTests.NewUser();
+                try
+                {
+                    using (var boxes = new DataSourceManagerTests.MessageBoxCatcher())
+                    {
+                        Invoke(main, "btn_UploadTemplate_Click", null, EventArgs.Empty);
+                        Invoke(window, "Pump", (Func<bool>)(() => boxes.Texts.Count > 0));
+                        Assert.Equal(new[] { PublicLanguage._UploadSucceeded }, boxes.Texts);
+                    }
+                    WebClient client = new WebClient();
+                    JToken template = JObject.Parse(Encoding.UTF8.GetString(client.UploadValues(Post.urlCloudTemplateList, new NameValueCollection { { "user_id", Post.CloudUserid } }))).SelectToken("data.list[0]");
+                    Assert.Equal("Label1", (string)template["name"]);
+                    Assert.Equal("60", (string)template["width"]);
+                    Assert.Contains("WinText", client.DownloadString((string)template["file_pc"]));
+                }
+                finally
+                {
+                    Tools.VersionSwitching.Version = edition;
+                    Post.CloudUserid = string.Empty;
+                }
+            });
+        }
+
+        [Fact]
+        public void TheIconChosenInTheLibraryIsDrawnAsAnImageOnTheLabel()
+        {
+            InMainWindow((window, main) =>
+            {
+                DrawArea area = ((LabelDoc)Invoke(window, "NewLabel", 60m, 40m, null)).GetDrawArea();
+                Invoke(main, "control_MouseDown", Script.Get<Button>(main, "Image"), new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+                FlowLayoutPanel icons = Script.Get<FlowLayoutPanel>(Script.Get<FCommonIconsII>(main, "frm"), "flpIcons");
+                Invoke(window, "Pump", (Func<bool>)(() => icons.Controls.Count == 3));
+                ((Button)icons.Controls[2]).PerformClick();
+
+                DrawImage image = Assert.IsType<DrawImage>(Invoke(window, "Draw", area, 10, 10, 10, 10));
+                Assert.Equal(File.ReadAllBytes(Path.Combine(OnlineServer.DataDir, "files", "icons", "star.png")), File.ReadAllBytes(image.ImageFilePath));
+            });
         }
     }
 }
