@@ -86,6 +86,34 @@ namespace NorviTra.Tests
         }
 
         [Fact]
+        public void AtStartAForcedUpdateComesUpOverTheMainWindowAndAnOptionalOneWaitsForTheUser()
+        {
+            using (new TestSupport.FileRestorer(Path.Combine(OnlineServer.DataDir, "update.json")))
+            using (MainFormTests window = new MainFormTests())
+            using (System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                MainForm main = Script.Get<MainForm>(window, "main");
+                List<string> shown = new List<string>();
+                answer.Tick += (s, e) =>
+                {
+                    foreach (UpdateDialog dialog in Application.OpenForms.OfType<UpdateDialog>().Where(f => f.Visible).ToList())
+                    {
+                        shown.Add(Script.Get<Label>(dialog, "lbVersion").Text + (Script.Get<Button>(dialog, "btnNotUpdated").Visible ? "" : ", forced"));
+                        dialog.DialogResult = DialogResult.OK;
+                    }
+                };
+                answer.Start();
+                // As the timer that AutomaticDetection sets at start ticks.
+                Newest("V9.0.0", false);
+                Script.Click(main, "StartupUpdateTimer_Tick");
+                Assert.Empty(shown);
+                Newest("V9.0.0", true);
+                Script.Click(main, "StartupUpdateTimer_Tick");
+                Assert.Equal(new[] { "New version found: V9.0.0, forced" }, shown);
+            }
+        }
+
+        [Fact]
         public void AiRecognitionMakesALabelFromAPictureUntilTheUsesRunOut()
         {
             string userId = SignInTests.NewUser();
@@ -252,6 +280,69 @@ namespace NorviTra.Tests
                 Assert.Equal(DialogResult.Cancel, edit.ShowDialog());
             }
             Assert.Equal(2, shownAgain);
+        }
+
+        [Fact]
+        public void DocumentPrintingPrintsEachPageOfTheOpenedPdfOnTheDefaultPrinter()
+        {
+            // The default printer is CUPS's "PDF" (cups-pdf, set up by .ci/cups), which writes into ~/PDF.
+            string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+            string[] before = Directory.Exists(folder) ? Directory.GetFiles(folder) : new string[0];
+            string document = PublicToolTests.MakePdf(144, 144, 0, 0, 72, 72, 2);
+            using (var boxes = new DataSourceManagerTests.MessageBoxCatcher())
+            using (PDFEdit edit = new PDFEdit())
+            using (Script script = new Script())
+            {
+                // Nothing opened yet: nothing to print.
+                script.When<PDFEdit>(f => { Script.Click(f, "btnPrint_Click"); Script.Click(f, "btnOpen_Click"); });
+                TemplatesTests.PickFile(script, document);
+                script.When<PDFEdit>(f => { Script.Click(f, "btnPrint_Click"); f.Close(); }, f => Script.Get<ToolStripLabel>(f, "lbPage").Text == "1 / 2 Page");
+                edit.ShowDialog();
+                Assert.Equal(new[] { PublicLanguage._FileError }, boxes.Texts);
+            }
+            File.Delete(document);
+            string pdf = null;
+            for (int i = 0; i < 300 && pdf == null; i++)
+            {
+                Thread.Sleep(100);
+                pdf = Directory.Exists(folder) ? Directory.GetFiles(folder).Except(before).FirstOrDefault() : null;
+            }
+            Assert.NotNull(pdf);
+            Thread.Sleep(500);
+            Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(File.ReadAllText(pdf, System.Text.Encoding.GetEncoding("iso-8859-1")), @"/Type\s*/Page\b").Count);
+            File.Delete(pdf);
+        }
+
+        [Fact]
+        public void TitleBarButtonsMaximiseRestoreAndCloseAfterAskingToSave()
+        {
+            using (MainFormTests window = new MainFormTests())
+            {
+                MainForm main = Script.Get<MainForm>(window, "main");
+                Size size = main.Size;
+                Script.Click(main, "btnzoomin_Click");
+                Assert.Equal(SystemInformation.WorkingArea.Size, main.Size);
+                Script.Click(main, "btnzoomin_Click");
+                Assert.Equal(size, main.Size);
+                // Minimising (btnzoomout_Click) needs a window manager, which Xvfb alone lacks.
+
+                string label = ((Form)typeof(MainFormTests).GetMethod("NewLabel", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, new object[] { 40m, 30m, null })).Text;
+                foreach (string answer in new[] { "Cancel", "No" })
+                {
+                    string asked = null;
+                    using (Script script = new Script())
+                    {
+                        script.When<Form>(box =>
+                        {
+                            asked = Script.Get<string>(box, "msgbox_text");
+                            box.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == answer).PerformClick();
+                        }, f => f.GetType().Name == "MessageBoxForm");
+                        Script.Click(main, "btnclose_Click");
+                    }
+                    Assert.Equal(label + "\r\n" + PublicLanguage._IsSave, asked);
+                    Assert.Equal(answer == "No", main.IsDisposed);
+                }
+            }
         }
 
         [Fact]

@@ -70,29 +70,30 @@ namespace NorviTra.Tests
             }
         }
 
-        /// <summary>A one-page PDF, width × height points, with a black rectangle at (x, y, w, h).</summary>
-        private static string MakePdf(int width, int height, int x, int y, int w, int h)
+        /// <summary>A PDF of the pages given (one unless told), each width × height points with a black rectangle at (x, y, w, h).</summary>
+        internal static string MakePdf(int width, int height, int x, int y, int w, int h, int pages = 1)
         {
             string content = string.Format("0 0 0 rg {0} {1} {2} {3} re f", x, y, w, h);
-            string[] objects =
+            List<string> objects = new List<string>
             {
                 "<< /Type /Catalog /Pages 2 0 R >>",
-                "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
-                string.Format("<< /Type /Page /Parent 2 0 R /MediaBox [0 0 {0} {1}] /Contents 4 0 R >>", width, height),
+                "<< /Type /Pages /Kids [" + string.Join(" ", Enumerable.Range(4, pages).Select(i => i + " 0 R")) + "] /Count " + pages + " >>",
                 "<< /Length " + content.Length + " >>\nstream\n" + content + "\nendstream"
             };
+            for (int i = 0; i < pages; i++)
+                objects.Add(string.Format("<< /Type /Page /Parent 2 0 R /MediaBox [0 0 {0} {1}] /Contents 3 0 R >>", width, height));
             StringBuilder pdf = new StringBuilder("%PDF-1.4\n");
             List<int> offsets = new List<int>();
-            for (int i = 0; i < objects.Length; i++)
+            for (int i = 0; i < objects.Count; i++)
             {
                 offsets.Add(pdf.Length);
                 pdf.Append(i + 1).Append(" 0 obj\n").Append(objects[i]).Append("\nendobj\n");
             }
             int xref = pdf.Length;
-            pdf.Append("xref\n0 5\n0000000000 65535 f \n");
+            pdf.Append("xref\n0 ").Append(objects.Count + 1).Append("\n0000000000 65535 f \n");
             foreach (int offset in offsets)
                 pdf.Append(offset.ToString("D10")).Append(" 00000 n \n");
-            pdf.Append("trailer\n<< /Size 5 /Root 1 0 R >>\nstartxref\n").Append(xref).Append("\n%%EOF\n");
+            pdf.Append("trailer\n<< /Size ").Append(objects.Count + 1).Append(" /Root 1 0 R >>\nstartxref\n").Append(xref).Append("\n%%EOF\n");
             string path = Path.Combine(Path.GetTempPath(), "norvitra-" + Guid.NewGuid().ToString("N") + ".pdf");
             File.WriteAllText(path, pdf.ToString(), Encoding.ASCII);
             return path;
@@ -292,6 +293,31 @@ namespace NorviTra.Tests
             finally
             {
                 WebRequest.DefaultWebProxy = proxy;
+            }
+        }
+
+        [Fact]
+        public void DriverDownloadOffersAndInstallsTheDriverOfTheUsbPrinterWhenItOpens()
+        {
+            string server = OnlineServer.Url;
+            try
+            {
+                // A model that shares its catalogue entry (and package) with another.
+                Environment.SetEnvironmentVariable("NORVITRA_USB_PRINTERS", "TP806,USB001");
+                using (DriverDownload dialog = new DriverDownload())
+                {
+                    dialog.Show();
+                    CustomControls.PrinterManagement_Download row = Get<FlowLayoutPanel>(dialog, "FlpNotInstalled").Controls.OfType<CustomControls.PrinterManagement_Download>().Single();
+                    Assert.Equal("TP806", row.Model);
+                    Assert.Equal(server + "/files/drivers/tp805-driver.zip", row.Url);
+                    // The install starts by itself; the package holds no installer that runs here.
+                    WaitFor(() => row.State != PublicLanguage._Installing);
+                    Assert.Equal(PublicLanguage._InstallationFailed, row.State);
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("NORVITRA_USB_PRINTERS", null);
             }
         }
 

@@ -91,11 +91,16 @@ namespace CustomControls
                 .ContinueWith(task =>
                 {
                     bool installed = !task.IsFaulted && task.Result;
-                    State = installed ? PublicLanguage._InstallationSuccessful : PublicLanguage._InstallationFailed;
-                    BtnInstall.Enabled = true;
-                    if (installed)
-                        EventHandler?.Invoke();
-                }, TaskScheduler.FromCurrentSynchronizationContext());
+                    // Through the row itself: Mono's synchronization context posts to the thread
+                    // that first made one, the splash screen's in the main program.
+                    BeginInvoke(new Action(() =>
+                    {
+                        State = installed ? PublicLanguage._InstallationSuccessful : PublicLanguage._InstallationFailed;
+                        BtnInstall.Enabled = true;
+                        if (installed)
+                            EventHandler?.Invoke();
+                    }));
+                });
         }
     }
 }

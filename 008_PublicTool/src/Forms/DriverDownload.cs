@@ -98,7 +98,7 @@ namespace PublicTool.Forms
 
                 if (value == null)
                 {
-                    value = GetData();
+                    value = GetData(CmbModelList.Text);
                 }
 
                 if (value != null)
@@ -135,7 +135,7 @@ namespace PublicTool.Forms
             this.DriverInstallationInit();
         }
 
-        private Data GetData()
+        private Data GetData(string model)
         {
             foreach (var item in DicModelInfo)
             {
@@ -144,7 +144,7 @@ namespace PublicTool.Forms
                     var aa = item.Key.Split('、').ToArray();
                     for (int i = 0; i < aa.Length; i++)
                     {
-                        if (aa[i] == CmbModelList.Text)
+                        if (aa[i] == model)
                         {
                             return item.Value;
                         }
@@ -397,7 +397,7 @@ namespace PublicTool.Forms
                 DicModelInfo.TryGetValue(modelName, out Data value);
                 if (value == null)
                 {
-                    value = GetData();
+                    value = GetData(modelName);
                 }
 
                 if (value != null)

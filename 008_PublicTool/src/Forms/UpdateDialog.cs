@@ -37,6 +37,7 @@ namespace PublicTool.Forms
             {
                 lbVersion.Text = PublicLanguage._NetError;
                 btnUpdateNow.Visible = false;
+                btnNotUpdated.Text = PublicLanguage._Knows;
                 return;
             }
             bool.TryParse(updateInfo.data.is_force, out isForce);
