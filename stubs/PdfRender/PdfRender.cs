@@ -15,12 +15,16 @@ namespace PdfRender
     /// <summary>Renders pages of one PDF file through Docnet.Core.</summary>
     internal sealed class DocnetFile
     {
-        private readonly string path;
+        private readonly byte[] file;
 
+        /// <summary>
+        /// The file is read through the managed file API, which takes a path written with '\'
+        /// under Mono (MONO_IOMAP); PDFium's own file access would not.
+        /// </summary>
         public DocnetFile(string path)
         {
-            this.path = path;
-            using (IDocReader reader = DocLib.Instance.GetDocReader(path, new PageDimensions(1.0)))
+            file = System.IO.File.ReadAllBytes(path);
+            using (IDocReader reader = DocLib.Instance.GetDocReader(file, new PageDimensions(1.0)))
             {
                 for (int i = 0; i < reader.GetPageCount(); i++)
                 {
@@ -36,7 +40,7 @@ namespace PdfRender
         /// <summary>The page on white, scale times its size in points.</summary>
         public Bitmap Render(int pageIndex, double scale)
         {
-            using (IDocReader reader = DocLib.Instance.GetDocReader(path, new PageDimensions(scale)))
+            using (IDocReader reader = DocLib.Instance.GetDocReader(file, new PageDimensions(scale)))
             using (IPageReader page = reader.GetPageReader(pageIndex))
             {
                 int width = page.GetPageWidth();

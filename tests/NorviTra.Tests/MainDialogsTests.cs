@@ -283,18 +283,22 @@ namespace NorviTra.Tests
         }
 
         [Fact]
-        public void DocumentPrintingPrintsEachPageOfTheOpenedPdfOnTheDefaultPrinter()
+        public void DocumentPrintingShowsAConvertedTextAndPrintsEachPageOfAPdfOnTheDefaultPrinter()
         {
             // The default printer is CUPS's "PDF" (cups-pdf, set up by .ci/cups), which writes into ~/PDF.
             string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
             string[] before = Directory.Exists(folder) ? Directory.GetFiles(folder) : new string[0];
-            string document = PublicToolTests.MakePdf(144, 144, 0, 0, 72, 72, 2);
+            string document = PublicToolTests.MakePdf(144, 144, 0, 0, 72, 72, 2), text = Path.Combine(TestSupport.BaseDir, "document.txt");
+            File.WriteAllText(text, "Shipping list");
             using (var boxes = new DataSourceManagerTests.MessageBoxCatcher())
             using (PDFEdit edit = new PDFEdit())
             using (Script script = new Script())
             {
                 // Nothing opened yet: nothing to print.
                 script.When<PDFEdit>(f => { Script.Click(f, "btnPrint_Click"); Script.Click(f, "btnOpen_Click"); });
+                // A text file is shown as the PDF that the conversion service makes of it.
+                TemplatesTests.PickFile(script, text);
+                script.When<PDFEdit>(f => Script.Click(f, "btnOpen_Click"), f => Script.Get<ToolStripLabel>(f, "lbPage").Text == "1 / 1 Page");
                 TemplatesTests.PickFile(script, document);
                 script.When<PDFEdit>(f => { Script.Click(f, "btnPrint_Click"); f.Close(); }, f => Script.Get<ToolStripLabel>(f, "lbPage").Text == "1 / 2 Page");
                 edit.ShowDialog();
