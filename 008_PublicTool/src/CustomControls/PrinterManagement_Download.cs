@@ -91,16 +91,11 @@ namespace CustomControls
                 .ContinueWith(task =>
                 {
                     bool installed = !task.IsFaulted && task.Result;
-                    // Through the row itself: Mono's synchronization context posts to the thread
-                    // that first made one, the splash screen's in the main program.
-                    BeginInvoke(new Action(() =>
-                    {
-                        State = installed ? PublicLanguage._InstallationSuccessful : PublicLanguage._InstallationFailed;
-                        BtnInstall.Enabled = true;
-                        if (installed)
-                            EventHandler?.Invoke();
-                    }));
-                });
+                    State = installed ? PublicLanguage._InstallationSuccessful : PublicLanguage._InstallationFailed;
+                    BtnInstall.Enabled = true;
+                    if (installed)
+                        EventHandler?.Invoke();
+                }, TaskScheduler.FromCurrentSynchronizationContext());
         }
     }
 }

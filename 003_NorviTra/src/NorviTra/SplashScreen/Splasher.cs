@@ -1,5 +1,4 @@
 using System;
-using System.Threading;
 using System.Windows.Forms;
 
 namespace NorviTra.SplashScreen
@@ -11,41 +10,34 @@ namespace NorviTra.SplashScreen
     }
 
     /// <summary>
-    /// Shows a splash form on a thread of its own while the main window is built, shows the
-    /// start-up status on it, and closes it once the main window is up.
+    /// Shows a splash form while the main window is built, shows the start-up status on it, and
+    /// closes it once the main window is up. The form lives on the thread that shows it (the
+    /// program's UI thread): Mono's Windows Forms runs every window over one X connection and
+    /// crashed now and then with a second thread running its own message loop.
     /// </summary>
     public static class Splasher
     {
         private static Form splashForm;
-        private static Thread splashThread;
-        private static readonly ManualResetEvent ready = new ManualResetEvent(false);
         private static string status = "";
 
         /// <summary>Shows a new form of the given type (a Form with a parameterless constructor).</summary>
         public static void Show(Type splashFormType)
         {
-            if (splashThread != null)
+            if (splashForm != null)
             {
                 return;
             }
-            ready.Reset();
-            splashThread = new Thread(delegate ()
-            {
-                splashForm = (Form)Activator.CreateInstance(splashFormType);
-                splashForm.Shown += delegate { ready.Set(); };
-                ShowStatus();
-                Application.Run(splashForm);
-                ready.Set();
-            });
-            splashThread.IsBackground = true;
-            splashThread.SetApartmentState(ApartmentState.STA);
-            splashThread.Start();
+            splashForm = (Form)Activator.CreateInstance(splashFormType);
+            ShowStatus();
+            splashForm.Show();
+            Application.DoEvents();
         }
 
-        /// <summary>Waits at most timeout milliseconds for the splash form to be on screen.</summary>
+        /// <summary>Whether the splash form is on screen (it is once Show returns).</summary>
         public static bool WaitUntilReady(int timeout)
         {
-            return ready.WaitOne(timeout);
+            Form form = splashForm;
+            return form != null && form.Visible;
         }
 
         /// <summary>The status line of the splash form.</summary>
@@ -64,10 +56,17 @@ namespace NorviTra.SplashScreen
         {
             Form form = splashForm;
             splashForm = null;
-            splashThread = null;
-            if (form != null && form.IsHandleCreated && !form.IsDisposed)
+            if (form == null || form.IsDisposed)
+            {
+                return;
+            }
+            if (form.InvokeRequired)
             {
                 form.BeginInvoke(new MethodInvoker(form.Close));
+            }
+            else
+            {
+                form.Close();
             }
         }
 
@@ -80,13 +79,14 @@ namespace NorviTra.SplashScreen
                 return;
             }
             string text = status;
-            if (form.IsHandleCreated)
+            if (form.InvokeRequired)
             {
                 form.BeginInvoke(new MethodInvoker(delegate { splash.SetStatusInfo(text); }));
             }
             else
             {
                 splash.SetStatusInfo(text);
+                form.Update();
             }
         }
     }
