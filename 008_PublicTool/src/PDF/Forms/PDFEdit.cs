@@ -111,7 +111,8 @@ namespace PublicTool.PDF.Forms
 
         private void printDocument_PrintPage(object sender, PrintPageEventArgs e)
         {
-            using (Bitmap page = PDFHepler.GetPrintImage(path, printIndex, 0, 0))
+            // Black and white by threshold (processType 3 of Image_dll), white margins cut off.
+            using (Bitmap page = PDFHepler.GetPrintImage(path, printIndex, 0, 3))
             {
                 if (page != null)
                 {
