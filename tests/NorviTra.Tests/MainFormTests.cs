@@ -266,6 +266,15 @@ namespace NorviTra.Tests
             Assert.Equal(4 - selected, area.GraphicsList.Count);
             key(Keys.Control | Keys.Z);
             Assert.Equal(4, area.GraphicsList.Count);
+
+            // Delete typed in a text box is the text's: the selection stays.
+            TextBox box = new TextBox();
+            main.Controls.Add(box);
+            box.Focus();
+            Application.DoEvents();
+            key(Keys.Delete);
+            main.Controls.Remove(box);
+            Assert.Equal(4, area.GraphicsList.Count);
         }
 
         [Fact]
