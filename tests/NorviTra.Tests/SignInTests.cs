@@ -257,6 +257,7 @@ namespace NorviTra.Tests
                     Script.Type(f, "tbxPhoneNumber", email);
                     Script.Type(f, "tbxPassword", "secret1");
                     Script.Get<CheckBox>(f, "cbxRememberPassword").Checked = true;
+                    Script.Get<CheckBox>(f, "cbxAutomaticLogon").Checked = true;
                     Script.Click(f, "btnSignIn_Click");
                 });
                 Assert.True(Signin(script, out userId, out userName));
@@ -266,6 +267,15 @@ namespace NorviTra.Tests
                     Assert.True(Script.Get<CheckBox>(next, "cbxRememberPassword").Checked);
                     Assert.Equal(email, Script.Get<TextBox>(next, "tbxPhoneNumber").Text);
                     Assert.Equal("secret1", Script.Get<TextBox>(next, "tbxPassword").Text);
+                }
+
+                // Automatic logon: the next start signs the remembered account in by itself.
+                Public.userId = Post.CloudUserid = "";
+                using (MainForm main = new MainForm(""))
+                {
+                    main.GetType().GetMethod("TryAutoSignInAfterMusic", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, null);
+                    Assert.Equal(userId, Post.CloudUserid);
+                    Post.CloudUserid = string.Empty;
                 }
             }
         }

@@ -78,9 +78,9 @@ namespace NorviTra
 			{
 				this.LogStartupStage("AutoSignIn attempt: after music");
 				bool flag = false;
-				// A missing or unparsable AutoSignIn value leaves flag false, so sign-in is
-				// skipped.
-				bool.TryParse(LanguageAdmin.Read(AppDomain.CurrentDomain.BaseDirectory + "\\Language.ini", "AutoSignIn", ""), out flag);
+				// The sign-in window's "automatic logon" (Logon in Main\AccountPassword.ini); a
+				// missing or unparsable value leaves flag false, so sign-in is skipped.
+				bool.TryParse(LanguageAdmin.Read(AppDomain.CurrentDomain.BaseDirectory + @"Main\AccountPassword.ini", "Logon", ""), out flag);
 				if (flag)
 				{
 					this.AutomaticLogon();

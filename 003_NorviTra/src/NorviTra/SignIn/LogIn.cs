@@ -89,8 +89,8 @@ namespace NorviTra.SignIn
 		{
 			try
 			{
-				string xle = LanguageAdmin.Read(AppDomain.CurrentDomain.BaseDirectory + "Login_information.ini", "Account", "");
-				string password = LanguageAdmin.Read(AppDomain.CurrentDomain.BaseDirectory + "Login_information.ini", "Password", "");
+				string xle = LanguageAdmin.Read(AppDomain.CurrentDomain.BaseDirectory + @"Main\AccountPassword.ini", "ActiveNumber", "");
+				string password = LanguageAdmin.Read(AppDomain.CurrentDomain.BaseDirectory + @"Main\AccountPassword.ini", "ActivePassword", "");
 				if (xle == "" || password == "")
 				{
 					return false;
