@@ -8,16 +8,7 @@
 #include <png.h>
 #include <stdlib.h>
 #include <string.h>
-
-/* The path with '/' for each '\\' (to be freed). */
-static char *unix_path(const char *path)
-{
-    char *copy = strdup(path);
-    for (char *c = copy; c != NULL && *c; c++)
-        if (*c == '\\')
-            *c = '/';
-    return copy;
-}
+#include "unix_path.h"
 
 static unsigned char *read_gray(const char *path, int *width, int *height)
 {

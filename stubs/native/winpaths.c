@@ -10,18 +10,16 @@
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include "unix_path.h"
 
 static FILE *open_mapped(const char *name, const char *path, const char *mode)
 {
     FILE *(*real)(const char *, const char *) = (FILE *(*)(const char *, const char *))dlsym(RTLD_NEXT, name);
     if (path == NULL || strchr(path, '\\') == NULL)
         return real(path, mode);
-    char *copy = strdup(path);
+    char *copy = unix_path(path);
     if (copy == NULL)
         return NULL;
-    for (char *c = copy; *c; c++)
-        if (*c == '\\')
-            *c = '/';
     FILE *file = real(copy, mode);
     free(copy);
     return file;
