@@ -787,7 +787,7 @@ namespace DrawToolLib
                     newPoint.Add(new Point(0, 0));
                     TableInfo newTableInfo = dicTabInfo.ContainsKey(newPoint) ? dicTabInfo[newPoint] : new TableInfo();
 					
-                    newTableInfo.Rec = new RectangleF(0, 0, 300, 300);
+                    newTableInfo.Rec = new RectangleF(0, 0, rectangle.Width, rectangle.Height);
 					if (!dicLittleTab.ContainsKey(newPoint))
 					       dicLittleTab.Add(newPoint, newTableInfo);
 					else
@@ -802,7 +802,7 @@ namespace DrawToolLib
                         List<Point> newPoint = new List<Point>();
                         newPoint.Add(new Point(i, 0));
                         TableInfo newTableInfo = dicTabInfo.ContainsKey(newPoint) ? dicTabInfo[newPoint] : new TableInfo();
-                        newTableInfo.Rec = new RectangleF(0, i == 0 ? 0 : Convert.ToInt32(dicLineLocH.ElementAt(i - 1).Key), 300, height);
+                        newTableInfo.Rec = new RectangleF(0, i == 0 ? 0 : Convert.ToInt32(dicLineLocH.ElementAt(i - 1).Key), rectangle.Width, height);
 						if (!dicLittleTab.ContainsKey(newPoint))
 						     dicLittleTab.Add(newPoint, newTableInfo);
 						else
@@ -820,7 +820,7 @@ namespace DrawToolLib
                         List<Point> newPoint = new List<Point>();
                         newPoint.Add(new Point(0, j));
                         TableInfo newTableInfo = dicTabInfo.ContainsKey(newPoint) ? dicTabInfo[newPoint] : new TableInfo();
-                        newTableInfo.Rec = new RectangleF(j == 0 ? 0 : Convert.ToInt32(dicLineLocW.ElementAt(j - 1).Key), 0, width, 300);
+                        newTableInfo.Rec = new RectangleF(j == 0 ? 0 : Convert.ToInt32(dicLineLocW.ElementAt(j - 1).Key), 0, width, rectangle.Height);
                         if (!dicLittleTab.ContainsKey(newPoint))
                             dicLittleTab.Add(newPoint, newTableInfo);
                         else

@@ -314,7 +314,7 @@ namespace DrawToolLib
 
         /// <summary>
         /// Sets the property named key on every selected object that has it, then lets each
-        /// changed object re-create its picture. True when something changed.
+        /// changed object re-create its picture. True when a value really changed.
         /// </summary>
         public bool ApplyProperties(string key, object value)
         {
@@ -331,9 +331,14 @@ namespace DrawToolLib
                 object converted = value;
                 if (value != null && !type.IsInstanceOfType(value))
                     converted = type.IsEnum ? Enum.Parse(type, value.ToString()) : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+                object current = property.CanRead ? property.GetValue(o, null) : null;
+                if (Equals(current, converted) && !(converted is System.Collections.ICollection))
+                    continue;
                 property.SetValue(o, converted, null);
                 o.ApplyProperties();
-                changed = true;
+                // The object's own list, edited in place by a page, is redrawn; it holds no earlier
+                // state to go back to.
+                changed |= !ReferenceEquals(current, converted);
             }
             if (changed)
                 Dirty = true;

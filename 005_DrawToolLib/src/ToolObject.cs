@@ -6,7 +6,7 @@ namespace DrawToolLib
 {
     /// <summary>
     /// A tool that creates an object: the press adds it on top as the only selection, the release
-    /// records it for undo and goes back to the pointer.
+    /// records it for undo, goes back to the pointer and shows the finished object's page.
     /// </summary>
     public abstract class ToolObject : ToolBase
     {
@@ -25,7 +25,6 @@ namespace DrawToolLib
             drawArea.GraphicsList.Add(o);
             drawArea.Capture = true;
             drawArea.Refresh();
-            drawArea.SetDirty();
         }
 
         /// <summary>While the left button is held, drags the given handle of the object just added.</summary>
@@ -49,6 +48,7 @@ namespace DrawToolLib
             drawArea.Capture = false;
             drawArea.ReleaseTool();
             drawArea.Refresh();
+            drawArea.SetDirty();
         }
     }
 }

@@ -50,6 +50,7 @@ namespace NorviTra.Tests
             explorer.TreeNodeClickEvent += (s, e) => area.ChangeSelection(int.Parse(((Control)s).Tag.ToString()));
             explorer.TreeNodeMoveEvent += (s, e) => area.ZmoveObject(e.SourceIndex, e.DestIndex);
             eventManager.SetPropertyEvent += (s, e) => properties.SetPropertyGrid(e.DrawArea);
+            eventManager.DocDirtyEvent += (s, e) => properties.SetProperty(area);
 
             explorer.Show(dockPanel, DockState.DockRight);
             properties.Show(explorer.Pane, explorer);
@@ -68,13 +69,32 @@ namespace NorviTra.Tests
         private DrawObject Draw(string tag, int x1, int y1, int x2, int y2)
         {
             doc.SetActiveTool(tag, "");
+            Drag(x1, y1, x2, y2);
+            return area.GraphicsList[0];
+        }
+
+        private void Drag(int x1, int y1, int x2, int y2)
+        {
             foreach (var step in new[] { ("Down", x1, y1), ("Move", x2, y2), ("Up", x2, y2) })
             {
                 Point p = area.TrackMouse(new Point(step.Item2, step.Item3));
                 typeof(Control).GetMethod("OnMouse" + step.Item1, BindingFlags.NonPublic | BindingFlags.Instance)
                     .Invoke(area, new object[] { new MouseEventArgs(MouseButtons.Left, step.Item1 == "Move" ? 0 : 1, p.X, p.Y, 0) });
             }
-            return area.GraphicsList[0];
+        }
+
+        /// <summary>Places a 30 x 20 picture with a click of the picture tool.</summary>
+        private DrawImage PlacePicture(string name, int x, int y)
+        {
+            string picture = Path.Combine(Path.GetTempPath(), name);
+            using (Bitmap b = new Bitmap(30, 20))
+                b.Save(picture);
+            doc.SetActiveTool(picture);
+            Point p = area.TrackMouse(new Point(x, y));
+            foreach (string what in new[] { "Down", "Up" })
+                typeof(Control).GetMethod("OnMouse" + what, BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(area, new object[] { new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0) });
+            return (DrawImage)area.GraphicsList[0];
         }
 
         private Form Page()
@@ -195,18 +215,62 @@ namespace NorviTra.Tests
             Assert.Null(area.pictureArea.PageSetting.CanvasImage);
         }
 
+        /// <summary>A pick from a drop-down list raises SelectedIndexChanged (Mono raises no TextChanged then).</summary>
+        private static void Pick(Form page, string combo, string item)
+        {
+            ComboBox box = Field<ComboBox>(page, combo);
+            box.SelectedIndex = box.Items.IndexOf(item);
+        }
+
+        [Fact]
+        public void APickFromAPagesDropDownListReachesTheObject()
+        {
+            DrawLibrary barcode = (DrawLibrary)Draw("GeneralBarCode", 5, 5, 100, 50);
+            Pick(Page(), "cmbBarcodeType", "EAN13");
+            Pick(Page(), "cmbDataLocation", "Hidden");
+            Pick(Page(), "cmbRotationAngle", "90");
+            Assert.Equal(BarcodeLib.TYPE.EAN13, barcode.Type);
+            Assert.False(barcode.Chkgenerate);
+            Assert.Equal(90, ((DrawRectangle)barcode).AngleRound);
+
+            DrawWinText text = (DrawWinText)Draw("WinText", 5, 100, 60, 130);
+            Field<CheckBox>(Page(), "cheAutoFontSize").Checked = false;
+            Pick(Page(), "cmbTextPosition", "Right");
+            Pick(Page(), "cmbRotationAngle", "270");
+            Assert.Equal(2, text.TextAlign);
+            Assert.Equal(270, text.AngleRound);
+
+            DrawImage image = PlacePicture("dockforms-rotate.png", 200, 100);
+            Pick(Page(), "cmbRotationAngle", "180");
+            Assert.Equal(180, image.AngleRound);
+        }
+
+        [Fact]
+        public void APageReloadedAfterAnUndoAddsNoStepSoRedoStaysOpen()
+        {
+            Point start = Draw("WinText", 5, 5, 60, 30).GetBoundingBox().Location;
+            Drag(10, 10, 30, 40);
+            area.Undo();
+            Assert.Equal(start, area.GraphicsList[0].GetBoundingBox().Location);
+            Assert.True(area.CanRedo);
+            area.Redo();
+            Assert.Equal(new Point(start.X + 20, start.Y + 30), area.GraphicsList[0].GetBoundingBox().Location);
+        }
+
+        [Fact]
+        public void ANewTextsPageShowsTheTextAsTheToolFinishedIt()
+        {
+            DrawWinText text = (DrawWinText)Draw("WinText", 5, 5, 60, 30);
+            Form page = Page();
+            Assert.Equal("Label Designer", Field<TextBox>(page, "txtText").Text);
+            Assert.Equal(200, Field<NumericUpDown>(page, "updnAutoWrap").Value);
+            Assert.Same(text.DataSourceList, page.GetType().GetField("DataSourceList", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(page));
+        }
+
         [Fact]
         public void TheImagePageSwitchesTheImageToBlackAndWhite()
         {
-            string picture = Path.Combine(Path.GetTempPath(), "dockforms-image.png");
-            using (Bitmap b = new Bitmap(30, 20))
-                b.Save(picture);
-            doc.SetActiveTool(picture);
-            Point p = area.TrackMouse(new Point(20, 20));
-            foreach (string what in new[] { "Down", "Up" })
-                typeof(Control).GetMethod("OnMouse" + what, BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(area, new object[] { new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0) });
-            DrawImage image = (DrawImage)area.GraphicsList[0];
+            DrawImage image = PlacePicture("dockforms-image.png", 20, 20);
             Select(image);
             Field<Button>(Page(), "BtnBlackAndWhite").PerformClick();
             Assert.Equal(1, image.ImageDisplayMode);

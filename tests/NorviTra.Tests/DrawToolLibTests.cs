@@ -79,14 +79,17 @@ namespace NorviTra.Tests
             keys[0x11] = (byte)(down ? 0x80 : 0);
         }
 
-        /// <summary>Answers the dialog of type T that the code opens modally with OK.</summary>
-        private static Timer AnswerOK<T>() where T : Form
+        /// <summary>Answers the dialog of type T that the code opens modally with OK, after fill.</summary>
+        private static Timer AnswerOK<T>(Action<T> fill = null) where T : Form
         {
             Timer timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
                 foreach (T dialog in Application.OpenForms.OfType<T>().ToList())
+                {
+                    fill?.Invoke(dialog);
                     dialog.DialogResult = DialogResult.OK;
+                }
             };
             timer.Start();
             return timer;
@@ -254,6 +257,28 @@ namespace NorviTra.Tests
             Assert.Equal(width, area.GraphicsList[0].GetBoundingBox().Width);
             area.Redo();
             Assert.Equal("A much longer line of text", DrawToolLib.Hepler.UtilsHelper.GetFirstValue(area.GraphicsList[0].DataSourceList));
+        }
+
+        [Fact]
+        public void ATableOfOneRowOrOneColumnKeepsItsCellsInsideItsRectangle()
+        {
+            foreach (var shape in new[] { (rows: 1, columns: 3), (rows: 3, columns: 1), (rows: 1, columns: 1) })
+            {
+                DrawTable table;
+                using (AnswerOK<FrmDrawTable>(dialog =>
+                {
+                    foreach (var count in new[] { ("nudRows", shape.rows), ("nudColumns", shape.columns) })
+                        ((NumericUpDown)typeof(FrmDrawTable).GetField(count.Item1, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).Value = count.Item2;
+                }))
+                    table = (DrawTable)Draw("Table", 10, 10, 130, 50);
+                Assert.Equal(shape.rows * shape.columns, table.dicTabInfo.Count);
+                foreach (DrawToolLib.Hepler.TableInfo cell in table.dicTabInfo.Values)
+                {
+                    Assert.True(cell.Rec.Right <= table.Rectangle.Width && cell.Rec.Bottom <= table.Rectangle.Height, cell.Rec.ToString());
+                    if (shape.rows == 1) Assert.Equal(table.Rectangle.Height, cell.Rec.Height);
+                    if (shape.columns == 1) Assert.Equal(table.Rectangle.Width, cell.Rec.Width);
+                }
+            }
         }
 
         [Fact]

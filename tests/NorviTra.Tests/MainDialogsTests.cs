@@ -283,6 +283,39 @@ namespace NorviTra.Tests
         }
 
         [Fact]
+        public void DocumentPrintingPrintsAPicturesDarkPartsBlackAndItsLightPartsWhite()
+        {
+            string picture = Path.Combine(TestSupport.BaseDir, "colour.png");
+            using (Bitmap bitmap = new Bitmap(200, 100))
+            {
+                using (Graphics g = Graphics.FromImage(bitmap))
+                {
+                    g.Clear(Color.Yellow);
+                    g.FillRectangle(Brushes.DarkBlue, 0, 0, 40, 100);
+                    g.FillRectangle(Brushes.DarkBlue, 160, 0, 40, 100);
+                }
+                bitmap.Save(picture, ImageFormat.Png);
+            }
+            using (Bitmap paper = new Bitmap(400, 200))
+            using (PDFEdit edit = new PDFEdit())
+            using (Script script = new Script())
+            {
+                script.When<PDFEdit>(f => Script.Click(f, "btnOpen_Click"));
+                TemplatesTests.PickFile(script, picture);
+                script.When<PDFEdit>(f => f.Close(), f => Script.Get<PictureBox>(f, "picPage").Image != null);
+                edit.ShowDialog();
+                // The page as the print document hands it to the printer.
+                using (Graphics g = Graphics.FromImage(paper))
+                {
+                    var print = new System.Drawing.Printing.PrintPageEventArgs(g, new Rectangle(0, 0, 400, 200), new Rectangle(0, 0, 400, 200), new System.Drawing.Printing.PageSettings());
+                    typeof(PDFEdit).GetMethod("printDocument_PrintPage", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(edit, new object[] { null, print });
+                }
+                Assert.Equal(Color.Black.ToArgb(), paper.GetPixel(20, 100).ToArgb());
+                Assert.Equal(Color.White.ToArgb(), paper.GetPixel(200, 100).ToArgb());
+            }
+        }
+
+        [Fact]
         public void DocumentPrintingShowsAConvertedTextAndPrintsEachPageOfAPdfOnTheDefaultPrinter()
         {
             // The default printer is CUPS's "PDF" (cups-pdf, set up by .ci/cups), which writes into ~/PDF.

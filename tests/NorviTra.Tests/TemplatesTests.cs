@@ -77,7 +77,16 @@ namespace NorviTra.Tests
                 walk = c => { foreach (Control child in c.Controls) { all.Add(child); walk(child); } };
                 walk(dialog);
                 all.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
-                all.OfType<Button>().First(b => b.Text.Replace("&", "") == button).PerformClick();
+                // Mono's dialog makes the folder's picture thumbnails on a thread that holds a lock
+                // while it calls this thread; closing then waits for that lock. Holding it first
+                // (and letting the calls in meanwhile) lets the dialog close.
+                Control view = all.First(c => c.GetType().Name == "MWFFileView");
+                object creator = view.GetType().GetField("thumbCreator", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+                object thumbnails = creator?.GetType().GetField("lockobject", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(creator) ?? new object();
+                while (!System.Threading.Monitor.TryEnter(thumbnails, 20))
+                    Application.DoEvents();
+                try { all.OfType<Button>().First(b => b.Text.Replace("&", "") == button).PerformClick(); }
+                finally { System.Threading.Monitor.Exit(thumbnails); }
             }, f => f.GetType().Name == "DialogForm");
         }
 

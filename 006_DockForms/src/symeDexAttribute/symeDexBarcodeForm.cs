@@ -188,7 +188,7 @@ namespace DockForms.symeDexAttribute
             txtY.KeyPress += NorviTraProperty.OnlyNumbers_KeyPress;
             txtX.KeyPress += NorviTraProperty.OnlyNumbers_KeyPress;
 
-            cmbBarcodeType.TextChanged += BarcodeFont_TextChanged;
+            cmbBarcodeType.SelectedIndexChanged += BarcodeFont_TextChanged;
             // The scroll maxima are only accepted while AutoScroll is off. Turning it off, zeroing
             // both maxima and turning it on again resets the ranges before auto scrolling
             // recomputes them.
@@ -1464,7 +1464,7 @@ namespace DockForms.symeDexAttribute
             resources.GetString("cmbRotationAngle.Items3")});
             this.cmbRotationAngle.Name = "cmbRotationAngle";
             this.cmbRotationAngle.Tag = "AngleRound";
-            this.cmbRotationAngle.TextChanged += new System.EventHandler(this.BarcodeFont_TextChanged);
+            this.cmbRotationAngle.SelectedIndexChanged += new System.EventHandler(this.BarcodeFont_TextChanged);
             // 
             // txtRotationAngle
             // 
@@ -1513,7 +1513,7 @@ namespace DockForms.symeDexAttribute
             resources.GetString("cmbDataLocation.Items1")});
             this.cmbDataLocation.Name = "cmbDataLocation";
             this.cmbDataLocation.Tag = "Chkgenerate";
-            this.cmbDataLocation.TextChanged += new System.EventHandler(this.BarcodeFont_TextChanged);
+            this.cmbDataLocation.SelectedIndexChanged += new System.EventHandler(this.BarcodeFont_TextChanged);
             this.cmbDataLocation.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.Control_KeyPress);
             // 
             // txtDataLocation

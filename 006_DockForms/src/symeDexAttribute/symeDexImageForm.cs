@@ -542,7 +542,7 @@ namespace DockForms.symeDexAttribute
             resources.GetString("cmbRotationAngle.Items3")});
             this.cmbRotationAngle.Name = "cmbRotationAngle";
             this.cmbRotationAngle.Tag = "AngleRound";
-            this.cmbRotationAngle.TextChanged += new EventHandler(this.cmbRotationAngle_TextChanged);
+            this.cmbRotationAngle.SelectedIndexChanged += new EventHandler(this.cmbRotationAngle_TextChanged);
             // 
             // txtRotationAngle
             // 

@@ -336,7 +336,7 @@ namespace DockForms.symeDexAttribute
             resources.GetString("cmbTextPosition.Items3")});
             this.cmbTextPosition.Name = "cmbTextPosition";
             this.cmbTextPosition.Tag = "TextAlign";
-            this.cmbTextPosition.TextChanged += new System.EventHandler(this.cmbTextPosition_TextChanged);
+            this.cmbTextPosition.SelectedIndexChanged += new System.EventHandler(this.cmbTextPosition_TextChanged);
             // 
             // btnAntiBlack
             // 
@@ -472,7 +472,7 @@ namespace DockForms.symeDexAttribute
             resources.GetString("cmbRotationAngle.Items3")});
             this.cmbRotationAngle.Name = "cmbRotationAngle";
             this.cmbRotationAngle.Tag = "AngleRound";
-            this.cmbRotationAngle.TextChanged += new System.EventHandler(this.RotationAngle_TextChanged);
+            this.cmbRotationAngle.SelectedIndexChanged += new System.EventHandler(this.RotationAngle_TextChanged);
             // 
             // txtRotationAngle
             // 

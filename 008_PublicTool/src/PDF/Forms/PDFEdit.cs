@@ -111,8 +111,8 @@ namespace PublicTool.PDF.Forms
 
         private void printDocument_PrintPage(object sender, PrintPageEventArgs e)
         {
-            // Black and white by threshold (processType 3 of Image_dll), white margins cut off.
-            using (Bitmap page = PDFHepler.GetPrintImage(path, printIndex, 0, 3))
+            // Black and white by threshold (processType 3 of Image_dll) at mid grey, white margins cut off.
+            using (Bitmap page = PDFHepler.GetPrintImage(path, printIndex, 0, 3, 128))
             {
                 if (page != null)
                 {
