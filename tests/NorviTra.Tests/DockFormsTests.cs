@@ -127,9 +127,6 @@ namespace NorviTra.Tests
         [Fact]
         public void EachToolbarTagDrawsItsKindOfObjectAndSelectingItShowsItsPage()
         {
-            string picture = Path.Combine(Path.GetTempPath(), "dockforms-test.png");
-            using (Bitmap b = new Bitmap(30, 20))
-                b.Save(picture);
             var cases = new (string tag, string keyName, string page)[]
             {
                 ("WinText", "WinText", "symeDexWindowsFont"), ("Text", "WinText", "symeDexWindowsFont"),
@@ -149,12 +146,7 @@ namespace NorviTra.Tests
                 Assert.Equal(c.page, Page().GetType().Name);
             }
 
-            doc.SetActiveTool(picture);
-            Point p = area.TrackMouse(new Point(200, 5));
-            foreach (string what in new[] { "Down", "Up" })
-                typeof(Control).GetMethod("OnMouse" + what, BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(area, new object[] { new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0) });
-            Select(area.GraphicsList[0]);
+            Select(PlacePicture("dockforms-test.png", 200, 5));
             Assert.Equal("symeDexImageForm", Page().GetType().Name);
 
             area.GraphicsList.UnselectAll();

@@ -338,14 +338,7 @@ namespace NorviTra.Tests
                 Assert.Equal(new[] { PublicLanguage._FileError }, boxes.Texts);
             }
             File.Delete(document);
-            string pdf = null;
-            for (int i = 0; i < 300 && pdf == null; i++)
-            {
-                Thread.Sleep(100);
-                pdf = Directory.Exists(folder) ? Directory.GetFiles(folder).Except(before).FirstOrDefault() : null;
-            }
-            Assert.NotNull(pdf);
-            Thread.Sleep(500);
+            string pdf = PrintTests.PrintedPdf(folder, before);
             Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(File.ReadAllText(pdf, System.Text.Encoding.GetEncoding("iso-8859-1")), @"/Type\s*/Page\b").Count);
             File.Delete(pdf);
         }

@@ -125,6 +125,20 @@ namespace NorviTra.Tests
             typeof(PrintPreview).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(preview, new object[] { null, EventArgs.Empty });
         }
 
+        /// <summary>The PDF that CUPS's PDF printer has written into folder since before, once it is whole.</summary>
+        internal static string PrintedPdf(string folder, string[] before)
+        {
+            string pdf = null;
+            for (int i = 0; i < 300 && pdf == null; i++)
+            {
+                Thread.Sleep(100);
+                pdf = Directory.Exists(folder) ? Directory.GetFiles(folder).Except(before).FirstOrDefault() : null;
+            }
+            Assert.NotNull(pdf);
+            Thread.Sleep(500);
+            return pdf;
+        }
+
         private static bool Same(Bitmap a, Bitmap b)
         {
             if (a.Size != b.Size)
@@ -256,14 +270,7 @@ namespace NorviTra.Tests
                 Click(preview, "btnPrint_Click");
                 Assert.Equal(DialogResult.OK, preview.DialogResult);
             }
-            string pdf = null;
-            for (int i = 0; i < 300 && pdf == null; i++)
-            {
-                Thread.Sleep(100);
-                pdf = Directory.Exists(folder) ? Directory.GetFiles(folder).Except(before).FirstOrDefault() : null;
-            }
-            Assert.NotNull(pdf);
-            Thread.Sleep(500);
+            string pdf = PrintedPdf(folder, before);
             Assert.Equal(2, Regex.Matches(File.ReadAllText(pdf, Encoding.GetEncoding("iso-8859-1")), @"/Type\s*/Page\b").Count);
             Assert.Empty(Jobs());
             File.Delete(pdf);
