@@ -44,7 +44,7 @@ public class MySqlDataConnection : BaseDataConnection
     public MySqlConnection wingetcon(string ser, string ds)
     { 
         //本地服务器数据源连接串
-        string stcon = "server=" + ser + ";database=" + ds + ";Trusted_Connection=SSPI"; 
+        string stcon = "server=" + ser + ";database=" + ds + ";Integrated Security=yes"; 
         mysqlcon = new MySqlConnection(stcon);
         try
         {
@@ -103,7 +103,7 @@ public class MySqlDataConnection : BaseDataConnection
             mysqlcon.Close();
         if (item.IsWinLogin)
         {
-            strSql = string.Format("server={0};database={1};Trusted_Connection=SSPI;Connect Timeout=6",
+            strSql = string.Format("server={0};database={1};Integrated Security=yes;Connect Timeout=6",
                 item.Server, item.DatabaseName);
         }
         else
@@ -143,7 +143,7 @@ public class MySqlDataConnection : BaseDataConnection
         using (MySqlConnection conn = new MySqlConnection(connectionStr))
         {
             conn.Open();
-            string querySql ="SELECT " + QuoteIdentifier(columnNames) + " FROM " + QuoteIdentifier(ConnectionItem.TableName);
+            string querySql ="SELECT " + string.Join(", ", Array.ConvertAll((columnNames ?? "").Split(','), c => QuoteIdentifier(c.Trim()))) + " FROM " + QuoteIdentifier(ConnectionItem.TableName);
             using (MySqlCommand cmd = new MySqlCommand(querySql, conn))
             {
                 using (MySqlDataAdapter da =new MySqlDataAdapter(cmd))
@@ -183,7 +183,8 @@ public class MySqlDataConnection : BaseDataConnection
     }
     public override DataTable GetDataBases()
     {
-        string connectionStr = "SERVER=localhost;USER=root;PASSWORD=your_password;";
+        string connectionStr = string.Format("Data Source={0};Database={1};User ID ={2};Password={3};pooling=true;port={4};sslmode=none;CharSet=utf8;",
+            ConnectionItem.Server, ConnectionItem.DatabaseName, ConnectionItem.UserName, ConnectionItem.Password, ConnectionItem.Port);
         DataTable returnTable = new DataTable();
         using (MySqlConnection conn = new MySqlConnection(connectionStr))
         {
@@ -224,7 +225,7 @@ public class MySqlDataConnection : BaseDataConnection
             using (MySqlCommand cmd = new MySqlCommand(querySql, conn))
             {
                 cmd.Parameters.AddWithValue("@schema", ConnectionItem.DatabaseName ?? "");
-                cmd.Parameters.AddWithValue("@table", ConnectionItem.TableName ?? "");
+                cmd.Parameters.AddWithValue("@table", tablename ?? "");
                 using (MySqlDataReader reader = cmd.ExecuteReader())
                 {
                     while (reader.Read())
