@@ -26,6 +26,7 @@ namespace DataSourceManager.Models
     {
         private string excstr;
         public static Dictionary<string, string> _sheetSchema;
+        private static string _sheetSchemaFile;
         private List<DataTable> exceldata;
 
         private const string EmptyColName = "col_";
@@ -201,9 +202,9 @@ namespace DataSourceManager.Models
         {
             try{
             if (File.Exists(ConnectionItem.Excel)){
-                // This lazily builds the shared schema when it is empty. It does not check whether
-                // the cached schema came from the same file.
-                if (_sheetSchema == null || _sheetSchema.Count == 0) GetExcelSchemaNew(ConnectionItem.Excel);
+                // This lazily builds the shared schema when it is empty. It also rebuilds it when
+                // the cached schema came from another file.
+                if (_sheetSchema == null || _sheetSchema.Count == 0 || !string.Equals(_sheetSchemaFile, ConnectionItem.Excel, StringComparison.Ordinal)) GetExcelSchemaNew(ConnectionItem.Excel);
                 return true;
             }
             else return false;
@@ -462,9 +463,10 @@ namespace DataSourceManager.Models
             if (colname.IndexOf(EmptyColName) >= 0)
             {
                 // The index is taken from the text after the last underscore, so "col_3" gives 3.
-                // If that text is not a number, Convert.ToInt32 throws.
+                // If that text is not a number, -1 is returned.
                 string ncolname = colname.Substring(colname.LastIndexOf('_') + 1);
-                return Convert.ToInt32(ncolname);
+                int n;
+                return int.TryParse(ncolname, out n) ? n : -1;
             }
             else
                 return -1;
@@ -474,6 +476,7 @@ namespace DataSourceManager.Models
         {
             if (!File.Exists(xlsxFile)) MessageBox.Show(PublicLanguage._FileDoesNotExist);
             _sheetSchema = new Dictionary<string, string>();
+            _sheetSchemaFile = xlsxFile;
             Stream sr = new MemoryStream(File.ReadAllBytes(xlsxFile));
             if (xlsxFile.ToLower().IndexOf(".xlsx") > 0)
             {
@@ -625,6 +628,7 @@ namespace DataSourceManager.Models
             if (!File.Exists(xlsxFile)) throw new FileNotFoundException(PublicLanguage._FileDoesNotExist);
             // _sheetSchema is static, so every instance shares the schema of the last file parsed.
             _sheetSchema = new Dictionary<string, string>();
+            _sheetSchemaFile = xlsxFile;
             try
             {
                 using (ExcelPackage package = new ExcelPackage(new FileInfo(xlsxFile)))
@@ -647,10 +651,10 @@ namespace DataSourceManager.Models
                             string colname = "";
                             for (int j1 = 1; j1 <= _totalCols; j1++)
                             {
-                                // Here a header counts as blank only when its value is null, and
-                                // non-blank values are not trimmed. This differs from the
-                                // Text/IsNullOrWhiteSpace rule used when reading data.
-                                string tempstr = sheet.Cells[1, j1].Value == null ? EmptyColName + (j1 - 1) : sheet.Cells[1, j1].Value.ToString();
+                                // Headers follow the same Text/IsNullOrWhiteSpace and trim rule
+                                // used when reading data.
+                                string headerText = sheet.Cells[1, j1].Text;
+                                string tempstr = string.IsNullOrWhiteSpace(headerText) ? EmptyColName + (j1 - 1) : headerText.Trim();
                                  
                                 colname = colname.Length>0? colname + "," + tempstr: tempstr;
                             }
