@@ -193,7 +193,7 @@ namespace DataSourceManager.Models
             {
                 sda.Fill(dt);
             }
-            catch (InvalidOperationException e)
+            catch (Exception e)
             {
                 LogHelper.eventErrorLogUpdata("异常捕获", e.Message);
                 MessageBox.Show("查询失败 , " + e.Message, "提示");
