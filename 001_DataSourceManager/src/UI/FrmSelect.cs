@@ -401,7 +401,7 @@ namespace DataSourceManager.UI
                 }
 
                 // When no table has been chosen yet, the first one is chosen and a new connection
-                // starts for it. This pass then goes on to load data too.
+                // starts for it. That new connection loads the data, so this pass stops here.
                 if (Sheet == "")
                 {
                     cboTable.SelectedIndex = 0;
@@ -417,6 +417,7 @@ namespace DataSourceManager.UI
                     ResetConnectionItem(item, false);
 
                     Sheet = cboTable.Text;
+                    return false;
                 }
                 else
                     cboTable.Text = Sheet;
