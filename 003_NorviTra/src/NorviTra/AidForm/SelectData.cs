@@ -214,6 +214,7 @@ namespace NorviTra.AidForm
             tmpRepeatCopies = Hepler.PrintDataSelectionHelper.EnsureRepeatCopies(tmpRepeatCopies, CheckList.Length);
 
             Record.Clear();
+            IndexList.Clear();
 
             DataTable dt = new DataTable();
 
@@ -664,8 +665,8 @@ namespace NorviTra.AidForm
                 DataTable dataTable = (DataTable)DgvTableContain.DataSource;
 
                 int TotalCopies = 0;//总打印数校验 限制十万
-                //分栏数量大于表格行数
-                if (TotalNumberOfBranches > DgvTableContain.Rows.Count)
+                //当前表格为搜索结果
+                if (IndexList.Count > 0)
                 {
                     for (int i = 0; i < DgvTableContain.Rows.Count; i++)
                     {
@@ -680,8 +681,10 @@ namespace NorviTra.AidForm
                         {
                             for (int k = 0; k < AllDatas[j].Datalist.Count; k++)
                             {
-                                //从表格取到数据  防止出错先解析一下 解析一次出错后边不执行
-                                int num = int.Parse(dataTable.Rows[i]["CopyColumn"].ToString());
+                                //从表格取到数据  防止出错先解析一下 解析失败则保留原份数
+                                int num;
+                                if (!dataTable.Columns.Contains("CopyColumn") || !int.TryParse(dataTable.Rows[i]["CopyColumn"].ToString(), out num))
+                                    break;
                                 TotalCopies += num;
                                 //只有十万条数据
                                 if (TotalCopies > 100000)
@@ -712,8 +715,10 @@ namespace NorviTra.AidForm
                         {
                             for (int k = 0; k < AllDatas[j].Datalist.Count; k++)
                             {
-                                //从表格取到数据  防止出错先解析一下 解析一次出错后边不执行
-                                int num = int.Parse(dataTable.Rows[i]["CopyColumn"].ToString());
+                                //从表格取到数据  防止出错先解析一下 解析失败则保留原份数
+                                int num;
+                                if (!dataTable.Columns.Contains("CopyColumn") || !int.TryParse(dataTable.Rows[i]["CopyColumn"].ToString(), out num))
+                                    break;
                                 //只有十万条数据
                                 if (TotalCopies > 100000)
                                 {
