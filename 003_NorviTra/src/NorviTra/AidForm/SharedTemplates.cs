@@ -140,7 +140,10 @@ namespace NorviTra.AidForm
             FlowLayoutPanelEx.RegistScrollToEndEvent(this.flowLayoutPanel1, new EventHandler(this.flp_OnScrollToEnd));
             // The filter is registered only after the first load, so clicks made while the
             // categories are still loading do not start a reload. FormClosing removes it again.
-            System.Windows.Forms.Application.AddMessageFilter(this);
+            base.Invoke(new MethodInvoker(delegate
+            {
+                System.Windows.Forms.Application.AddMessageFilter(this);
+            }));
         }
 
         private void SharedTemplates_FormClosing(object sender, FormClosingEventArgs e)
@@ -217,9 +220,9 @@ namespace NorviTra.AidForm
         {
             try
             {
-                // The combo box is cleared from whatever thread calls this, which is the Load task
-                // on first use.
-                this.cbxPrinterList.Items.Clear();
+                // The combo box is changed on the UI thread, since this runs on the Load task on
+                // first use.
+                base.Invoke(new MethodInvoker(delegate { this.cbxPrinterList.Items.Clear(); }));
                 this.listSeries_id.Clear();
                 this.printerInfoList.Clear();
                 string url = Post.urlSearchList;
@@ -245,7 +248,7 @@ namespace NorviTra.AidForm
                 {
                     foreach (SearchListItem item in this.searchListAll.data)
                     {
-                        this.cbxPrinterList.Items.Add(item.model_series);
+                        base.Invoke(new MethodInvoker(delegate { this.cbxPrinterList.Items.Add(item.model_series); }));
                         this.listSeries_id.Add(item.series_id.ToString());
                         // Dictionary.Add throws on a duplicate model_series. The catch below then
                         // ends the loop, leaving the lists filled only up to that item.
