@@ -62,7 +62,7 @@ namespace NorviTra.Hepler
                         // The page size is stored in dots and divided by 8 to give millimetres.
                         // For example, 400x240 becomes "SIZE 50 mm,30 mm". Integer division
                         // truncates, so a width of 405 also gives 50 mm.
-                        sw.WriteLine("SIZE {0} mm,{1} mm\nGAP 0 mm,0 mm$Xmm\nDENSITY 8\nSPEED 6\nCLS", size.Width / 8, size.Height / 8);
+                        sw.WriteLine("SIZE {0} mm,{1} mm\nGAP 0 mm,0 mm\nDENSITY 8\nSPEED 6\nCLS", size.Width / 8, size.Height / 8);
                         sw.WriteLine("SET TEAR ON\nREFERENCE 0,0");
                         // The initial BOLD must match the tracked Bold flag. ISBold only writes a
                         // command when the flag changes, so the printer state and Bold have to
@@ -251,7 +251,7 @@ namespace NorviTra.Hepler
                                     sw.WriteLine("BARCODE {0}, {1}, \"{2}\", {3}, {4}, {5}, {6}, {7}, \"{8}\"", index.X + width, index.Y, laversun_ToSpl, data_x_position, 2, oversunROTATION, x_narrow, x_narrow, data);
                                 }
                                 else
-                                    sw.WriteLine("BARCODE {0}, {1}, \"{2}\", {3}, {4}, {5}, {6}, {7}, \"{8}\"", index.X + width, index.Y, laversun_ToSpl, data_x_position, 0, oversunROTATION, x_narrow, x_narrow, data);
+                                    sw.WriteLine("BARCODE {0}, {1}, \"{2}\", {3}, {4}, {5}, {6}, {7}, \"{8}\"", index.X + width, index.Y, laversun_ToSpl, width, 0, oversunROTATION, x_narrow, x_narrow, data);
                                 break;
                             case 180:
                                 data_x_position = height - font.Height;
@@ -285,7 +285,7 @@ namespace NorviTra.Hepler
                         // The stored module setting is reduced by 1 to give the cell width. For
                         // example, 4 gives 3.
                         int cell_width = Convert.ToInt16(XmlDocumentHelper.ReadXmlElement(node, "beige")) - 1;
-                        sw.WriteLine("QRCODE {0},{1},{2},{3},{4},{5},{6},{7},\"{8}\"", index.X, index.Y, "ECC", cell_width, "MODE", "0", "MODEL", "MASK", data);
+                        sw.WriteLine("QRCODE {0},{1},{2},{3},{4},{5},{6},{7},\"{8}\"", index.X, index.Y, "L", cell_width, "A", "0", "M2", "S7", data);
                         break;
                     case "VLINE":
                         int y_final = int.Parse(XmlDocumentHelper.ReadXmlElement(node, "final_y"));
