@@ -632,7 +632,7 @@ namespace NorviTra.Hepler
             var Maintable = new DataTable();
             using (var OleConn = new OleDbConnection(connStr))
             {
-                string sql = "SELECT * FROM [" + sheetname;
+                string sql = "SELECT * FROM [" + sheetname + "$]";
                 var OleDaExcel = new OleDbDataAdapter(sql, OleConn);
                 OleDaExcel.Fill(Maintable);
             }
