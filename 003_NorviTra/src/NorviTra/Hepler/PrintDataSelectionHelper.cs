@@ -188,6 +188,7 @@ namespace NorviTra.Hepler
                 if (start != 0) AppendScopeSegment(sb, start, checkList.Length);
                 else AppendScopeSegment(sb, checkList.Length, checkList.Length);
             }
+            else if (start != 0) AppendScopeSegment(sb, start, checkList.Length - 1);
             return sb.ToString();
         }
 
@@ -244,7 +245,7 @@ namespace NorviTra.Hepler
                 };
                 // Keeps the same data set and column shape as the source so indexes d and k line
                 // up.
-                for (var k = 0; k < sourceDatas[d].Datalist.Count; k++)
+                for (var k = 0; sourceDatas[d].Datalist != null && k < sourceDatas[d].Datalist.Count; k++)
                     ad.Datalist.Add(new List<string>());
                 result.FilteredDatas.Add(ad);
             }
@@ -260,7 +261,7 @@ namespace NorviTra.Hepler
                 {
                     for (var d = 0; d < sourceDatas.Count; d++)
                     {
-                        for (var k = 0; k < sourceDatas[d].Datalist.Count; k++)
+                        for (var k = 0; sourceDatas[d].Datalist != null && k < sourceDatas[d].Datalist.Count; k++)
                         {
                             // A column with a single value is treated as a constant: it is added
                             // once, with the first selected row, and never repeated per copy.
@@ -274,7 +275,7 @@ namespace NorviTra.Hepler
                                     if (row < values.Count) result.FilteredDatas[d].Datalist[k].Add(values[row]);
                                 }
                             }
-                            else if (selectedIndex == 0)
+                            else if (selectedIndex == 0 && sourceDatas[d].Datalist[k].Count == 1)
                             {
                                 result.FilteredDatas[d].Datalist[k].Add(sourceDatas[d].Datalist[k][0]);
                             }
