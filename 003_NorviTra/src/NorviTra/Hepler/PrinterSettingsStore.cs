@@ -152,9 +152,10 @@ namespace NorviTra.Hepler
                 container.AppendChild(itemElement);
             }
 
-            // RemoveAll also clears attributes, including name. A replaced entry is written back
-            // without its name and is no longer found by BuildItemXPath.
+            // RemoveAll also clears attributes, including name, so the name is set again and the
+            // entry is still found by BuildItemXPath.
             itemElement.RemoveAll();
+            itemElement.SetAttribute("name", printerName);
 
             if (string.IsNullOrEmpty(base64Settings))
             {
