@@ -408,10 +408,10 @@ namespace NorviTra.Hepler
         {
             if (string.IsNullOrWhiteSpace(name)) return string.Empty;
             string text = name.Trim();
-            // "GS " is dropped with one extra character, four in total, while "GK " drops three;
+            // "GS " and "GK " each drop three characters;
             // leading spaces, dashes and underscores left after either are trimmed.
             if (text.StartsWith("GS ", StringComparison.OrdinalIgnoreCase))
-                text = text.Substring(4).TrimStart(' ', '-', '_');
+                text = text.Substring(3).TrimStart(' ', '-', '_');
             else if (text.StartsWith("GK ", StringComparison.OrdinalIgnoreCase))
                 text = text.Substring(3).TrimStart(' ', '-', '_');
             return text;
