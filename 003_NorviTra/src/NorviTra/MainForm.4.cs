@@ -122,12 +122,15 @@ namespace NorviTra
                     //判断是哪个语言环境，进入哪个对应的网站
                     System.Diagnostics.Process.Start("https://www.labelsite.example/index.php?s=" + CurrentLanguage.Substring(0, 2));
                 }
-                //已检测网络，解锁重新检测按键
-                WebStationStatus.ButtonIsTestNetwork = false;
-                //点击按键-变浅蓝色
-                ((ToolStripItem)sender).BackColor = WebStationStatus.Default;
-                //重置测试网站返回值
-                WebStationStatus.StaticState = false;
+                this.BeginInvoke(new Action(() =>
+                {
+                    //已检测网络，解锁重新检测按键
+                    WebStationStatus.ButtonIsTestNetwork = false;
+                    //点击按键-变浅蓝色
+                    ((ToolStripItem)sender).BackColor = WebStationStatus.Default;
+                    //重置测试网站返回值
+                    WebStationStatus.StaticState = false;
+                }));
             });
             task.Start();
         }
