@@ -940,10 +940,11 @@ namespace NorviTra
                     }
                     catch (Exception ex)
                     {
-                        // If reading fails, the document that was just shown is closed, although
-                        // the zoom step below still runs.
+                        // If reading fails, the document that was just shown is closed and the
+                        // zoom step below is skipped.
                         _labelDoc.Close();
                         MessageBoxEx.Show(this, ex.Message);
+                        return;
                     }
                     
                     SetAdjustZoom(_labelDoc);
