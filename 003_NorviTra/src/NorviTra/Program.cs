@@ -45,8 +45,8 @@ namespace NorviTra
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             SimpleLog.Log("主程序启动入口命中。PID=" + Process.GetCurrentProcess().Id, "林晓");
-            // A second launch never reaches the message loop. Either it hands focus to the running
-            // copy or it shows a notice and returns.
+            // A second launch never reaches the message loop while another copy keeps running.
+            // Either it hands focus to the running copy or it shows a notice and returns.
             if (!TryAcquireSingleInstance())
             {
                 // Covers an old instance that still holds the mutex while it shuts down, for
@@ -56,9 +56,12 @@ namespace NorviTra
                     SimpleLog.Log("检测到旧实例尚未完全退出，已切换到现有实例。PID=" + Process.GetCurrentProcess().Id, "林晓");
                     return;
                 }
-                SimpleLog.Log("检测到已有实例正在运行，当前实例退出。PID=" + Process.GetCurrentProcess().Id, "林晓");
-                MessageBox.Show("电脑已安装可靠进销存，请查看", "温馨提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                return;
+                if (!_ownsApplicationMutex)
+                {
+                    SimpleLog.Log("检测到已有实例正在运行，当前实例退出。PID=" + Process.GetCurrentProcess().Id, "林晓");
+                    MessageBox.Show("电脑已安装可靠进销存，请查看", "温馨提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    return;
+                }
             }
 
             try
@@ -351,6 +354,8 @@ namespace NorviTra
 
             while (waited < maxWaitMilliseconds)
             {
+                if (TryTakeApplicationMutex())
+                    return false;
                 Process existing = FindOtherRunningInstance();
                 if (existing != null && TryActivateRunningInstance(existing))
                     return true;
@@ -359,6 +364,22 @@ namespace NorviTra
                 waited += pollMilliseconds;
             }
             return false;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static bool TryTakeApplicationMutex()
+        {
+            if (_applicationMutex == null)
+                return false;
+            try
+            {
+                _ownsApplicationMutex = _applicationMutex.WaitOne(0);
+            }
+            catch (AbandonedMutexException)
+            {
+                _ownsApplicationMutex = true;
+            }
+            return _ownsApplicationMutex;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
