@@ -88,9 +88,10 @@ namespace NorviTra.SignIn
                         if (startIndex < 1)
                             return;
                         startIndex = startIndex + "code=".Length;
-                        // Takes everything after "code=", so "...?code=abc&state=1" gives
-                        // "abc&state=1".
-                        this.code = s.Substring(startIndex, (s.Length - startIndex));
+                        // Takes everything after "code=" up to the next '&', so
+                        // "...?code=abc&state=1" gives "abc".
+                        int end = s.IndexOf('&', startIndex);
+                        this.code = end < 0 ? s.Substring(startIndex) : s.Substring(startIndex, end - startIndex);
                         if (!string.IsNullOrEmpty(this.code))
                             DialogResult = System.Windows.Forms.DialogResult.OK;
                     }
