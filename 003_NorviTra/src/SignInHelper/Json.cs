@@ -92,9 +92,9 @@ namespace SignInHelper
 
             System.Net.WebResponse response = request.GetResponse();
             System.IO.Stream stream = response.GetResponseStream();
-            // Encoding.Default is the machine's ANSI code page, not UTF-8, so non-ASCII printer
-            // names in a UTF-8 reply can decode wrongly and differ between machines.
-            System.IO.StreamReader reader = new System.IO.StreamReader(stream, Encoding.Default);
+            // The reply is read as UTF-8, so non-ASCII printer names decode the same on every
+            // machine regardless of its ANSI code page.
+            System.IO.StreamReader reader = new System.IO.StreamReader(stream, Encoding.UTF8);
             string text = reader.ReadToEnd();
 
             // These closes are skipped if ReadToEnd throws, which leaves the response open until
