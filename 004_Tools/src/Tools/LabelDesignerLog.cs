@@ -18,9 +18,10 @@ namespace Tools
         public static Root MyStruct = new Root();
         /// <summary>
         /// A Windows Forms timer ticks through the message loop of the thread that starts it, so
-        /// the first SaveLog call decides where uploads run.
+        /// the first SaveLog call decides where ticks are raised; uploads run on the thread pool.
         /// </summary>
         private static Timer tmrLoopSend = new Timer();
+        private static int _sending = 0;
         static bool isInit = false;
         public Struct()
         {
@@ -94,6 +95,23 @@ namespace Tools
         /// tick.
         /// </summary>
         private static void tmrLoopSend_Tick(object sender, EventArgs e)
+        {
+            if (System.Threading.Interlocked.CompareExchange(ref _sending, 1, 0) != 0)
+                return;
+            System.Threading.ThreadPool.QueueUserWorkItem(delegate
+            {
+                try
+                {
+                    SendLogs();
+                }
+                finally
+                {
+                    System.Threading.Interlocked.Exchange(ref _sending, 0);
+                }
+            });
+        }
+
+        private static void SendLogs()
         {
             try
             {
