@@ -178,9 +178,12 @@ namespace Tools
             
             if(!string.IsNullOrEmpty(callStack))
             SimpleLog.Log(strEvent +" StackTrace:"+ callStack);
-            AppEventValue = strEventValue;
-            AppEvent = strEvent;
-            updataLog(500);
+            lock (_updataLogLock)
+            {
+                AppEventValue = strEventValue;
+                AppEvent = strEvent;
+                updataLog(500);
+            }
         }
 
 
@@ -192,9 +195,12 @@ namespace Tools
 
         private static void asyUpdateLog(string strEvent, string strEventValue)
         {
-            AppEventValue = strEventValue;
-            AppEvent = strEvent;
-            updataLog(200);
+            lock (_updataLogLock)
+            {
+                AppEventValue = strEventValue;
+                AppEvent = strEvent;
+                updataLog(200);
+            }
         }
 
         public static string GetHardwareInfo(string strHardwarePath, string strHardwareProperties)
