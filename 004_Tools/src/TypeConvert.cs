@@ -2,6 +2,7 @@ using System;
 using System.Text.RegularExpressions;
 using System.Linq.Expressions;
 using System.Drawing;
+using System.Globalization;
 
 public class TypeConvert
 {
@@ -92,7 +93,7 @@ public class TypeConvert
             // An empty or dot-only string still matches this pattern, and more than one dot does
             // not, leaving 0.
             if (Regex.IsMatch(str, @"^[+-]?\d*[.]?\d*$"))
-                result = decimal.Parse(str);
+                decimal.TryParse(str, out result);
         }
         return result;
     }
@@ -103,13 +104,13 @@ public class TypeConvert
         int result = 0;
         if (str != null && str != string.Empty)
         {
-            // Dots survive stripping, so "12.5" reaches int.Parse and throws rather than
-            // truncating.
+            // Dots survive stripping, so "12.5" is parsed as a decimal and truncated.
             str = Regex.Replace(str, @"[^\d.\d]", "");
 
-            if (Regex.IsMatch(str, @"^[+-]?\d*[.]?\d*$"))
+            decimal number;
+            if (Regex.IsMatch(str, @"^[+-]?\d*[.]?\d*$") && decimal.TryParse(str, NumberStyles.Number, CultureInfo.InvariantCulture, out number))
 
-                result = int.Parse(str);
+                result = (int)number;
         }
 
         return result;
