@@ -5,6 +5,7 @@ using System.Collections.Specialized;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Drawing.Text;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -43,9 +44,9 @@ public class XmlDocumentHelper
     public static void AddXmlNode(XmlNode parent, string elementname, object value)
     {
         XmlElement el = parent.OwnerDocument.CreateElement(elementname);
-        // The element is never appended to parent, so this call leaves the document unchanged. A
-        // null value throws.
+        // A null value throws.
         el.InnerText = value.ToString();
+        parent.AppendChild(el);
     }
 
     /// <summary>
@@ -351,8 +352,8 @@ public class XmlDocumentHelper
                     }
                 }
                 // This always overwrites any match found in Fonts just above. When the dialog is
-                // cancelled, it stays null and the Font constructor below throws.
-                fontFamily = Attributes.defaultFontFamily;
+                // cancelled, a generic sans-serif family is used.
+                fontFamily = Attributes.defaultFontFamily ?? System.Drawing.FontFamily.GenericSansSerif;
             }
             catch (Exception ex)
             {
@@ -504,10 +505,9 @@ public class XmlDocumentHelper
                         }
                         else
                         {
-                            // Order matters. ExcelUrl must take the old ConnectionStr before it is
-                            // overwritten, and QuerySql is rebuilt from the new local path as
-                            // "path,column".
-                            ListValue["ExcelUrl"] = ListValue["ConnectionStr"];
+                            // Order matters. ExcelUrl keeps the link that was downloaded, and
+                            // QuerySql is rebuilt from the new local path as "path,column".
+                            ListValue["ExcelUrl"] = ExcelUrl;
                             ListValue["ConnectionStr"] = path;
                             ListValue["QuerySql"] = ListValue["ConnectionStr"] + "," + ListValue["ColumnName"];
                         }
@@ -886,9 +886,9 @@ public class XmlDocumentHelper
         string[] myDicArr = value.Split(',');
         for (int i = 0; i < myDicArr.Length; i++)
         {
-            // A repeated value throws ArgumentException. Parsing uses the current culture, the
-            // same one ToString used when writing.
-            myDictionaryList.Add(float.Parse(myDicArr[i]), false);
+            // A repeated value throws ArgumentException. Parsing uses the invariant culture, the
+            // same one ToString uses when writing.
+            myDictionaryList.Add(float.Parse(myDicArr[i], CultureInfo.InvariantCulture), false);
         }
         return myDictionaryList;
     }
@@ -901,7 +901,7 @@ public class XmlDocumentHelper
 
         foreach (KeyValuePair<float, bool> item in listInfo)
         {
-            allString = allString + item.Key.ToString() + ",";
+            allString = allString + item.Key.ToString(CultureInfo.InvariantCulture) + ",";
         }
         // Removes only the last comma. Example: {1.5,2} gives "1.5,2".
         allString = allString.Remove(allString.LastIndexOf(","), 1);
