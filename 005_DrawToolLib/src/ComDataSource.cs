@@ -145,6 +145,7 @@ namespace DrawToolLib
 
             com.ColumnName = this.ColumnName;
             com.DataFormat = this.DataFormat;
+            com.NumberFormat = this.NumberFormat;
             com.TableName = this.TableName;
         }
         /// <summary>
