@@ -66,7 +66,7 @@ namespace DrawToolLib
             {
                 this.Center = new Point(x + image.Width / 2, y + image.Height / 2);
                 TipText = string.Format("Image Center @ {0}, {1}", Center.X, Center.Y);
-                this.image = image;
+                this.image = this._originalImage = image;
                 this.Rectangle = new Rectangle(x, y, image.Width, image.Height);
             }
             else
@@ -90,6 +90,11 @@ namespace DrawToolLib
             o.ImageFilePath = this.ImageFilePath;
             o.Definition = this.Definition;//阈值
             o.ImageDisplayMode = this.ImageDisplayMode;//图片显示模式
+            o.mirror = this.mirror;
+            o.inverse = this.inverse;
+            o.halftone = this.halftone;
+            o.keepProportion = this.keepProportion;
+            o._angleround = this._angleround;
             if (image != null)
             {
                 o.image = (System.Drawing.Bitmap)image.Clone();
@@ -164,6 +169,7 @@ namespace DrawToolLib
                                 break;
                         }
                         g.DrawImage(_zimage, DrawRectangle.GetNormalizedRectangle(new System.Drawing.Rectangle(this.Rectangle.X + point.X, this.Rectangle.Y + point.Y, this.Rectangle.Width, this.Rectangle.Height)));
+                        _zimage.Dispose();
                     }
                     else
                     {
@@ -551,9 +557,12 @@ namespace DrawToolLib
             {
                 normRect = new Rectangle(normRect.X, normRect.Y, normRect.Width == 0 ? 1 : normRect.Width, normRect.Height == 0 ? 1 : normRect.Height);
             }
-            Image img = resizeImage(this._originalImage, new Size(normRect.Width, normRect.Height));
-            Bitmap btm = new Bitmap(img);
-            XmlDocumentHelper.AddImage2Xml(node, entryImage, btm);
+            if (this._originalImage != null)
+            {
+                Image img = resizeImage(this._originalImage, new Size(normRect.Width, normRect.Height));
+                Bitmap btm = new Bitmap(img);
+                XmlDocumentHelper.AddImage2Xml(node, entryImage, btm);
+            }
             base.SaveToXML(node);
 
         }
@@ -707,6 +716,8 @@ namespace DrawToolLib
 
             StringBuilder sbZPL = new StringBuilder(1024);
             System.Drawing.Imaging.ImageAttributes imgAtt = new System.Drawing.Imaging.ImageAttributes();
+            if (image == null)
+                return sbZPL.ToString();
             // The rendered image is scaled to the normalized rectangle size before conversion to
             // printer commands.
             System.Drawing.Bitmap img = new System.Drawing.Bitmap(image, normRect.Width, normRect.Height);
