@@ -25,7 +25,7 @@ namespace DrawToolLib
                 if (AngleRound % 180 == 0)
                     SetRectangle(Rectangle.X, Rectangle.Y, Rectangle.Width, value);
                 else
-                    SetRectangle(Rectangle.X, Rectangle.Y, value, Rectangle.Width);
+                    SetRectangle(Rectangle.X, Rectangle.Y, value, Rectangle.Height);
                 height = value;
             }
         }
