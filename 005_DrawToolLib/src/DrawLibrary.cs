@@ -259,19 +259,9 @@ namespace DrawToolLib
                     Font = font,
                 };
                 Size msize = itf14.MeasureNaturalSize(PrintData);
-                int deswidth = msize.Width;
-                int desheight = height;
-                // For a vertical barcode the requested width and height are swapped, so the image
-                // is built in its upright form with its final proportions.
-                switch (AngleRound)
-                {
-                    case 90:
-                    case 270:
-                        deswidth = height;
-                        desheight = msize.Width;
-                        break;
-                }
-                pimg = itf14.GetCodeImage(PrintData, deswidth, desheight);
+                // For a vertical barcode the image is still built in its upright form; the print
+                // transform below turns it.
+                pimg = itf14.GetCodeImage(PrintData, msize.Width, height);
                 printwidth = pimg.Width;
             }
             else if (type == TYPE.UPCA)
@@ -388,10 +378,13 @@ namespace DrawToolLib
                 {
                     pimg = (Bitmap)barcode.Encode(type, PrintData, 10, (int)(height));
                 }
+                if (pimg != null)
+                    printwidth = pimg.Width * zoom / 3;
             }
 
-            // The default branch leaves printwidth at 0, so its image is drawn with a width of 0
-            // at an angle of 0 or 180.
+            // Nothing is printed when the image could not be built.
+            if (pimg == null)
+                return;
             int w = printwidth;
             int h = height;
             int x1 = (int)Rectangle.X;
@@ -403,14 +396,11 @@ namespace DrawToolLib
             PointF rotationCenter = new PointF(x1, y);
             matrix.RotateAt((float)AngleRound, rotationCenter);
             g.Transform = matrix;
-            // At 90 and 270 the image's width and height trade places on the page, which is why w
-            // and h are swapped.
+            // At 90 and 270 the rotation itself makes the image's width and height trade places on
+            // the page, so w and h keep the image's own size.
             switch (AngleRound)
             {
                 case 90:
-                    w = height;
-                    h = printwidth;
-
                     y -= h;
                     break;
                 case 180:
@@ -418,9 +408,6 @@ namespace DrawToolLib
                     x1 -= w;
                     break;
                 case 270:
-                    w = height;
-                    h = printwidth;
-
                     x1 -= w;
                     break;
             }
@@ -742,6 +729,7 @@ namespace DrawToolLib
             // is drawn over its centre, at most 32 pixels wide.
             if (pimg == null)
             {
+                if (encodeImage == null) return;
                 Bitmap pimg2 = new Bitmap(encodeImage.Width, encodeImage.Height);
                 Graphics g2 = Graphics.FromImage(pimg2);
                 g2.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
@@ -1071,6 +1059,8 @@ namespace DrawToolLib
             this.DataSource.QuerySql = info.GetString(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}{1}", entryQuerySql, orderNumber));
             this.DataSource.ConnectionStr = info.GetString(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}{1}", entryConnectionStr, orderNumber));
             this.DataSource.TableName = info.GetString(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}{1}", entryTableName, orderNumber));
+            ForeColor = Color.FromArgb(info.GetInt32(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}{1}", entryForeColor, orderNumber)));
+            textSpacing = info.GetInt32(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}{1}", entryTextSpacing, orderNumber));
             DataSourceList = XmlDocumentHelper.StringToListForDictionary(info.GetString(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}{1}", entryDataSourceList, orderNumber)));
 
             // The base class is read last, after this class's own fields.
@@ -1106,8 +1096,8 @@ namespace DrawToolLib
             info.AddValue(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}{1}", entryColumnName, orderNumber), this.DataSource.ColumnName);
             info.AddValue(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}{1}", entryQuerySql, orderNumber), this.DataSource.QuerySql);
             info.AddValue(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}{1}", entryConnectionStr, orderNumber), this.DataSource.ConnectionStr);
-            // ForeColor, TextSpacing and TableName are written here, but LoadFromStream reads only
-            // TableName of these three.
+            // ForeColor, TextSpacing and TableName are written here, and LoadFromStream reads all
+            // three.
             info.AddValue(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}{1}", entryForeColor, orderNumber), ForeColor.ToArgb());
             info.AddValue(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}{1}", entryTextSpacing, orderNumber), TextSpacing);
             info.AddValue(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}{1}", entryDataSourceList, orderNumber), XmlDocumentHelper.DictionaryListToString(DataSourceList));
@@ -1395,7 +1385,7 @@ namespace DrawToolLib
                         case 7:
                             if (Math.Abs(x - point.X) * zoom  >= originalSize)
                             {
-                                zoomtemp = (x - point.X) * zoom/ originalSize;
+                                zoomtemp = (x2 - point.X) * zoom/ originalSize;
                                 if (zoomtemp != zoom && zoomtemp <= maxsize && zoomtemp >= BarcodeMinimumSize)
                                 {
                                     zoom = zoomtemp;
