@@ -92,9 +92,13 @@ namespace DrawToolLib
             drawRFID.DataType = DataType;
             drawRFID.Retry = Retry;
 
-            // The clone shares this ComRFID instance rather than copying it, so a change made
-            // through either object's RFID shows in both.
-            drawRFID.RFID = RFID;
+            // The clone gets its own ComRFID, copied through its XML form, so a change made
+            // through either object's RFID stays with that object.
+            var rfidDoc = new XmlDocument();
+            var rfidNode = rfidDoc.CreateElement(entryRFID);
+            rfidDoc.AppendChild(rfidNode);
+            RFID.SaveToXML(rfidNode);
+            drawRFID.RFID.LoadFromXML(rfidNode);
 
             drawRFID.DataSourceList = UtilsHelper.CloneDataSourceList(DataSourceList);
 
