@@ -808,7 +808,7 @@ namespace DrawToolLib
             {
                 MinuteOffset = Convert.ToInt32(XmlDocumentHelper.ReadXmlElement(node, entryMinuteOffset));
             }
-            catch { MinuteOffset = 200; }
+            catch { MinuteOffset = 0; }
             try
             {
                 TimeStamp = XmlDocumentHelper.ReadXmlElement(node, entryTimeStamp);
@@ -925,7 +925,7 @@ namespace DrawToolLib
                         end = i = i + 2;
                         start = end;
                     }
-                    else if (graphic.MeasureString(text.Substring(start, end - start), font, int.MaxValue, StringFormat.GenericTypographic).Width + wordSpacing * (end - start) > width)
+                    else if (graphic.MeasureString(text.Substring(start, end + 1 - start), font, int.MaxValue, StringFormat.GenericTypographic).Width + wordSpacing * (end - start) > width)
                     {
                         newstring = newstring + text.Substring(start, end - start) + "\r\n";
                         start = end;
