@@ -198,6 +198,8 @@ namespace DrawToolLib
             // Restores the transform and smoothing, so the rotation does not carry over to later
             // objects on the same Graphics.
             g.Restore(graphicsState);
+            font.Dispose();
+            transform.Dispose();
         }
         /// <summary>
         /// 得到时区
