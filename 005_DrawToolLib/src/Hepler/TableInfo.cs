@@ -232,6 +232,9 @@ namespace DrawToolLib.Hepler
             searchInfo.WordSpacing = WordSpacing;
             searchInfo.MirrorImage = MirrorImage;
             searchInfo.AntiBlack = AntiBlack;
+            searchInfo.DataType = DataType;
+            searchInfo.DataFormat = DataFormat;
+            searchInfo.NumberFormat = NumberFormat;
             
             return searchInfo;
             
