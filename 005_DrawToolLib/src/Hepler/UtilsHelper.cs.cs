@@ -97,7 +97,7 @@ namespace DrawToolLib.Hepler
                 return false;
             }
             
-            string re = "(^\\d{1," + precision.Length.ToString() + "}";
+            string re = "(^\\d{" + Math.Min(1, precision.Length).ToString() + "," + precision.Length.ToString() + "}";
             if (scale.Length > 0)
             {
                 re = re + "\\.\\d{0," + scale.Length.ToString() + "}$)|" + re;
