@@ -444,6 +444,8 @@ namespace DrawToolLib
         private void btnDeleteImage_Click(object sender, EventArgs e)
         {
             this.panelSample.BackgroundImage = null;
+            this.panelImageSample.BackgroundImage = null;
+            this.image1 = null;
             setImageButton(true);
         }
 
