@@ -392,16 +392,16 @@ namespace DockForms.Hepler
         /// <param name="h"></param>
         public void SetRectangle(object sender, string x, string y, string w, string h, int lineWidth = 0)
         {
-            // Nothing is sent unless all four fields hold text; int.Parse can still throw, for
-            // example on a lone "-".
-            if (x.Length >= 1 && y.Length >= 1 && w.Length >= 1 && h.Length >= 1)
+            // Nothing is sent unless all four fields hold text that parses as an integer, so a
+            // lone "-" sends nothing.
+            int x2, y2, w2, h2;
+            if (x.Length >= 1 && y.Length >= 1 && w.Length >= 1 && h.Length >= 1
+                && int.TryParse(x, out x2) && int.TryParse(y, out y2) && int.TryParse(w, out w2) && int.TryParse(h, out h2))
             {
-                int x2 = int.Parse(x);
-                int y2 = int.Parse(y);
                 // lineWidth is added to width and height so that the stroke fits inside: w 100
                 // with a line width of 2 gives 102.
-                int width = int.Parse(w) + lineWidth;
-                int height = int.Parse(h) + lineWidth;
+                int width = w2 + lineWidth;
+                int height = h2 + lineWidth;
 
                 Rectangle rectangle = new Rectangle(x2, y2, width, height);
                 string data = ((TextBox)sender).Tag.ToString();
