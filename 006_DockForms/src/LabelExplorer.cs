@@ -154,9 +154,9 @@ namespace DockForms
                 if (target == null) return;
 
                 TreeNode node = (TreeNode)e.Data.GetData(typeof(TreeNode));
-                // Dropping a node on itself does nothing. Otherwise the source and target
+                // Dropping a node on itself or on the root does nothing. Otherwise the source and target
                 // positions go to the move event.
-                if ((int)node.Tag != (int)target.Tag)
+                if (target.Parent != null && (int)node.Tag != (int)target.Tag)
                 {
                     MoveNodeHandler(node.Index, target.Index);
                 }
