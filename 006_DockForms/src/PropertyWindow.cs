@@ -312,6 +312,7 @@ namespace DockForms
                         OnNavigation();
                         break;
                     case "null":
+                        symeDexNullForm.SetProperty(area.pictureArea.PageSetting.Canvas, area.pictureArea.PageSetting.CanvasImage);
                         symeDexNullForm.Parent = this.panelContainer;
                         symeDexNullForm.Show();
                         break;
