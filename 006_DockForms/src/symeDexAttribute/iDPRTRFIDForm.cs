@@ -153,6 +153,7 @@ namespace DockForms.symeDexAttribute
 
             Text.Text = dgb.Name;
 
+            _lastDataSourceIndex = -1;
             CmbDataSources.SelectedIndex = dgb.DataSourceType;
             // Set before the text is assigned, so a rejected edit right after loading rolls back
             // to the loaded data in compact form. For example, "ab 12" becomes "AB12".
@@ -281,14 +282,13 @@ namespace DockForms.symeDexAttribute
                 TryBuildRfidHexCompact(raw, out string compact, out bool invalid);
                 if (invalid)
                 {
-                    // The box is replaced with the cleaned compact text, but nothing is committed
-                    // here; that waits for the next edit or for Validating.
+                    // The box is replaced with the cleaned compact text, which is then checked and
+                    // committed below like any other edit.
                     MessageBox.Show("十六进制模式下仅允许输入十六进制字符（0-9、A-F、a-f），已剔除非法字符。", "RFID", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     _suppressRfidPlainTextEvents = true;
                     txtText.Text = compact;
                     txtText.SelectionStart = txtText.Text.Length;
                     _suppressRfidPlainTextEvents = false;
-                    return;
                 }
 
                 // 未失焦但已满足 RFID 最低条件时即同步内存，避免仅删一个字符等中间态一直停在旧 Data、画布是「主键 -B4」一类误显示。
