@@ -1284,7 +1284,7 @@ namespace DockForms.symeDexAttribute
             // 
             // CmbColName
             // 
-            this.CmbColName.DropDownStyle = System.Windows.Forms.ComboBoxStyle.Simple;
+            this.CmbColName.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDown;
             this.CmbColName.FormattingEnabled = true;
             resources.ApplyResources(this.CmbColName, "CmbColName");
             this.CmbColName.Name = "CmbColName";
@@ -1559,7 +1559,7 @@ namespace DockForms.symeDexAttribute
             resources.GetString("cmbBarcodeType.Items27")});
             this.cmbBarcodeType.Name = "cmbBarcodeType";
             this.cmbBarcodeType.Tag = "Type";
-            this.cmbBarcodeType.Validated += new System.EventHandler(this.cmbBarcodeType_Validated);
+            this.cmbBarcodeType.SelectedIndexChanged += new System.EventHandler(this.cmbBarcodeType_Validated);
             // 
             // txtBarcodeType
             // 
