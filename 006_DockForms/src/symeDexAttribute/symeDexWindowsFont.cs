@@ -464,11 +464,11 @@ namespace DockForms.symeDexAttribute
                 this.cheAutoWrap.Checked = dwt.AutoWrap;
                 this.cheAutoFontSize.Checked = dwt.AutoFontSize;
                 this.cmbTextPosition.Enabled = !dwt.AutoFontSize;
-                // NumericUpDown throws when a value lies outside its range: 1 to 1200 here, and -5
-                // to 50 for both spacings. The catch below then skips the remaining fields.
-                this.updnAutoWrap.Value = (decimal)dwt.BoxWidth;
-                this.NudRowSpacing.Value = (decimal)dwt.RowSpacing;
-                this.NudWordSpacing.Value = (decimal)dwt.WordSpacing;
+                // NumericUpDown only accepts values inside its range: 1 to 1200 here, and -5
+                // to 50 for both spacings, so stored values are clamped to that range.
+                this.updnAutoWrap.Value = Math.Max(updnAutoWrap.Minimum, Math.Min(updnAutoWrap.Maximum, (decimal)dwt.BoxWidth));
+                this.NudRowSpacing.Value = Math.Max(NudRowSpacing.Minimum, Math.Min(NudRowSpacing.Maximum, (decimal)dwt.RowSpacing));
+                this.NudWordSpacing.Value = Math.Max(NudWordSpacing.Minimum, Math.Min(NudWordSpacing.Maximum, (decimal)dwt.WordSpacing));
                 // The alignment list has four entries; stored values above 3 show as the first.
                 this.cmbTextPosition.SelectedIndex = dwt.TextAlign > 3 ? 0 : dwt.TextAlign;
                 // This is the element's own list object, so edits made through the panel change
