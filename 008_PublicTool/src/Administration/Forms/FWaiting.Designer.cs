@@ -111,7 +111,7 @@ namespace Administration.Forms
             {
                 lb_Pg.Text = $"{value}{lb_Pg.Tag}";
                 // 计算水平中心位置
-                int centerX = (this.lbl_Waiting.Width - lb_Pg.Width) / 2;
+                int centerX = (this.ClientSize.Width - lb_Pg.Width) / 2;
                 // 保持Y位置不变（也可以单独计算垂直中心）
                 int topY = lb_Pg.Location.Y;
                 // 更新位置
