@@ -9,6 +9,7 @@ namespace Administration.Forms
         private IWin32Window owner;
         private int locationwidth = 0;
         private int locationheight = 0;
+        private bool centreOnLoad = false;
         public FWaiting()
         {
             this.InitializeComponent();
@@ -47,6 +48,7 @@ namespace Administration.Forms
             this.locationwidth = lw;
             this.locationheight = lh;
             this.lb_Pg.Visible = true;
+            this.centreOnLoad = true;
             this.lbl_Waiting.Text = lblWaitingStr;
         }
 
@@ -54,8 +56,8 @@ namespace Administration.Forms
         {            
                 try
                 {
-                    // Label visibility marks the sized overload; only then is the form centred.
-                    if (lb_Pg.Visible)
+                    // A flag marks the sized overload; only then is the form centred.
+                    if (centreOnLoad)
                     {
                     this.FormBorderStyle = FormBorderStyle.None;                 
                     Type t = owner.GetType();
