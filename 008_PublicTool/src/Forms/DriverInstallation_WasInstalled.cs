@@ -128,9 +128,9 @@ namespace PublicTool.Forms
             }
             catch
             {
-                TxtState.Text = MultiLingual.PublicLanguage._InstallationFailed;
+                Invoke((Action)(() => TxtState.Text = MultiLingual.PublicLanguage._InstallationFailed));
             }
-            BtnRenew.Enabled = true;
+            Invoke((Action)(() => BtnRenew.Enabled = true));
         }
 
         private void BtnUnload_Click(object sender, EventArgs e)
@@ -189,9 +189,9 @@ namespace PublicTool.Forms
             }
             catch
             {
-                TxtState.Text = MultiLingual.PublicLanguage._UninstallFailed;
+                Invoke((Action)(() => TxtState.Text = MultiLingual.PublicLanguage._UninstallFailed));
             }
-            BtnUnload.Enabled = true;
+            Invoke((Action)(() => BtnUnload.Enabled = true));
         }
 
         public static List<string> InitLocalprinter()
