@@ -93,7 +93,7 @@ namespace PublicTool.Forms
                     "FGuid", "FName");
                 var item = folders.Where(o => o.FGuid == CurFolderGuid).FirstOrDefault();
                 if (item == null)
-                    cbb_folders.SelectedIndex = 0;
+                    cbb_folders.SelectedIndex = cbb_folders.Items.Count > 0 ? 0 : -1;
                 else
                     cbb_folders.SelectedItem = item;
             }
