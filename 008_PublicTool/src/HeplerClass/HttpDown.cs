@@ -137,20 +137,24 @@ namespace PublicTool.HeplerClass
                 }
 
                 //  http请求
-                FileStream fsWrite = new FileStream(file, FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
-                HttpWebRequest request = WebRequest.Create(url) as HttpWebRequest;
-                HttpWebResponse response = request.GetResponse() as HttpWebResponse;
-                System.IO.Stream stream = response.GetResponseStream();
-
-                byte[] buffer = new byte[1024];
-                int length = stream.Read(buffer, 0, buffer.Length);
-                while (length > 0)
+                using (FileStream fsWrite = new FileStream(file, FileMode.Append, FileAccess.Write, FileShare.ReadWrite))
                 {
-                    fsWrite.Write(buffer, 0, length);
-                    length = stream.Read(buffer, 0, buffer.Length);
+                    HttpWebRequest request = WebRequest.Create(url) as HttpWebRequest;
+                    using (HttpWebResponse response = request.GetResponse() as HttpWebResponse)
+                    using (System.IO.Stream stream = response.GetResponseStream())
+                    {
+
+                        byte[] buffer = new byte[1024];
+                        int length = stream.Read(buffer, 0, buffer.Length);
+                        while (length > 0)
+                        {
+                            fsWrite.Write(buffer, 0, length);
+                            length = stream.Read(buffer, 0, buffer.Length);
+                        }
+                        fsWrite.Close();
+                        stream.Close();
+                    }
                 }
-                fsWrite.Close();
-                stream.Close();
 
                 //解压安装包
                 if (!FileOperation.UPZipFile(file, path, "123"))
@@ -206,19 +210,23 @@ namespace PublicTool.HeplerClass
             try
             {
                 //  http请求
-                FileStream fs = new FileStream(tempFile, FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
-                HttpWebRequest request = WebRequest.Create(url) as HttpWebRequest;
-                HttpWebResponse response = request.GetResponse() as HttpWebResponse;
-                System.IO.Stream stream = response.GetResponseStream();
-                byte[] buffer = new byte[1024];
-                int length = stream.Read(buffer, 0, buffer.Length);
-                while (length > 0)
+                using (FileStream fs = new FileStream(tempFile, FileMode.Append, FileAccess.Write, FileShare.ReadWrite))
                 {
-                    fs.Write(buffer, 0, length);
-                    length = stream.Read(buffer, 0, buffer.Length);
+                    HttpWebRequest request = WebRequest.Create(url) as HttpWebRequest;
+                    using (HttpWebResponse response = request.GetResponse() as HttpWebResponse)
+                    using (System.IO.Stream stream = response.GetResponseStream())
+                    {
+                        byte[] buffer = new byte[1024];
+                        int length = stream.Read(buffer, 0, buffer.Length);
+                        while (length > 0)
+                        {
+                            fs.Write(buffer, 0, length);
+                            length = stream.Read(buffer, 0, buffer.Length);
+                        }
+                        fs.Close();
+                        stream.Close();
+                    }
                 }
-                fs.Close();
-                stream.Close();
 
                 string[] files = Directory.GetFiles(tempPath, "*.exe");
                 if (files.Length == 0)
@@ -444,9 +452,9 @@ namespace PublicTool.HeplerClass
                         string fileName = Path.GetFileName(theEntry.Name);  //zip文件中文件的名字不带其绝对路径，即不带父文件夹  
                         if (dir != " ") //如果父文件夹不为空（根目录的文件没有父文件夹，所以它的父文件夹为空）  
                         {
-                            if (!Directory.Exists(fileDir + "\\" + dir))  //判断相对路径父文件夹是否存在，不存在则创建  
+                            path = fileDir + "\\" + dir;   //进压缩包文件的绝对路径  
+                            if (!Directory.Exists(path))  //判断相对路径父文件夹是否存在，不存在则创建  
                             {
-                                path = fileDir + "\\" + dir;   //进压缩包文件的绝对路径  
                                 Directory.CreateDirectory(path);  //创建父文件夹  
                             }
                         }
@@ -469,7 +477,11 @@ namespace PublicTool.HeplerClass
                         //如果父文件夹不为空且子文件名称不为空即第二级目录及其以下目录下的文件  
                         if (fileName != String.Empty)
                         {
-                            using (FileStream fileWrite = File.Create(path + "\\" + fileName))
+                            string targetFile = Path.GetFullPath(path + "\\" + fileName);
+                            string rootFull = Path.GetFullPath(fileDir.TrimEnd('\\') + "\\");
+                            if (!targetFile.StartsWith(rootFull, StringComparison.OrdinalIgnoreCase))
+                                throw new IOException("Zip entry outside target folder: " + theEntry.Name);
+                            using (FileStream fileWrite = File.Create(targetFile))
                             {
                                 int size = 2048;
                                 byte[] data = new byte[2048];
@@ -640,19 +652,23 @@ namespace PublicTool.HeplerClass
                 }
 
                 //  http请求
-                FileStream fsWrite = new FileStream(file, FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
-                HttpWebRequest request = WebRequest.Create(url) as HttpWebRequest;
-                HttpWebResponse response = request.GetResponse() as HttpWebResponse;
-                System.IO.Stream stream = response.GetResponseStream();
-                byte[] buffer = new byte[1024];
-                int length = stream.Read(buffer, 0, buffer.Length);
-                while (length > 0)
+                using (FileStream fsWrite = new FileStream(file, FileMode.Append, FileAccess.Write, FileShare.ReadWrite))
                 {
-                    fsWrite.Write(buffer, 0, length);
-                    length = stream.Read(buffer, 0, buffer.Length);
+                    HttpWebRequest request = WebRequest.Create(url) as HttpWebRequest;
+                    using (HttpWebResponse response = request.GetResponse() as HttpWebResponse)
+                    using (System.IO.Stream stream = response.GetResponseStream())
+                    {
+                        byte[] buffer = new byte[1024];
+                        int length = stream.Read(buffer, 0, buffer.Length);
+                        while (length > 0)
+                        {
+                            fsWrite.Write(buffer, 0, length);
+                            length = stream.Read(buffer, 0, buffer.Length);
+                        }
+                        fsWrite.Close();
+                        stream.Close();
+                    }
                 }
-                fsWrite.Close();
-                stream.Close();
 
                 //解压安装包
                 if (!UPZipFile(file, path, "123"))
