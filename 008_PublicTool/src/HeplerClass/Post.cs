@@ -20,7 +20,7 @@ namespace PublicTool.HeplerClass
         public static string appKey = "YOUR_APP_KEY";
         public static string SHA(string str1, string str2, string str3, string str4, string str5, string str6, string str7, string str8, string str9, string str10)
         {
-            string str = string.Format("{0}&{1}&{2}&{3}&{4}&{5}&{6}", str1, str1, str1, str1);
+            string str = string.Format("{0}&{1}&{2}&{3}&{4}&{5}&{6}", str1, str2, str3, str4, str5, str6, str7);
             return SHA1(str, Encoding.UTF8);
         }
         /// <summary>
