@@ -17,6 +17,7 @@ namespace PublicTool.PDF.Hepler
         private static string TmpPath = string.Empty;
         private static string TmpPDFPath = string.Empty;
         private static string Path = string.Empty;
+        private static string PdfiumPath = string.Empty;
 
         #region PDF渲染打印
         /// <summary>
@@ -96,9 +97,9 @@ namespace PublicTool.PDF.Hepler
                     if (!EnsurePdfFilePath(ref path))
                         return returnValue;
 
-                    // The file is reopened only when the resolved path changes. Path is shared
-                    // with the PdfiumViewer branch of GetPrintImage, so switching renderers on the
-                    // same path does not open PDFFile again.
+                    // The file is reopened only when the resolved path changes. Path tracks only
+                    // the document held in PDFFile; the PdfiumViewer branch of GetPrintImage keeps
+                    // its own path.
                     if (Path != path || PDFFile == null)
                     {
                         if (!System.IO.File.Exists(path))
@@ -192,7 +193,7 @@ namespace PublicTool.PDF.Hepler
                     if (usePdfiumViewer)
                     {
                         // 使用PdfiumViewer渲染（更好的文本质量）
-                        if (Path != path || PDFDoc == null)
+                        if (PdfiumPath != path || PDFDoc == null)
                         {
                             // The previous document is released before a new one is loaded, so
                             // only one Pdfium document is held at a time.
@@ -201,7 +202,7 @@ namespace PublicTool.PDF.Hepler
                                 PDFDoc.Dispose();
                             }
                             PDFDoc = PdfiumViewer.PdfDocument.Load(path);
-                            Path = path;
+                            PdfiumPath = path;
                         }
 
                         // 渲染指定页
@@ -224,7 +225,10 @@ namespace PublicTool.PDF.Hepler
                             PDFFile = PDFFile.Open(path);
                             Path = path;
                         }
-                        img = (Bitmap)PDFFile.GetPageImage(inx, dpi).Clone();
+                        using (var pageImage = PDFFile.GetPageImage(inx, dpi))
+                        {
+                            img = (Bitmap)pageImage.Clone();
+                        }
                     }
 
                     if (img != null)
@@ -394,6 +398,7 @@ namespace PublicTool.PDF.Hepler
                     result.PixelFormat);
 
                 int stride = Math.Abs(sourceData.Stride);
+                int bytesPerPixel = Image.GetPixelFormatSize(source.PixelFormat) / 8;
                 byte[] sourceBuffer = new byte[stride * source.Height];
                 byte[] resultBuffer = new byte[stride * result.Height];
 
@@ -407,9 +412,9 @@ namespace PublicTool.PDF.Hepler
                 {
                     for (int x = 0; x < source.Width; x++)
                     {
-                        // The offset assumes 4 bytes per pixel. The buffers are sized from the
-                        // stride, so a 3-byte format would overrun the row ends.
-                        int pixelIndex = (y * sourceData.Stride) + (x * 4);
+                        // The offset uses the bytes per pixel of the source format; alpha is
+                        // copied only when a fourth byte exists.
+                        int pixelIndex = (y * sourceData.Stride) + (x * bytesPerPixel);
 
                         // 计算原始像素的亮度
                         int originalBrightness = (sourceBuffer[pixelIndex + 2] + sourceBuffer[pixelIndex + 1] + sourceBuffer[pixelIndex]) / 3;
@@ -430,7 +435,7 @@ namespace PublicTool.PDF.Hepler
 
                                     if (nx >= 0 && nx < source.Width && ny >= 0 && ny < source.Height)
                                     {
-                                        int neighborIndex = (ny * sourceData.Stride) + (nx * 4);
+                                        int neighborIndex = (ny * sourceData.Stride) + (nx * bytesPerPixel);
                                         int neighborBrightness = (sourceBuffer[neighborIndex + 2] + sourceBuffer[neighborIndex + 1] + sourceBuffer[neighborIndex]) / 3;
 
                                         // One dark neighbour is enough. Neighbours outside the
@@ -450,14 +455,16 @@ namespace PublicTool.PDF.Hepler
                                 resultBuffer[pixelIndex] = (byte)Math.Max(0, sourceBuffer[pixelIndex] - 20);   // Blue
                                 resultBuffer[pixelIndex + 1] = (byte)Math.Max(0, sourceBuffer[pixelIndex + 1] - 20); // Green
                                 resultBuffer[pixelIndex + 2] = (byte)Math.Max(0, sourceBuffer[pixelIndex + 2] - 20); // Red
-                                resultBuffer[pixelIndex + 3] = sourceBuffer[pixelIndex + 3]; // Alpha
+                                if (bytesPerPixel == 4)
+                                    resultBuffer[pixelIndex + 3] = sourceBuffer[pixelIndex + 3]; // Alpha
                             }
                             else
                             {
                                 resultBuffer[pixelIndex] = sourceBuffer[pixelIndex];
                                 resultBuffer[pixelIndex + 1] = sourceBuffer[pixelIndex + 1];
                                 resultBuffer[pixelIndex + 2] = sourceBuffer[pixelIndex + 2];
-                                resultBuffer[pixelIndex + 3] = sourceBuffer[pixelIndex + 3];
+                                if (bytesPerPixel == 4)
+                                    resultBuffer[pixelIndex + 3] = sourceBuffer[pixelIndex + 3];
                             }
                         }
                         else
@@ -466,7 +473,8 @@ namespace PublicTool.PDF.Hepler
                             resultBuffer[pixelIndex] = sourceBuffer[pixelIndex];
                             resultBuffer[pixelIndex + 1] = sourceBuffer[pixelIndex + 1];
                             resultBuffer[pixelIndex + 2] = sourceBuffer[pixelIndex + 2];
-                            resultBuffer[pixelIndex + 3] = sourceBuffer[pixelIndex + 3];
+                            if (bytesPerPixel == 4)
+                                resultBuffer[pixelIndex + 3] = sourceBuffer[pixelIndex + 3];
                         }
                     }
                 }
@@ -504,9 +512,9 @@ namespace PublicTool.PDF.Hepler
             //最大高度
             var maxHeight = bitmap.Height;
 
-            // top and left start past the far edge and can only shrink toward content. tmpRigth
-            // starts at 0 and only grows.
-            int top = bitmap.Height, left = bitmap.Width, bottom = bitmap.Width,
+            // top and left start past the far edge and can only shrink toward content. bottom and
+            // tmpRigth start at 0 and only grow.
+            int top = bitmap.Height, left = bitmap.Width, bottom = 0,
             tmpRigth = 0;
             //先横着扫
             for (var row = 0; row < maxHeight; ++row)
@@ -572,7 +580,7 @@ namespace PublicTool.PDF.Hepler
             int maxHeight = bitmap.Height;
             int top = bitmap.Height;
             int left = bitmap.Width;
-            int bottom = bitmap.Width;
+            int bottom = 0;
             int right = 0;
 
             //先横着扫
@@ -784,7 +792,7 @@ namespace PublicTool.PDF.Hepler
             {
                 for (int x = 0; x < width; x++)
                 {
-                    Color originalColor = source.GetPixel(x, y);
+                    Color originalColor = result.GetPixel(x, y);
                     int gray = (int)(originalColor.R * 0.3 + originalColor.G * 0.59 + originalColor.B * 0.11);
 
                     // 阈值改为128，更适合打印
@@ -793,24 +801,24 @@ namespace PublicTool.PDF.Hepler
 
                     if (gray > threshold)
                     {
-                        result.SetPixel(x, y, Color.Black);
-                        error = gray - threshold;
+                        result.SetPixel(x, y, Color.White);
+                        error = gray - 255;
                     }
                     else
                     {
-                        result.SetPixel(x, y, Color.White);
-                        error = threshold - gray;
+                        result.SetPixel(x, y, Color.Black);
+                        error = gray;
                     }
 
                     // 误差扩散到相邻像素
                     if (x < width - 1)
-                        result.SetPixel(x + 1, y, ColorFromError(result.GetPixel(x + 1, y), 0));
+                        result.SetPixel(x + 1, y, ColorFromError(result.GetPixel(x + 1, y), error * 7 / 16));
                     if (x > 0 && y < height - 1)
-                        result.SetPixel(x - 1, y + 1, ColorFromError(result.GetPixel(x - 1, y + 1), 0));
+                        result.SetPixel(x - 1, y + 1, ColorFromError(result.GetPixel(x - 1, y + 1), error * 3 / 16));
                     if (y < height - 1)
-                        result.SetPixel(x, y + 1, ColorFromError(result.GetPixel(x, y + 1), 0));
+                        result.SetPixel(x, y + 1, ColorFromError(result.GetPixel(x, y + 1), error * 5 / 16));
                     if (x < width - 1 && y < height - 1)
-                        result.SetPixel(x + 1, y + 1, ColorFromError(result.GetPixel(x + 1, y + 1), 0));
+                        result.SetPixel(x + 1, y + 1, ColorFromError(result.GetPixel(x + 1, y + 1), error * 1 / 16));
                 }
             }
 
