@@ -133,9 +133,9 @@ namespace PublicTool.HeplerClass
                         string fileName = Path.GetFileName(theEntry.Name);  //zip文件中文件的名字不带其绝对路径，即不带父文件夹  
                         if (dir != " ") //如果父文件夹不为空（根目录的文件没有父文件夹，所以它的父文件夹为空）  
                         {
-                            if (!Directory.Exists(fileDir + "\\" + dir))  //判断相对路径父文件夹是否存在，不存在则创建  
+                            path = fileDir + "\\" + dir;   //进压缩包文件的绝对路径  
+                            if (!Directory.Exists(path))  //判断相对路径父文件夹是否存在，不存在则创建  
                             {
-                                path = fileDir + "\\" + dir;   //进压缩包文件的绝对路径  
                                 Directory.CreateDirectory(path);  //创建父文件夹  
                             }
                         }
@@ -159,7 +159,11 @@ namespace PublicTool.HeplerClass
                         if (fileName != String.Empty)
                         {
 
-                            FileStream streamWriter = File.Create(path + "\\" + fileName);
+                            string targetFile = Path.GetFullPath(path + "\\" + fileName);
+                            string rootFull = Path.GetFullPath(fileDir.TrimEnd('\\') + "\\");
+                            if (!targetFile.StartsWith(rootFull, StringComparison.OrdinalIgnoreCase))
+                                throw new IOException("Zip entry outside target folder: " + theEntry.Name);
+                            FileStream streamWriter = File.Create(targetFile);
 
                             int size = 2048;
                             byte[] data = new byte[2048];
