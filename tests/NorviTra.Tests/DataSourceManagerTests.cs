@@ -99,6 +99,21 @@ namespace NorviTra.Tests
         }
 
         [Fact]
+        public void TwoExcelFilesConnectedInTheSameRunEachListTheirOwnColumns()
+        {
+            string[] paths = { MakeWorkbook(".xlsx"), MakeWorkbook(".xls", new[] { new[] { "sku", "title" }, new[] { "A001", "Apple" } }) };
+            BaseDataConnection[] conns = paths.Select(path =>
+            {
+                DataSourceConnItem item = new DataSourceConnItem { Type = ConnectionHistory.ExcelFile, Excel = path, TableName = "Goods" };
+                BaseDataConnection conn = ConnectionHistory.GetInstance().GetConnection(item);
+                Assert.True(conn.Connection(item));
+                return conn;
+            }).ToArray();
+            Assert.Equal(new[] { "code", "name", "price" }, conns[0].GetColumns().Select(c => c.Name));
+            Assert.Equal(new[] { "sku", "title" }, conns[1].GetColumns().Select(c => c.Name));
+        }
+
+        [Fact]
         public void XlsxColumnCacheFollowsTheFileAndFindsSheetsAndColumnsByLooseNames()
         {
             string[][] goods = { new[] { "code", "", "price " }, new[] { "A001", "x", "1" }, new[] { "B002", "y", "2" } };

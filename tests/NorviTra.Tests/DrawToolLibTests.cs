@@ -260,6 +260,20 @@ namespace NorviTra.Tests
         }
 
         [Fact]
+        public void AnAutoWrappedTextBreaksBeforeALineGetsWiderThanTheWrapWidth()
+        {
+            using (Bitmap page = new Bitmap(300, 200))
+            using (Graphics g = Graphics.FromImage(page))
+            using (Font font = new Font(FontFamily.GenericSansSerif, 20))
+            {
+                g.Clear(Color.White);
+                new DrawWinText().DrawPackage(g, "ABCDEFGHIJKLMNOPQRSTUVWXYZ", font, 0, 0, 0, true, 100, 0, 0, 0, false, false);
+                int inkRight = Enumerable.Range(0, page.Width).Last(x => Enumerable.Range(0, page.Height).Any(y => page.GetPixel(x, y).R < 128));
+                Assert.InRange(inkRight, 50, 100);
+            }
+        }
+
+        [Fact]
         public void ATableOfOneRowOrOneColumnKeepsItsCellsInsideItsRectangle()
         {
             foreach (var shape in new[] { (rows: 1, columns: 3), (rows: 3, columns: 1), (rows: 1, columns: 1) })

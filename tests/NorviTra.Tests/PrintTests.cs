@@ -208,6 +208,20 @@ namespace NorviTra.Tests
         }
 
         [Fact]
+        public void TheRowsBoxKeepsARunThatEndsBeforeTheLastRow()
+        {
+            Assert.Equal("1-2", PrintDataSelectionHelper.FormatRowScope(new[] { true, true, false }));
+        }
+
+        [Fact]
+        public void APrintersSettingsChangedTwiceAreReadBackAsLastSaved()
+        {
+            PrinterSettingsStore.Write("Settings test printer", "first");
+            PrinterSettingsStore.Write("Settings test printer", "second");
+            Assert.Equal("second", PrinterSettingsStore.Read("Settings test printer"));
+        }
+
+        [Fact]
         public void AnRfidLabelIsPrintedWithTheWriteOfItsTagAfterTheTagSetup()
         {
             Bind(Draw("RFID", 120, 60, 150, 80), "code", "A001");
@@ -293,9 +307,10 @@ namespace NorviTra.Tests
             string[] commands = File.ReadAllLines(written, Encoding.GetEncoding("gb2312"));
             File.Delete(written);
             Assert.Equal("SIZE 53 mm,30 mm", commands[0]);
+            Assert.Equal("GAP 0 mm,0 mm", commands[1]);
             Assert.Contains(commands, c => c.StartsWith("TEXT 22, 20,") && c.EndsWith(",\"Apple\""));
             Assert.Contains(commands, c => c.StartsWith("BARCODE 20, 81, \"128 (Subset B)\",") && c.EndsWith("\"A001\""));
-            Assert.Contains(commands, c => c.StartsWith("QRCODE 303,20,") && c.EndsWith("\"A001\""));
+            Assert.Contains(commands, c => Regex.IsMatch(c, @"^QRCODE 303,20,[LMQH],\d+,[AM],0,M[12],S[0-8],""A001""$"));
             Assert.Contains("BAR 20,212,363,2", commands);
 
             string cpcl = Path.Combine(spool, "goods.hpj");
