@@ -172,9 +172,8 @@ namespace DataSourceManager.UI
                 if (openFileDialog.ShowDialog() == DialogResult.OK)
                 {
                     // Only the full path is shown; Access needs the whole path to open the file.
-                    string aa = openFileDialog.FileName.ToString();
-                    string aaa = aa.Substring(aa.LastIndexOf("\\") + 1);
-                    this.TxtaccDbname.Text = aa;
+                    string filePath = openFileDialog.FileName.ToString();
+                    this.TxtaccDbname.Text = filePath;
                 }
             }
         }
@@ -190,9 +189,8 @@ namespace DataSourceManager.UI
                 {
                     // The full path goes into the combo so a local file is stored the same way as
                     // a history entry loaded at form start.
-                    string aa = openFileDialog.FileName.ToString();
-                    string aaa = aa.Substring(aa.LastIndexOf("\\") + 1);
-                    this.CboexcDsname.Text = aa;
+                    string filePath = openFileDialog.FileName.ToString();
+                    this.CboexcDsname.Text = filePath;
                 }
             }
         }
@@ -237,11 +235,11 @@ namespace DataSourceManager.UI
                 openFileDialog.RestoreDirectory = true;
                 if (openFileDialog.ShowDialog() == DialogResult.OK)
                 {
-                    string aa = openFileDialog.FileName.ToString();
-                    string aaa = aa.Substring(aa.LastIndexOf("\\") + 1);
+                    string filePath = openFileDialog.FileName.ToString();
+                    string fileName = filePath.Substring(filePath.LastIndexOf("\\") + 1);
                     // Only the file name without its folder is kept here, unlike the Access and
                     // Excel browsers.
-                    this.TxttextDsname.Text = aaa;
+                    this.TxttextDsname.Text = fileName;
                 }
             }
         }
@@ -255,9 +253,9 @@ namespace DataSourceManager.UI
                 openFileDialog.RestoreDirectory = true;
                 if (openFileDialog.ShowDialog() == DialogResult.OK)
                 {
-                    string aa = openFileDialog.FileName.ToString();
-                    string aaa = aa.Substring(aa.LastIndexOf("\\") + 1);
-                    this.TxtdbfDsname.Text = aaa;
+                    string filePath = openFileDialog.FileName.ToString();
+                    string fileName = filePath.Substring(filePath.LastIndexOf("\\") + 1);
+                    this.TxtdbfDsname.Text = fileName;
                 }
             }
         }

@@ -32,12 +32,12 @@ namespace Tools
                 HttpWebRequest httpWebRequest = WebRequest.Create(url) as HttpWebRequest;
                 HttpWebResponse httpWebResponse = httpWebRequest.GetResponse() as HttpWebResponse;
                 Stream responseStream = httpWebResponse.GetResponseStream();
-                byte[] bftr = new byte[1024];
-                int size = responseStream.Read(bftr, 0, bftr.Length);
+                byte[] buffer = new byte[1024];
+                int size = responseStream.Read(buffer, 0, buffer.Length);
                 while (size > 0)
                 {
-                    fileStream.Write(bftr, 0, size);
-                    size = responseStream.Read(bftr, 0, bftr.Length);
+                    fileStream.Write(buffer, 0, size);
+                    size = responseStream.Read(buffer, 0, buffer.Length);
                 }
                 responseStream?.Close();
             }
