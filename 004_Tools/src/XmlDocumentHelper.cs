@@ -280,11 +280,11 @@ public class XmlDocumentHelper
             System.Net.HttpWebResponse myrp = Myrq.GetResponse() as HttpWebResponse;
             Stream st = myrp.GetResponseStream();
             byte[] by = new byte[1024];
-            int osize = st.Read(by, 0, (int)by.Length);
+            int osize = st.Read(by, 0, by.Length);
             while (osize > 0)
             {
                 fileStream.Write(by, 0, osize);
-                osize = st.Read(by, 0, (int)by.Length);
+                osize = st.Read(by, 0, by.Length);
             }
             // The response itself is not closed, only its stream.
             st?.Close();

@@ -64,11 +64,11 @@ namespace Tools
             switch (u)
             {
                 case MeasureUnit.Mm:
-                    return (double)(dots * 25.4 / (dpi));
+                    return dots * 25.4 / (dpi);
                 case MeasureUnit.Cm:
-                    return (double)(dots * 2.54 / (dpi));
+                    return dots * 2.54 / (dpi);
                 case MeasureUnit.Inch:
-                    return (double)dots / dpi;
+                    return dots / dpi;
                 case MeasureUnit.Dot:
                     return dots;
             }
@@ -85,13 +85,13 @@ namespace Tools
             switch (u)
             {
                 case MeasureUnit.Mm:
-                    return (double)(zoom * dpi * units / 25.4);
+                    return zoom * dpi * units / 25.4;
                 case MeasureUnit.Cm:
-                    return (double)(zoom * dpi * units / 2.54);
+                    return zoom * dpi * units / 2.54;
                 case MeasureUnit.Inch:
-                    return (double)(zoom * dpi * units);
+                    return zoom * dpi * units;
                 case MeasureUnit.Dot:
-                    return (double)(zoom * units);
+                    return zoom * units;
             }
             Debug.Assert(false, "invalid enum value");
             return 0;
