@@ -173,10 +173,9 @@ namespace NorviTra
             // Selecting the language already in use does nothing.
             if (!CurrentLanguage.Equals(tag))
             {
-                string LanID1 = tag;
                 // The choice is saved before the prompt, so it takes effect on the next launch
                 // even if the user answers No.
-                MultiLingual.Default.WriteDefaultLanguage(LanID1);
+                MultiLingual.Default.WriteDefaultLanguage(tag);
                 DialogResult dr = MessageBoxEx.Show(this, MultiLingual.PublicLanguage._Restart, MultiLingual.PublicLanguage._Prompt, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                 if (dr == DialogResult.Yes)
                 {
@@ -380,11 +379,11 @@ namespace NorviTra
                 Preview.DelectDir(AppDomain.CurrentDomain.BaseDirectory + @"\cpcltxt");
                 // This cast throws when no LabelDoc is active. The catch then shows the
                 // export-failed message.
-                var plan = (DockForms.LabelDoc)dockPanel.ActiveDocument;
-                string tempPath = plan.FileName;
+                var doc = (DockForms.LabelDoc)dockPanel.ActiveDocument;
+                string tempPath = doc.FileName;
                 // tempPath is passed by ref and holds the saved .hpj path afterwards. The
                 // converter reads that path.
-                bool saveResult = docManager.SaveDocumen(DrawToolLib.SaveType.SaveNew, ref tempPath, plan.OpentFilePath, ".hpj");
+                bool saveResult = docManager.SaveDocumen(DrawToolLib.SaveType.SaveNew, ref tempPath, doc.OpentFilePath, ".hpj");
                 if (saveResult)
                 {
                     // Success is reported only when the save succeeded. A cancelled save shows
@@ -570,10 +569,9 @@ namespace NorviTra
         {
             try
             {
-                var paintsure = new Action<string>(_uploadTemplate);
                 // Invoke blocks until _uploadTemplate finishes on the UI thread. Without a window
                 // handle, the upload is skipped silently.
-                if (this.IsHandleCreated) this.Invoke(paintsure, new object[] { "" });
+                if (this.IsHandleCreated) this.Invoke(new Action<string>(_uploadTemplate), new object[] { "" });
             }
             catch (Exception ex)
             {
@@ -712,10 +710,9 @@ namespace NorviTra
             {
                 if (MultiLingual.Default.Guide)
                 {
-                    var paintsure = new Action(CreateNavigation);
                     // BeginInvoke queues the guide on the UI thread without waiting. It is skipped
                     // if the handle does not exist yet.
-                    if (this.IsHandleCreated) this.BeginInvoke(paintsure);
+                    if (this.IsHandleCreated) this.BeginInvoke(new Action(CreateNavigation));
 
                 }
             }

@@ -122,7 +122,7 @@ namespace NorviTra.Hepler
                 string data = "";
                 string extend = "";
 
-                int oversunROTATION = 0;
+                int rotation = 0;
                 int width = 0;
                 int height = 0;
                 Font font = null;
@@ -148,7 +148,7 @@ namespace NorviTra.Hepler
                 switch (type)
                 {
                     case "ShowTextToolState":
-                        oversunROTATION = int.Parse(XmlDocumentHelper.ReadXmlElement(node, "ROTATION"));
+                        rotation = int.Parse(XmlDocumentHelper.ReadXmlElement(node, "ROTATION"));
                         pairs = XmlDocumentHelper.ReadDataSourceList2Xml(node, "ROWS");
                         for (int i = 0; i < pairs.Count; i++)
                         {
@@ -195,17 +195,17 @@ namespace NorviTra.Hepler
                             // to its own y.
                             index = TransformCoordinates(x, y + y_position, Rotate);
                             ISBold(sw,font.Bold);
-                            sw.WriteLine("TEXT {0}, {1},\"{2}\",{3},{4},{5},\"{6}\"", index.X + font_height, index.Y, GetFonts(font.Name), oversunROTATION, TEXT_WIDTH, TEXT_WIDTH, dataArry[i]);
+                            sw.WriteLine("TEXT {0}, {1},\"{2}\",{3},{4},{5},\"{6}\"", index.X + font_height, index.Y, GetFonts(font.Name), rotation, TEXT_WIDTH, TEXT_WIDTH, dataArry[i]);
                         }
                         break;
                     case "ShowTextAndBarcodeToolState":
-                        string laversun = XmlDocumentHelper.ReadXmlElement(node, "Location");
+                        string barcodeType = XmlDocumentHelper.ReadXmlElement(node, "Location");
                         width = int.Parse(XmlDocumentHelper.ReadXmlElement(node, "width"));
                         height = int.Parse(XmlDocumentHelper.ReadXmlElement(node, "height"));
                         // A stored "True" becomes 1, which selects human-readable mode 2 (text
                         // printed under the bars). "False" becomes 0, which prints bars only.
                         int narrower = Convert.ToInt16(Convert.ToBoolean(XmlDocumentHelper.ReadXmlElement(node, "narrower")));
-                        oversunROTATION = int.Parse(XmlDocumentHelper.ReadXmlElement(node, "ROTATION"));
+                        rotation = int.Parse(XmlDocumentHelper.ReadXmlElement(node, "ROTATION"));
                         pairs = XmlDocumentHelper.ReadDataSourceList2Xml(node, "ROWS");
                         for (int i = 0; i < pairs.Count; i++)
                         {
@@ -219,11 +219,11 @@ namespace NorviTra.Hepler
                         // The stored module setting is divided by 3 and used for both the narrow
                         // and the wide bar width. For example, 6 gives 2 and 2.
                         int x_narrow = Convert.ToInt16(XmlDocumentHelper.ReadXmlElement(node, "beige")) / 3;
-                        string laversun_ToSpl = GetBarcodeType(XmlDocumentHelper.ReadXmlElement(node, "Location"));
+                        string tsplBarcodeType = GetBarcodeType(barcodeType);
                         int HRI_FONT_WIDTH = (int)((font.Size / 72) * 96);
                         int data_x_position = 0;
                         //一维条码
-                        switch (oversunROTATION)
+                        switch (rotation)
                         {
                             case 0:
                                 // When text is shown, the bar height is reduced by the font height
@@ -233,10 +233,10 @@ namespace NorviTra.Hepler
                                 if (narrower == 0 ? false : true)
                                 {
                                     ISBold(sw, font.Bold);
-                                    sw.WriteLine("BARCODE {0}, {1}, \"{2}\", {3}, {4}, {5}, {6}, {7}, \"{8}\"", index.X, index.Y, laversun_ToSpl, data_x_position, 2, oversunROTATION, x_narrow, x_narrow, data);
+                                    sw.WriteLine("BARCODE {0}, {1}, \"{2}\", {3}, {4}, {5}, {6}, {7}, \"{8}\"", index.X, index.Y, tsplBarcodeType, data_x_position, 2, rotation, x_narrow, x_narrow, data);
                                 }
                                 else
-                                    sw.WriteLine("BARCODE {0}, {1}, \"{2}\", {3}, {4}, {5}, {6}, {7}, \"{8}\"", index.X, index.Y, laversun_ToSpl, height, 0, oversunROTATION, x_narrow, x_narrow, data);
+                                    sw.WriteLine("BARCODE {0}, {1}, \"{2}\", {3}, {4}, {5}, {6}, {7}, \"{8}\"", index.X, index.Y, tsplBarcodeType, height, 0, rotation, x_narrow, x_narrow, data);
                                 break;
                             // At 90 and 270 the bars run across the box width, so the width is the
                             // dimension that is shortened and passed as the bar length.
@@ -248,28 +248,28 @@ namespace NorviTra.Hepler
                                     // is moved to the box corner that keeps the rotated barcode
                                     // inside the designed box. That corner is the right edge at
                                     // 90, the far corner at 180, and the bottom edge at 270.
-                                    sw.WriteLine("BARCODE {0}, {1}, \"{2}\", {3}, {4}, {5}, {6}, {7}, \"{8}\"", index.X + width, index.Y, laversun_ToSpl, data_x_position, 2, oversunROTATION, x_narrow, x_narrow, data);
+                                    sw.WriteLine("BARCODE {0}, {1}, \"{2}\", {3}, {4}, {5}, {6}, {7}, \"{8}\"", index.X + width, index.Y, tsplBarcodeType, data_x_position, 2, rotation, x_narrow, x_narrow, data);
                                 }
                                 else
-                                    sw.WriteLine("BARCODE {0}, {1}, \"{2}\", {3}, {4}, {5}, {6}, {7}, \"{8}\"", index.X + width, index.Y, laversun_ToSpl, width, 0, oversunROTATION, x_narrow, x_narrow, data);
+                                    sw.WriteLine("BARCODE {0}, {1}, \"{2}\", {3}, {4}, {5}, {6}, {7}, \"{8}\"", index.X + width, index.Y, tsplBarcodeType, width, 0, rotation, x_narrow, x_narrow, data);
                                 break;
                             case 180:
                                 data_x_position = height - font.Height;
                                 if (narrower == 0 ? false : true)
                                 {
-                                    sw.WriteLine("BARCODE {0}, {1}, \"{2}\", {3}, {4}, {5}, {6}, {7}, \"{8}\"", index.X + width, index.Y + height, laversun_ToSpl, data_x_position, 2, oversunROTATION, x_narrow, x_narrow, data);
+                                    sw.WriteLine("BARCODE {0}, {1}, \"{2}\", {3}, {4}, {5}, {6}, {7}, \"{8}\"", index.X + width, index.Y + height, tsplBarcodeType, data_x_position, 2, rotation, x_narrow, x_narrow, data);
                                 }
                                 else
-                                    sw.WriteLine("BARCODE {0}, {1}, \"{2}\", {3}, {4}, {5}, {6}, {7}, \"{8}\"", index.X + width, index.Y + height, laversun_ToSpl, height, 0, oversunROTATION, x_narrow, x_narrow, data);
+                                    sw.WriteLine("BARCODE {0}, {1}, \"{2}\", {3}, {4}, {5}, {6}, {7}, \"{8}\"", index.X + width, index.Y + height, tsplBarcodeType, height, 0, rotation, x_narrow, x_narrow, data);
                                 break;
                             case 270:
                                 data_x_position = width - font.Height;
                                 if (narrower == 0 ? false : true)
                                 {
-                                    sw.WriteLine("BARCODE {0}, {1}, \"{2}\", {3}, {4}, {5}, {6}, {7}, \"{8}\"", index.X, index.Y + height, laversun_ToSpl, data_x_position, 2, oversunROTATION, x_narrow, x_narrow, data);
+                                    sw.WriteLine("BARCODE {0}, {1}, \"{2}\", {3}, {4}, {5}, {6}, {7}, \"{8}\"", index.X, index.Y + height, tsplBarcodeType, data_x_position, 2, rotation, x_narrow, x_narrow, data);
                                 }
                                 else
-                                    sw.WriteLine("BARCODE {0}, {1}, \"{2}\", {3}, {4}, {5}, {6}, {7}, \"{8}\"", index.X, index.Y + height, laversun_ToSpl, width, 0, oversunROTATION, x_narrow, x_narrow, data);
+                                    sw.WriteLine("BARCODE {0}, {1}, \"{2}\", {3}, {4}, {5}, {6}, {7}, \"{8}\"", index.X, index.Y + height, tsplBarcodeType, width, 0, rotation, x_narrow, x_narrow, data);
                                 break;
                         }
                         break;

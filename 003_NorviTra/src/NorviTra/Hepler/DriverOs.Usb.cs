@@ -6,6 +6,6 @@ namespace NorviTra.Hepler
         private const string DefaultUsbOpenName = "USB";
 
         /// <summary>Error handling of the ^RS setup: none (N).</summary>
-        private const string NativeClearSeq14 = "N";
+        private const string RfidErrorHandlingNone = "N";
     }
 }

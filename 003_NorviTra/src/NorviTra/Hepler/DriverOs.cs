@@ -247,7 +247,7 @@ namespace NorviTra.Hepler
         {
             // At least one copy is requested even when labelCount is zero or negative.
             int copies = Math.Max(1, labelCount);
-            byte[] setupRs = ZPLCommand1(null, null, null, copies.ToString(), NativeClearSeq14, null, null, RFIDStrings.ZplFnRfidOff, retry);
+            byte[] setupRs = ZPLCommand1(null, null, null, copies.ToString(), RfidErrorHandlingNone, null, null, RFIDStrings.ZplFnRfidOff, retry);
             byte[] setupConfig = ZPLCommand2Config(printWidth);
             // The debug file is written before any send, so it records exactly what was attempted
             // even if sending then fails.

@@ -166,8 +166,8 @@ namespace NorviTra.Hepler
                     {
                         //打开压缩文件
                         FileStream fs = File.OpenRead(file);
-                        byte[] spart = new byte[fs.Length];
-                        fs.Read(spart, 0, spart.Length);
+                        byte[] fileBytes = new byte[fs.Length];
+                        fs.Read(fileBytes, 0, fileBytes.Length);
                         //现在是压缩Zip最终目录下所有文件和文件夹没有显示根目录
                         string st = file.Substring(staticFile.LastIndexOf(@"\") + 1);
                         var zipentry = new ZipEntry(st);
@@ -175,10 +175,10 @@ namespace NorviTra.Hepler
                         zipentry.Size = fs.Length;
                         fs.Close();
                         Crc32.Reset();
-                        Crc32.Update(spart);
+                        Crc32.Update(fileBytes);
                         zipentry.Crc = Crc32.Value;
                         s.PutNextEntry(zipentry);
-                        s.Write(spart, 0, spart.Length);
+                        s.Write(fileBytes, 0, fileBytes.Length);
                     }
                 }
             }
@@ -452,10 +452,10 @@ namespace NorviTra.Hepler
                     }
                 case Managsent.Dicanothersign:
                     {
-                        var asnindex = DataSource[Managsent.Dicanotherdatacolumn];
+                        var referencedId = DataSource[Managsent.Dicanotherdatacolumn];
                         for (int i = 0; i < graphicsList.Count; i++)
                         {
-                            if (graphicsList[i].ID.ToString() == asnindex)
+                            if (graphicsList[i].ID.ToString() == referencedId)
                             {
                                 for (int j = 0; j < graphicsList[i].DataSourceList.Count; j++)
                                 {

@@ -169,15 +169,15 @@ namespace NorviTra.SignIn
                         client.Headers.Add("AcceptLanguage", SignInHelper.LanguageAdmin.LanguageMappingTable(SignInHelper.LanguageAdmin._DefaultLanguage));
                         byte[] page = client.UploadValues(MultiLingual.Default.RegisterURL, "POST", para);
                         NeedData = Encoding.UTF8.GetString(page);
-                        SignInHelper.Json.RegistrationReturn1 voa = Newtonsoft.Json.JsonConvert.DeserializeObject<SignInHelper.Json.RegistrationReturn1>(NeedData);
-                        if (voa.Success.ToLower() == "true")
+                        SignInHelper.Json.RegistrationReturn1 loginReply = Newtonsoft.Json.JsonConvert.DeserializeObject<SignInHelper.Json.RegistrationReturn1>(NeedData);
+                        if (loginReply.Success.ToLower() == "true")
                         {
-                            SignInHelper.Public.userId = voa.data.userid;
-                            SignInHelper.Public.head_pic = voa.data.head_pic;
-                            SignInHelper.Public.token = voa.data.token;
-                            SignInHelper.Public.phone = voa.data.phone;
-                            SignInHelper.Public.email = voa.data.email;
-                            SignInHelper.Public.userName = voa.data.username;
+                            SignInHelper.Public.userId = loginReply.data.userid;
+                            SignInHelper.Public.head_pic = loginReply.data.head_pic;
+                            SignInHelper.Public.token = loginReply.data.token;
+                            SignInHelper.Public.phone = loginReply.data.phone;
+                            SignInHelper.Public.email = loginReply.data.email;
+                            SignInHelper.Public.userName = loginReply.data.username;
                             //“自动登录”和“记住密码”同一个界面进行设置；
                             if (cbxRememberPassword.Checked) SetDefaultAccountPassword("true", signInEmail.email, signInEmail.password);
                             else SetDefaultAccountPassword("false", "", "");
@@ -191,9 +191,9 @@ namespace NorviTra.SignIn
                         }
                         else
                         {
-                            Tools.LogHelper.eventLogUpdata("用户退出登录", voa.Reason);
+                            Tools.LogHelper.eventLogUpdata("用户退出登录", loginReply.Reason);
                             SignInHelper.Struct.accountNumber = string.Empty;
-                            MessageBox.Show(voa.Reason);
+                            MessageBox.Show(loginReply.Reason);
                         }
                     }
                     else if (SignInHelper.Public.IsPhoneNumber(tbxPhoneNumber.Text.Replace("*", "")))
@@ -239,16 +239,16 @@ namespace NorviTra.SignIn
                         client.Headers.Add("AcceptLanguage", SignInHelper.LanguageAdmin.LanguageMappingTable(SignInHelper.LanguageAdmin._DefaultLanguage));
                         byte[] page = client.UploadValues(MultiLingual.Default.RegisterURL, "POST", para);
                         NeedData = Encoding.UTF8.GetString(page);
-                        SignInHelper.Json.RegistrationReturn1 voa = Newtonsoft.Json.JsonConvert.DeserializeObject<SignInHelper.Json.RegistrationReturn1>(NeedData);
+                        SignInHelper.Json.RegistrationReturn1 loginReply = Newtonsoft.Json.JsonConvert.DeserializeObject<SignInHelper.Json.RegistrationReturn1>(NeedData);
 
-                        if (voa.Success.ToLower() == "true")
+                        if (loginReply.Success.ToLower() == "true")
                         {
-                            SignInHelper.Public.userId = voa.data.userid;
-                            SignInHelper.Public.head_pic = voa.data.head_pic;
-                            SignInHelper.Public.token = voa.data.token;
-                            SignInHelper.Public.phone = voa.data.phone;
-                            SignInHelper.Public.email = voa.data.email;
-                            SignInHelper.Public.userName = voa.data.username;
+                            SignInHelper.Public.userId = loginReply.data.userid;
+                            SignInHelper.Public.head_pic = loginReply.data.head_pic;
+                            SignInHelper.Public.token = loginReply.data.token;
+                            SignInHelper.Public.phone = loginReply.data.phone;
+                            SignInHelper.Public.email = loginReply.data.email;
+                            SignInHelper.Public.userName = loginReply.data.username;
                             //“自动登录”和“记住密码”同一个界面进行设置；
                             if (cbxRememberPassword.Checked) SetDefaultAccountPassword("true", tbxPhoneNumber.Text, tbxPassword.Text);
                             else SetDefaultAccountPassword("false", "", "");
@@ -262,8 +262,8 @@ namespace NorviTra.SignIn
                         }
                         else
                         {
-                            Tools.LogHelper.eventLogUpdata("用户登录失败", voa.Reason);
-                            MessageBox.Show(voa.Reason);
+                            Tools.LogHelper.eventLogUpdata("用户登录失败", loginReply.Reason);
+                            MessageBox.Show(loginReply.Reason);
                         }
                     }
                     else
@@ -314,16 +314,16 @@ namespace NorviTra.SignIn
                             client.Headers.Add("AcceptLanguage", SignInHelper.LanguageAdmin.LanguageMappingTable(SignInHelper.LanguageAdmin._DefaultLanguage));
                             byte[] page = client.UploadValues(MultiLingual.Default.RegisterURL, "POST", para);
                             NeedData = Encoding.UTF8.GetString(page);
-                            SignInHelper.Json.RegistrationReturn1 voa = Newtonsoft.Json.JsonConvert.DeserializeObject<SignInHelper.Json.RegistrationReturn1>(NeedData);
+                            SignInHelper.Json.RegistrationReturn1 loginReply = Newtonsoft.Json.JsonConvert.DeserializeObject<SignInHelper.Json.RegistrationReturn1>(NeedData);
 
-                            if (voa.Success.ToLower() == "true")
+                            if (loginReply.Success.ToLower() == "true")
                             {
-                                SignInHelper.Public.userId = voa.data.userid;
-                                SignInHelper.Public.head_pic = voa.data.head_pic;
-                                SignInHelper.Public.token = voa.data.token;
-                                SignInHelper.Public.phone = voa.data.phone;
-                                SignInHelper.Public.email = voa.data.email;
-                                SignInHelper.Public.userName = voa.data.username;
+                                SignInHelper.Public.userId = loginReply.data.userid;
+                                SignInHelper.Public.head_pic = loginReply.data.head_pic;
+                                SignInHelper.Public.token = loginReply.data.token;
+                                SignInHelper.Public.phone = loginReply.data.phone;
+                                SignInHelper.Public.email = loginReply.data.email;
+                                SignInHelper.Public.userName = loginReply.data.username;
                                 SignInHelper.Struct.accountNumber = signInByVerifyCode.phone;
 
                                 GetUserInfo();
@@ -334,8 +334,8 @@ namespace NorviTra.SignIn
                             }
                             else
                             {
-                                Tools.LogHelper.eventLogUpdata("用户登录失败", voa.Reason);
-                                MessageBox.Show(voa.Reason);
+                                Tools.LogHelper.eventLogUpdata("用户登录失败", loginReply.Reason);
+                                MessageBox.Show(loginReply.Reason);
                             }
                     }
                     else

@@ -19,24 +19,15 @@ namespace NorviTra.SignIn
 		// Token: 0x06002465 RID: 9317 RVA: 0x00138520 File Offset: 0x00137520
 		public static bool Signin(string languge, Color Back, out string accountNumber, out string userId, out string head_pic, out string phone, out string email, out string token, out string userName)
 		{
-			string xle = languge;
-			if (xle == "SimpleChinese" || xle == "zh-CN")
+			if (languge == "SimpleChinese" || languge == "zh-CN")
 			{
 				languge = "Simple Chinese";
 			}
-			else if (xle == "English")
-			{
-				languge = "English";
-			}
-			else if (xle == "ENGLISH")
-			{
-				languge = "ENGLISH";
-			}
-			else if (xle == "TraditionalChinese")
+			else if (languge == "TraditionalChinese")
 			{
 				languge = "Traditional Chinese";
 			}
-			else if (xle == "RussianLanguage")
+			else if (languge == "RussianLanguage")
 			{
 				languge = "Russian";
 			}
@@ -89,9 +80,9 @@ namespace NorviTra.SignIn
 		{
 			try
 			{
-				string xle = LanguageAdmin.Read(AppDomain.CurrentDomain.BaseDirectory + @"Main\AccountPassword.ini", "ActiveNumber", "");
+				string account = LanguageAdmin.Read(AppDomain.CurrentDomain.BaseDirectory + @"Main\AccountPassword.ini", "ActiveNumber", "");
 				string password = LanguageAdmin.Read(AppDomain.CurrentDomain.BaseDirectory + @"Main\AccountPassword.ini", "ActivePassword", "");
-				if (xle == "" || password == "")
+				if (account == "" || password == "")
 				{
 					return false;
 				}
@@ -100,7 +91,7 @@ namespace NorviTra.SignIn
 					string text = "";
 					Struct.appKey = LogIn.appKey;
 					Struct.appId = LogIn.appId;
-					if (SignInHelper.Public.IsEmail(xle.Replace(" ", "")))
+					if (SignInHelper.Public.IsEmail(account.Replace(" ", "")))
 					{
 						Struct.SignInEmail signInEmail = default(Struct.SignInEmail);
 						signInEmail.phone = "";
@@ -108,7 +99,7 @@ namespace NorviTra.SignIn
 						signInEmail.requestType = "A0";
 						signInEmail.fun = "C.tpp.login";
 						signInEmail.appId = Struct.appId;
-						signInEmail.email = xle.Replace(" ", "");
+						signInEmail.email = account.Replace(" ", "");
 						signInEmail.accountType = "3";
 						signInEmail.password = password.Replace(" ", "");
 						if (signInEmail.password.Length < 6 || signInEmail.password.Length > 16)
@@ -160,10 +151,10 @@ namespace NorviTra.SignIn
 							return false;
 						}
 					}
-					else if (SignInHelper.Public.IsPhoneNumber(xle.Replace(" ", "")))
+					else if (SignInHelper.Public.IsPhoneNumber(account.Replace(" ", "")))
 					{
 						Struct.SignIn signIn = default(Struct.SignIn);
-						signIn.phone = xle.Replace(" ", "");
+						signIn.phone = account.Replace(" ", "");
 						signIn.signature = "";
 						signIn.requestType = "A0";
 						signIn.fun = "C.tpp.login";
@@ -259,8 +250,8 @@ namespace NorviTra.SignIn
 				}
 				WebClient webClient = new WebClient();
 				byte[] data = webClient.UploadValues(registerURL, "POST", nameValueCollection);
-				string xle = Encoding.UTF8.GetString(data);
-				Json.RegistrationReturn1 registrationReturn = JsonConvert.DeserializeObject<Json.RegistrationReturn1>(xle);
+				string responseJson = Encoding.UTF8.GetString(data);
+				Json.RegistrationReturn1 registrationReturn = JsonConvert.DeserializeObject<Json.RegistrationReturn1>(responseJson);
 				if (registrationReturn.Success.ToLower() == "true")
 				{
 					string nickname = registrationReturn.data.nickname;
