@@ -980,7 +980,7 @@ namespace NorviTra
                     // amount becomes 0.
                     float.TryParse(statusStripZoomInOutBar.Tag.ToString(), out ZoomValue);
                     float amount = ZoomValue / 100;
-                    labelDoc.AdjustZoom((float)(amount));
+                    labelDoc.AdjustZoom(amount);
                 }
             }
         }

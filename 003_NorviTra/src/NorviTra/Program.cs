@@ -76,11 +76,11 @@ namespace NorviTra
                     if (_frm != null)
                     {
                         //show the Args[0]'s data
-                        MessageBox.Show(Args[0].ToString());
-                        _frm.OpenTheFile(Args[0].ToString());
+                        MessageBox.Show(Args[0]);
+                        _frm.OpenTheFile(Args[0]);
                     }
                     else
-                        _frm = new MainForm(Args[0].ToString());
+                        _frm = new MainForm(Args[0]);
                 }
                 else
                 {

@@ -542,7 +542,7 @@ namespace NorviTra.AidForm
                 foreach (KeyValuePair<int, List<Button>> pair in this.dicShareItemList)
                 {
                     this.isShowChilrenItem = true;
-                    if (string.IsNullOrEmpty(items.Tag.ToString().ToString()))
+                    if (string.IsNullOrEmpty(items.Tag.ToString()))
                     {
                         break;
                     }

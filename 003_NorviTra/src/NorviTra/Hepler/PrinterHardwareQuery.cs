@@ -448,8 +448,7 @@ namespace NorviTra.Hepler
                 {
                     // Hex tokens that do not parse are dropped rather than failing the command. If
                     // no token parses, the result is null and nothing is sent.
-                    var hex = ParseHexBytes(param.CommandValue);
-                    return hex;
+                    return ParseHexBytes(param.CommandValue);
                 }
                 default:
                     // 未知类型：值含空格或形似 hex 时按 hex 载荷发送，否则按 GetValue 名发送
