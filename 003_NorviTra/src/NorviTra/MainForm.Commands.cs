@@ -427,7 +427,7 @@ namespace NorviTra
             // The mouse capture held by the control is released before the system command is sent
             // to the window, so the window takes over the drag.
             ReleaseCapture();
-            SendMessage(this.Handle, WM_SYSCOMMAND, 61458, 0);
+            SendMessage(this.Handle, WM_SYSCOMMAND, SC_MOVE + HTCAPTION, 0);
         }
 
 

@@ -215,8 +215,8 @@ namespace NorviTra.Hepler
                 if (hdc == IntPtr.Zero)
                     return false;
 
-                dpiX = WindowsAPI.GetDeviceCaps(hdc, 88);
-                dpiY = WindowsAPI.GetDeviceCaps(hdc, 90);
+                dpiX = WindowsAPI.GetDeviceCaps(hdc, WindowsAPI.LOGPIXELSX);
+                dpiY = WindowsAPI.GetDeviceCaps(hdc, WindowsAPI.LOGPIXELSY);
                 return dpiX > 0 && dpiY > 0;
             }
             catch (Exception ex)

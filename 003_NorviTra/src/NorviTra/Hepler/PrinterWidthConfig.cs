@@ -313,13 +313,13 @@ namespace NorviTra.Hepler
         public static decimal MmToDot(decimal mm, int dpi)
         {
             if (dpi <= 0) dpi = 203;
-            return (mm * dpi) / 25.4m;
+            return (mm * dpi) / InchToMm;
         }
 
         public static decimal DotToMm(decimal dot, int dpi)
         {
             if (dpi <= 0) dpi = 203;
-            return (dot * 25.4m) / dpi;
+            return (dot * InchToMm) / dpi;
         }
 
         private static bool TryMatchDevice(string printerName, out DeviceWidthEntry matched)
