@@ -1568,12 +1568,12 @@ namespace DrawToolLib
 
                 int result = 2;
 
-                string[] xxx = ((string)x).Split(new char[] { '_' });
-                string[] yyy = ((string)y).Split(new char[] { '_' });
+                string[] xParts = ((string)x).Split(new char[] { '_' });
+                string[] yParts = ((string)y).Split(new char[] { '_' });
                 // int.Parse throws on any key without a leading integer, so every key added to the
                 // list must keep the "number_ID" form.
-                int a = int.Parse(xxx[0]);
-                int b = int.Parse(yyy[0]);
+                int a = int.Parse(xParts[0]);
+                int b = int.Parse(yParts[0]);
 
                 if (a > b)
                 {

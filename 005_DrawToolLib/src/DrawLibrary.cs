@@ -372,11 +372,11 @@ namespace DrawToolLib
                     // With the label on, the bars get the height left after the font and the gap;
                     // for example, a height of 60, a font height of 16 and a spacing of 4 leave 40
                     // for the bars.
-                    pimg = (Bitmap)barcode.Encode(type, PrintData, 10, (int)(height - font.Height - textSpacing));
+                    pimg = (Bitmap)barcode.Encode(type, PrintData, 10, height - font.Height - textSpacing);
                 }
                 else
                 {
-                    pimg = (Bitmap)barcode.Encode(type, PrintData, 10, (int)(height));
+                    pimg = (Bitmap)barcode.Encode(type, PrintData, 10, height);
                 }
                 if (pimg != null)
                     printwidth = pimg.Width * zoom / 3;
@@ -387,8 +387,8 @@ namespace DrawToolLib
                 return;
             int w = printwidth;
             int h = height;
-            int x1 = (int)Rectangle.X;
-            int y = (int)Rectangle.Y;
+            int x1 = Rectangle.X;
+            int y = Rectangle.Y;
 
             // Rotation is around the shape's top-left corner; the offsets below move the image
             // back into the area the rotated rectangle covers.
@@ -1041,11 +1041,11 @@ namespace DrawToolLib
             height = info.GetInt32(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}{1}", entryHeight, orderNumber));
             zoom = info.GetInt32(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}{1}", entryZoom, orderNumber));
             originalSize = info.GetInt32(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}{1}", entryOriginalSize, orderNumber));
-            AddedValue = (string)info.GetString(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}{1}", entryAddedValue, orderNumber));
-            InitialValue = (string)info.GetString(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}{1}", entryInitialValue, orderNumber));
+            AddedValue = info.GetString(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}{1}", entryAddedValue, orderNumber));
+            InitialValue = info.GetString(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}{1}", entryInitialValue, orderNumber));
 
-            EndValue = (string)info.GetString(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}{1}", entryEndValue, orderNumber));
-            IntervalValue = (string)info.GetString(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}{1}", entryIntervalValue, orderNumber));
+            EndValue = info.GetString(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}{1}", entryEndValue, orderNumber));
+            IntervalValue = info.GetString(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}{1}", entryIntervalValue, orderNumber));
 
             // BarCodeHight and DisplaPosition are read as strings and parsed with the current
             // culture, so a stored value must match that format.

@@ -308,32 +308,32 @@ namespace DrawToolLib
                             }
                             foreach (var j in dicTabInfo)
                             {
-                                var a11 = j.Key;
-                                var tt = j.Value;
+                                var cellPoints = j.Key;
+                                var cellInfo = j.Value;
                                 List<Point> newList = new List<Point>();
-                                for (int k = 0; k < a11.Count; k++)
+                                for (int k = 0; k < cellPoints.Count; k++)
                                 {
                                     // Points in deleted rows are dropped, and points below shift
                                     // up by the number of deleted rows.
-                                    if (!IsEquation(keys, a11[k].X, true))
+                                    if (!IsEquation(keys, cellPoints[k].X, true))
                                     {
-                                        if (a11[k].X < minX1)
+                                        if (cellPoints[k].X < minX1)
                                         {
-                                            newList.Add(a11[k]);
+                                            newList.Add(cellPoints[k]);
                                         }
-                                        else if (a11[k].X > maxX1)
+                                        else if (cellPoints[k].X > maxX1)
                                         {
                                             // Example: deleting rows 1 to 2 moves row 4 to 4 - 2 +
                                             // 1 - 1 = 2.
-                                            newList.Add(new Point(a11[k].X - maxX1 + minX1 - 1, a11[k].Y));
+                                            newList.Add(new Point(cellPoints[k].X - maxX1 + minX1 - 1, cellPoints[k].Y));
                                         }
                                     }
                                 }
                                 // A cell lying wholly in the deleted rows disappears. A merged
                                 // cell that lost rows keeps its content with a smaller Rec.
                                 if (newList.Count == 0) continue;
-                                tt.Rec = RetrieveRectangleFs(newList);
-                                newDic.Add(newList, tt);
+                                cellInfo.Rec = RetrieveRectangleFs(newList);
+                                newDic.Add(newList, cellInfo);
                             }
                             dicTabInfo = newDic;
                         }
@@ -389,26 +389,26 @@ namespace DrawToolLib
                             }
                             foreach (var j in dicTabInfo)
                             {
-                                var a11 = j.Key;
-                                var tt = j.Value;
+                                var cellPoints = j.Key;
+                                var cellInfo = j.Value;
                                 List<Point> newList = new List<Point>();
-                                for (int k = 0; k < a11.Count; k++)
+                                for (int k = 0; k < cellPoints.Count; k++)
                                 {
-                                    if (!IsEquation(keys, a11[k].Y, false))
+                                    if (!IsEquation(keys, cellPoints[k].Y, false))
                                     {
-                                        if (a11[k].Y < minX1)
+                                        if (cellPoints[k].Y < minX1)
                                         {
-                                            newList.Add(a11[k]);
+                                            newList.Add(cellPoints[k]);
                                         }
-                                        else if (a11[k].Y > maxX1)
+                                        else if (cellPoints[k].Y > maxX1)
                                         {
-                                            newList.Add(new Point(a11[k].X, a11[k].Y - maxX1 + minX1 - 1));
+                                            newList.Add(new Point(cellPoints[k].X, cellPoints[k].Y - maxX1 + minX1 - 1));
                                         }
                                     }
                                 }
                                 if (newList.Count == 0) continue;
-                                tt.Rec = RetrieveRectangleFs(newList);
-                                newDic.Add(newList, tt);
+                                cellInfo.Rec = RetrieveRectangleFs(newList);
+                                newDic.Add(newList, cellInfo);
                             }
                             dicTabInfo = newDic;
                         }
@@ -1213,8 +1213,8 @@ namespace DrawToolLib
 			// opposite edge gives a negative size and is refused too.
 			if (width < 20 || height < 20) return;
             float rec = 0;
-            int oX = rectangle.Width;
-            int oH = rectangle.Height;
+            int oldWidth = rectangle.Width;
+            int oldHeight = rectangle.Height;
             rectangle.X = x;
             rectangle.Y = y;
             rectangle.Width = width;
@@ -1225,7 +1225,7 @@ namespace DrawToolLib
                 // Lines scale in proportion: going from width 300 to 600 moves a line at 150 to
                 // 300. A line whose scaled offset is already a key, or reaches the new width,
                 // keeps its old offset.
-                rec = Convert.ToSingle(item) / Convert.ToSingle(oX);
+                rec = Convert.ToSingle(item) / Convert.ToSingle(oldWidth);
                 float keyW = Convert.ToSingle(rectangle.Width * rec);
                 if (!dicLineLocW.ContainsKey(keyW) && keyW < rectangle.Width)
                 {
@@ -1236,7 +1236,7 @@ namespace DrawToolLib
             keys = dicLineLocH.Keys.ToArray();
             foreach (var item in keys)
             {
-                rec = Convert.ToSingle(item) / Convert.ToSingle(oH);
+                rec = Convert.ToSingle(item) / Convert.ToSingle(oldHeight);
                 float keyH = Convert.ToSingle(rectangle.Height * rec);
 
                 if (!dicLineLocH.ContainsKey(keyH) && keyH < rectangle.Height)
@@ -1521,8 +1521,8 @@ namespace DrawToolLib
         public override void LoadFromStream(SerializationInfo info, int orderNumber)
         {
             rectangle = (Rectangle)info.GetValue(string.Format(CultureInfo.InvariantCulture, "{0}{1}", entryRectangle, orderNumber), typeof(Rectangle));
-            dicLineLocW = (Dictionary<float, bool>)XmlDocumentHelper.StringToListDictionary(info.GetString(string.Format(CultureInfo.InvariantCulture, "{0}{1}", entryDicLineLocW, orderNumber)));
-            dicLineLocH = (Dictionary<float, bool>)XmlDocumentHelper.StringToListDictionary(info.GetString(string.Format(CultureInfo.InvariantCulture, "{0}{1}", entryDicLineLocH, orderNumber)));
+            dicLineLocW = XmlDocumentHelper.StringToListDictionary(info.GetString(string.Format(CultureInfo.InvariantCulture, "{0}{1}", entryDicLineLocW, orderNumber)));
+            dicLineLocH = XmlDocumentHelper.StringToListDictionary(info.GetString(string.Format(CultureInfo.InvariantCulture, "{0}{1}", entryDicLineLocH, orderNumber)));
             // This is the dictionary left by the latest SaveToStream of any DrawTable, not one
             // read from info.
             dicTabInfo = CopyDicTabInfo;
@@ -1564,8 +1564,8 @@ namespace DrawToolLib
         public override void LoadFromXML(XmlNode node, DrawArea dr)
         {
             drawarea = dr;
-            dicLineLocW = (Dictionary<float, bool>)XmlDocumentHelper.StringToListDictionary(XmlDocumentHelper.ReadXmlElement(node, entryDicLineLocW).ToString());
-            dicLineLocH = (Dictionary<float, bool>)XmlDocumentHelper.StringToListDictionary(XmlDocumentHelper.ReadXmlElement(node, entryDicLineLocH).ToString());
+            dicLineLocW = XmlDocumentHelper.StringToListDictionary(XmlDocumentHelper.ReadXmlElement(node, entryDicLineLocW));
+            dicLineLocH = XmlDocumentHelper.StringToListDictionary(XmlDocumentHelper.ReadXmlElement(node, entryDicLineLocH));
             rectangle = XmlDocumentHelper.ReadRectangle2Xml(node, entryRectangle);
             AngleRound = Convert.ToInt32(XmlDocumentHelper.ReadXmlElement(node, entryAngleRound));
             dicTabInfo = ReadDictionaryXml(node, entryDicTabInfo);

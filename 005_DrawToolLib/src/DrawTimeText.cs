@@ -349,7 +349,7 @@ namespace DrawToolLib
                 Rectangle rsizebox = new Rectangle(left, top, right - left, bottom - top);
 
                 // Boxes under 20 px either way are ignored, so the font never shrinks toward zero.
-                if (rsizebox.Width < 20 || rsizebox.Height < 20)
+                if (rsizebox.Width < MinWidth || rsizebox.Height < MinHeight)
                     return;
                 float fz = font.Size;
                 float size2 = global::DrawToolLib.Hepler.FontHelper.FitStringRect(displayData, font, rsizebox);
@@ -408,7 +408,7 @@ namespace DrawToolLib
                 // box.
                 Rectangle rsizebox = new Rectangle(left, top, bottom - top, right - left);
 
-                if (rsizebox.Width < 20 || rsizebox.Height < 20)
+                if (rsizebox.Width < MinWidth || rsizebox.Height < MinHeight)
                     return;
                 float fz = font.Size;
                 float size2 = global::DrawToolLib.Hepler.FontHelper.FitStringRect(displayData, font, rsizebox);

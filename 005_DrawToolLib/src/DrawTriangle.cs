@@ -89,20 +89,20 @@ namespace DrawToolLib
                     DrawPen.DashStyle = System.Drawing.Drawing2D.DashStyle.DashDot;
                     break;
             }
-            Point[] pointstry = new Point[3];
-            for (int i = 0; i < pointstry.Length; i++)
+            Point[] shiftedVertices = new Point[3];
+            for (int i = 0; i < shiftedVertices.Length; i++)
             {
                 // The watermark copy is shifted by the point, and the stored vertices stay as they
                 // are.
-                pointstry[i] = new Point(vertices[i].X + point.X, vertices[i].Y + point.Y);
+                shiftedVertices[i] = new Point(vertices[i].X + point.X, vertices[i].Y + point.Y);
             }
             if (Filled)
             {
-                g.FillPolygon(DrawBrush, pointstry);
+                g.FillPolygon(DrawBrush, shiftedVertices);
             }
             else
             {
-                g.DrawPolygon(DrawPen, pointstry);
+                g.DrawPolygon(DrawPen, shiftedVertices);
             }
         }
 

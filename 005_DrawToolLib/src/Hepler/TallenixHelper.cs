@@ -731,8 +731,7 @@ namespace DrawToolLib.Hepler
                     }
                     if (temp_id == id)
                     {
-                        var timex = new DrawTable();
-                        timex.NorviTraDraw(attribute, g, data);
+                        new DrawTable().NorviTraDraw(attribute, g, data);
                         return true;
                     }
                 }
