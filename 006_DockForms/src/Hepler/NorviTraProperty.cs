@@ -301,7 +301,7 @@ namespace DockForms.Hepler
                     {
                         delegat(data, fontDialog.Font);
                         //设置按钮字体显示
-                        button.Text = fontDialog.Font.Name.ToString() + ", " + fontDialog.Font.Size.ToString() + "pt" + ", " + fontDialog.Font.Style.ToString();
+                        button.Text = fontDialog.Font.Name + ", " + fontDialog.Font.Size.ToString() + "pt" + ", " + fontDialog.Font.Style.ToString();
 
                     }
                 }
@@ -324,7 +324,7 @@ namespace DockForms.Hepler
 
 
                     //设置按钮字体显示
-                    button.Text = fntDlg.Font.Name.ToString() + ", " + fntDlg.Font.Size.ToString() + "pt" + ", " + fntDlg.Font.Style.ToString();
+                    button.Text = fntDlg.Font.Name + ", " + fntDlg.Font.Size.ToString() + "pt" + ", " + fntDlg.Font.Style.ToString();
                 }
             }
         }

@@ -331,7 +331,7 @@ namespace DockForms.symeDexAttribute
             // characters and "...". For example, "0123456789" shows "01234...".
             if (flowLayoutPanel2.Controls.Count > 0)
             {
-                flowLayoutPanel2.Controls[Index == -1 ? 0 : Index].Text = (txtText.Text.Length > 8 ? txtText.Text.Substring(0, 5).ToString() + "..." : txtText.Text);
+                flowLayoutPanel2.Controls[Index == -1 ? 0 : Index].Text = (txtText.Text.Length > 8 ? txtText.Text.Substring(0, 5) + "..." : txtText.Text);
             }
         }
 
@@ -970,7 +970,7 @@ namespace DockForms.symeDexAttribute
             flowLayoutPanel2_button.TabIndex = 2;
             // Row buttons carry their entry index in Tag, and the click handlers read it back.
             flowLayoutPanel2_button.Tag = index;
-            flowLayoutPanel2_button.Text = FirstValue.Length > 8 ? FirstValue.Substring(0, 5).ToString() + "..." : FirstValue;
+            flowLayoutPanel2_button.Text = FirstValue.Length > 8 ? FirstValue.Substring(0, 5) + "..." : FirstValue;
             flowLayoutPanel2_button.TextAlign = ContentAlignment.MiddleLeft;
             flowLayoutPanel2_button.UseVisualStyleBackColor = true;
             flowLayoutPanel2_button.Click += new EventHandler(BtnChecked_Click);

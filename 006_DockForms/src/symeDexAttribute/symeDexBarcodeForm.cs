@@ -243,20 +243,20 @@ namespace DockForms.symeDexAttribute
             NorviTraProperty.graphicsList = graphicsList;
             Displaposition = dgb.DisplaPosition;
             Text.Text = dgb.Name;
-            textFont.Text = dgb.Font.Name.ToString() + ", " + dgb.Font.Size.ToString() + "pt, " + dgb.Font.Style.ToString();
+            textFont.Text = dgb.Font.Name + ", " + dgb.Font.Size.ToString() + "pt, " + dgb.Font.Style.ToString();
             font = dgb.Font;
             txtX.TextChanged -= Rectangle_TextChanged;
-            txtX.Text = ((DrawToolLib.DrawRectangle)dgb).Rectangle.X.ToString();
+            txtX.Text = dgb.Rectangle.X.ToString();
             txtX.TextChanged += Rectangle_TextChanged;
-            txtY.Text = ((DrawToolLib.DrawRectangle)dgb).Rectangle.Y.ToString();
-            txtLong.Text = ((DrawToolLib.DrawRectangle)dgb).Rectangle.Height.ToString();
-            txtWide.Text = ((DrawToolLib.DrawRectangle)dgb).Rectangle.Width.ToString();
+            txtY.Text = dgb.Rectangle.Y.ToString();
+            txtLong.Text = dgb.Rectangle.Height.ToString();
+            txtWide.Text = dgb.Rectangle.Width.ToString();
             // Raises BarcodeFont_TextChanged, which sets the type field used to filter keys in
             // txtText.
             cmbBarcodeType.Text = dgb.Type.ToString();
             cmbDataLocation.SelectedIndex = Convert.ToInt32(dgb.Chkgenerate);
             // Angles are multiples of 90. For example, 270 / 90 gives item 3.
-            cmbRotationAngle.SelectedIndex = ((DrawToolLib.DrawRectangle)dgb).AngleRound / 90;
+            cmbRotationAngle.SelectedIndex = dgb.AngleRound / 90;
             // Zero or a negative zoom falls back to 1, the control's minimum.
             updnZoom.Value = (decimal)(dgb.Zoom > 0 ? dgb.Zoom : 1);
             // The list is shared by reference with the element, so adding, removing or moving
@@ -277,17 +277,17 @@ namespace DockForms.symeDexAttribute
         {
             cmbBarcodeType.SelectedIndexChanged -= cmbBarcodeType_Validated;
             Displaposition = dgb.DisplaPosition;
-            textFont.Text = dgb.Font.Name.ToString() + ", " + dgb.Font.Size.ToString() + "pt, " + dgb.Font.Style.ToString();
+            textFont.Text = dgb.Font.Name + ", " + dgb.Font.Size.ToString() + "pt, " + dgb.Font.Style.ToString();
             font = dgb.Font;
             txtX.TextChanged -= Rectangle_TextChanged;
-            txtX.Text = ((DrawToolLib.DrawRectangle)dgb).Rectangle.X.ToString();
+            txtX.Text = dgb.Rectangle.X.ToString();
             txtX.TextChanged += Rectangle_TextChanged;
-            txtY.Text = ((DrawToolLib.DrawRectangle)dgb).Rectangle.Y.ToString();
+            txtY.Text = dgb.Rectangle.Y.ToString();
             cmbBarcodeType.Text = dgb.Type.ToString();
             int generateIndex = Convert.ToInt32(dgb.Chkgenerate);
             // The combo has two items, so any index above 1 falls back to 0.
             cmbDataLocation.SelectedIndex = generateIndex > 1 ? 0 : generateIndex;
-            cmbRotationAngle.SelectedIndex = ((DrawToolLib.DrawRectangle)dgb).AngleRound / 90;
+            cmbRotationAngle.SelectedIndex = dgb.AngleRound / 90;
             updnZoom.Value = (decimal)(dgb.Zoom > 0 ? dgb.Zoom : 1);
             drawLibrary = dgb;
             cmbBarcodeType.SelectedIndexChanged += cmbBarcodeType_Validated;
@@ -707,7 +707,7 @@ namespace DockForms.symeDexAttribute
                 Size = new Size(flowLayoutPanel2.Size.Width, 29),
                 TabIndex = 2,
                 Tag = index,
-                Text = FirstValue.Length > 8 ? FirstValue.Substring(0, 5).ToString() + "..." : FirstValue,
+                Text = FirstValue.Length > 8 ? FirstValue.Substring(0, 5) + "..." : FirstValue,
                 TextAlign = ContentAlignment.MiddleLeft,
                 UseVisualStyleBackColor = true
             };
@@ -897,7 +897,7 @@ namespace DockForms.symeDexAttribute
                 {
                     if (i == Index)
                     {
-                        ((Button)flowLayoutPanel2.Controls[i]).BackColor = Color.FromArgb(214, 214, 214);
+                        flowLayoutPanel2.Controls[i].BackColor = Color.FromArgb(214, 214, 214);
                         cmbDataSources.SelectedIndex = int.Parse(DataSourceList[i]["Type"]);
                         for (int j = 0; j < flowLayoutPanel2.Controls[i].Controls.Count; j++)
                         {
@@ -906,7 +906,7 @@ namespace DockForms.symeDexAttribute
                     }
                     else
                     {
-                        ((Button)flowLayoutPanel2.Controls[i]).BackColor = Color.White;
+                        flowLayoutPanel2.Controls[i].BackColor = Color.White;
                         for (int j = 0; j < flowLayoutPanel2.Controls[i].Controls.Count; j++)
                         {
                             flowLayoutPanel2.Controls[i].Controls[j].Visible = false;
@@ -1010,7 +1010,7 @@ namespace DockForms.symeDexAttribute
             NorviTraProperty.SetOrdinary(((Control)sender).Text, Index, ref DataSourceList);
             if (flowLayoutPanel2.Controls.Count > 0)
             {
-                ((Button)flowLayoutPanel2.Controls[Index == -1 ? 0 : Index]).Text = txtText.Text.Length > 8 ? txtText.Text.Substring(0, 5).ToString() + "..." : txtText.Text;
+                flowLayoutPanel2.Controls[Index == -1 ? 0 : Index].Text = txtText.Text.Length > 8 ? txtText.Text.Substring(0, 5) + "..." : txtText.Text;
             }
         }
 
@@ -1052,7 +1052,7 @@ namespace DockForms.symeDexAttribute
                     if (flowLayoutPanel2.Controls.Count > 0)
                     {
                         string text = DataSourceList[Index == -1 ? 0 : Index]["FirstValue"];
-                        ((Button)flowLayoutPanel2.Controls[Index == -1 ? 0 : Index]).Text = text.Length > 8 ? text.Substring(0, 5).ToString() + "..." : text;
+                        flowLayoutPanel2.Controls[Index == -1 ? 0 : Index].Text = text.Length > 8 ? text.Substring(0, 5) + "..." : text;
                     }
                 }
             }

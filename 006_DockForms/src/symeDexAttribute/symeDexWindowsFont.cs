@@ -232,7 +232,7 @@ namespace DockForms.symeDexAttribute
             button.Size = new System.Drawing.Size(this.flowLayoutPanel2.Size.Width, 29);
             button.TabIndex = 2;
             button.Tag = index;
-            button.Text = FirstValue.Length > 8 ? FirstValue.Substring(0, 5).ToString() + "..." : FirstValue;
+            button.Text = FirstValue.Length > 8 ? FirstValue.Substring(0, 5) + "..." : FirstValue;
             button.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             button.UseVisualStyleBackColor = true;//自动获取backcolor的值
             button.Click += new EventHandler(BtnChecked_Click);
@@ -449,7 +449,7 @@ namespace DockForms.symeDexAttribute
                 // Text is the name Label, not the form caption.
                 Text.Text = dwt.Name;
                 this.cmbDataSources.SelectedIndex = dwt.DataSource.DataSourceType;
-                this.textFont.Text = dwt.Font.Name.ToString() + ", " + dwt.Font.Size.ToString() + "pt, " + dwt.Font.Style.ToString();
+                this.textFont.Text = dwt.Font.Name + ", " + dwt.Font.Size.ToString() + "pt, " + dwt.Font.Style.ToString();
                 this.font = dwt.Font;
                 // Removing before adding keeps at most one subscription, however often this method
                 // runs.
@@ -491,7 +491,7 @@ namespace DockForms.symeDexAttribute
         {
             try
             {
-                this.textFont.Text = dwt.Font.Name.ToString() + ", " + dwt.Font.Size.ToString() + "pt, " + dwt.Font.Style.ToString();
+                this.textFont.Text = dwt.Font.Name + ", " + dwt.Font.Size.ToString() + "pt, " + dwt.Font.Style.ToString();
                 this.font = dwt.Font;
                 txtX.TextChanged -= Rectangle_TextChanged; // 取消事件注册
                 this.txtX.Text = dwt.Rectangle.X.ToString();
@@ -868,7 +868,7 @@ namespace DockForms.symeDexAttribute
                     if (flowLayoutPanel2.Controls.Count > 0)
                     {
                         string value = DataSourceList[Index == -1 ? 0 : Index]["FirstValue"];
-                        flowLayoutPanel2.Controls[Index == -1 ? 0 : Index].Text = value.Length > 8 ? value.Substring(0, 5).ToString() + "..." : value;
+                        flowLayoutPanel2.Controls[Index == -1 ? 0 : Index].Text = value.Length > 8 ? value.Substring(0, 5) + "..." : value;
                     }
                 }
             }

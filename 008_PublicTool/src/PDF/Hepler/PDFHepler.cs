@@ -286,7 +286,7 @@ namespace PublicTool.PDF.Hepler
             // Saves the image as {inx}k.png and writes the processed result to a name built from
             // {inx}ks.png. Both names pass through GetPath, so a locked file moves to a longer
             // name. The returned path points at the processed file.
-            string PrintDirectory = Application.StartupPath.ToString() + "\\pdftemp\\";//照片缓存路径
+            string PrintDirectory = Application.StartupPath + "\\pdftemp\\";//照片缓存路径
             if (!System.IO.Directory.Exists(PrintDirectory))
             {
                 System.IO.Directory.CreateDirectory(PrintDirectory);
@@ -325,7 +325,7 @@ namespace PublicTool.PDF.Hepler
                 ms.Position = 0; // 重置流位置
 
                 // 创建临时文件名（仅为了调用现有的图像处理API）
-                string PrintDirectory = Application.StartupPath.ToString() + "\\pdftemp\\";
+                string PrintDirectory = Application.StartupPath + "\\pdftemp\\";
                 if (!System.IO.Directory.Exists(PrintDirectory))
                 {
                     System.IO.Directory.CreateDirectory(PrintDirectory);
@@ -918,7 +918,7 @@ namespace PublicTool.PDF.Hepler
                         // shown and the path stays empty.
                         if (jsonData.code == 200)
                         {
-                            FilePath = System.Windows.Forms.Application.StartupPath.ToString() + "\\document\\";//照片缓存路径
+                            FilePath = System.Windows.Forms.Application.StartupPath + "\\document\\";//照片缓存路径
                             if (!System.IO.Directory.Exists(FilePath))
                                 System.IO.Directory.CreateDirectory(FilePath);
                             else
