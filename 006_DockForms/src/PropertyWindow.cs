@@ -208,11 +208,11 @@ namespace DockForms
                             symeDexBarcodeForm.SetProperty(Drawlib, area.GraphicsList);
                         break;
                     case "QRCode":
-                        DrawQRCode Drawlib11 = (DrawQRCode)o;
+                        DrawQRCode qrCode = (DrawQRCode)o;
                         if (IsSame)
-                            iDPRTQRCodeForm.SetProperty(Drawlib11);
+                            iDPRTQRCodeForm.SetProperty(qrCode);
                         else
-                            iDPRTQRCodeForm.SetProperty(Drawlib11, area.GraphicsList);
+                            iDPRTQRCodeForm.SetProperty(qrCode, area.GraphicsList);
                         break;
                     case "Image":
                         DrawImage Image = (DrawImage)o;
@@ -291,8 +291,8 @@ namespace DockForms
                         OnNavigation();
                         break;
                     case "QRCode":
-                        DrawQRCode Drawlib11 = (DrawQRCode)o;
-                        iDPRTQRCodeForm.SetProperty(Drawlib11, area.GraphicsList);
+                        DrawQRCode qrCode = (DrawQRCode)o;
+                        iDPRTQRCodeForm.SetProperty(qrCode, area.GraphicsList);
                         iDPRTQRCodeForm.Parent = this.panelContainer;
                         iDPRTQRCodeForm.Show();
                         OnNavigation();

@@ -881,7 +881,7 @@ namespace DockForms.symeDexAttribute
                     _lastCommittedRfidHexSerialStep = DataSourceList[ei]["AddedValue"];
                     _lastCommittedRfidHexSerialQty = DataSourceList[ei]["Quantity"];
                 }
-                else if (DataSourceList[ei].TryGetValue("Type", out var ltSt) && ltSt == "2")
+                else if (DataSourceList[ei].TryGetValue("Type", out var entryType) && entryType == "2")
                 {
                     _lastCommittedDecimalSerialFirst = DataSourceList[ei]["FirstValue"];
                     _lastCommittedDecimalSerialStep = DataSourceList[ei]["AddedValue"];
@@ -1088,7 +1088,7 @@ namespace DockForms.symeDexAttribute
                 DataSourceList[DataIndex] = dictionary;
                 // The move arrows are only visible on the selected row, so the moved entry is
                 // always the selected one and the selection follows it.
-                Index = --Index;
+                Index--;
                 DataSourceListRefresh();
             }
         }
@@ -1104,7 +1104,7 @@ namespace DockForms.symeDexAttribute
                 Dictionary<string, string> dictionary = DataSourceList[DataIndex + 1];
                 DataSourceList[DataIndex + 1] = DataSourceList[DataIndex];
                 DataSourceList[DataIndex] = dictionary;
-                Index = ++Index;
+                Index++;
                 DataSourceListRefresh();
             }
         }

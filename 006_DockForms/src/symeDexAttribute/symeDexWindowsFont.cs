@@ -327,7 +327,6 @@ namespace DockForms.symeDexAttribute
             DataSourceList.RemoveAt(index);
             if (index == Index) Index = DataSourceList.Count - 1;
             else if (index < Index) Index--;
-            else { }
             DataSourceListRefresh();
         }
         /// <summary>

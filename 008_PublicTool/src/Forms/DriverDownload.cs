@@ -35,7 +35,7 @@ namespace PublicTool.Forms
 
         private Dictionary<string, Data> DicModelInfo = new Dictionary<string, Data>();
         private List<string> ModelList = new List<string>();
-        private List<string> tempchear = new List<string>();
+        private List<string> allModelNames = new List<string>();
         private List<string> listNew = new List<string>();
 
         private void DriverDownload_Load(object sender, EventArgs e)
@@ -43,8 +43,8 @@ namespace PublicTool.Forms
             ModelList = GetModelList() ?? new List<string>();
             DicModelInfo = GetModelInfo();
             foreach (string item in ModelList)
-                tempchear.Add(item);
-            CmbModelList.Items.AddRange(tempchear.ToArray());
+                allModelNames.Add(item);
+            CmbModelList.Items.AddRange(allModelNames.ToArray());
 
             FlpWasInstalled.AutoScroll = false;
             FlpWasInstalled.HorizontalScroll.Maximum = 0;
@@ -66,7 +66,7 @@ namespace PublicTool.Forms
             {               
                 CmbModelList.Items.Clear();
                 listNew.Clear();
-                foreach (var item in tempchear)
+                foreach (var item in allModelNames)
                 {
                     if (item != null)
                     {
@@ -196,11 +196,11 @@ namespace PublicTool.Forms
                     }
                 }
 
-                if (tempchear.Count == 0)
+                if (allModelNames.Count == 0)
                 {
                     foreach (var item in DicModelInfo)
-                        tempchear.Add(item.Key);
-                    CmbModelList.Items.AddRange(tempchear.ToArray());
+                        allModelNames.Add(item.Key);
+                    CmbModelList.Items.AddRange(allModelNames.ToArray());
                 }
             }
             catch (Exception)

@@ -120,9 +120,9 @@ namespace PublicTool.Forms
 		private void DragZone_MouseDown(object sender, MouseEventArgs e)
 		{
 			ReleaseCapture();
-			// 61458 is SC_MOVE plus HTCAPTION, which lets a mouse drag on this zone move the
-			// borderless window as if its caption were dragged.
-			SendMessage(base.Handle, 274, 61458, 0);
+			// SC_MOVE plus HTCAPTION lets a mouse drag on this zone move the borderless window as
+			// if its caption were dragged.
+			SendMessage(base.Handle, WM_SYSCOMMAND, SC_MOVE + HTCAPTION, 0);
 		}
 
 		private void Determine_Click(object sender, EventArgs e)

@@ -14,7 +14,7 @@ namespace PublicTool.Forms
     public partial class frmMenbro : Form, IMessageFilter
     {
         private const int WM_LBUTTONDOWN = 0x201; // 定义鼠标左键按下的值
-        private const int RightClick = 0x204;
+        private const int WM_RBUTTONDOWN = 0x204;
         public string CurrentLanguage;
         public bool IsMember = false;
 
@@ -256,7 +256,7 @@ namespace PublicTool.Forms
         public bool PreFilterMessage(ref Message m)
         {
             // Any left or right button press anywhere in the application is checked.
-            if ((m.Msg == WM_LBUTTONDOWN) || (m.Msg == RightClick))
+            if ((m.Msg == WM_LBUTTONDOWN) || (m.Msg == WM_RBUTTONDOWN))
             {
                 var point = Cursor.Position;
                 int x = point.X, y = point.Y;

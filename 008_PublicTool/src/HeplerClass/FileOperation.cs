@@ -183,8 +183,6 @@ namespace PublicTool.HeplerClass
                             streamWriter.Close();
                         }
                     }
-                    if (theEntry != null)
-                        theEntry = null;
 
                     if (zipI != null)
                         zipI.Close();

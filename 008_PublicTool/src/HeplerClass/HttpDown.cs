@@ -497,8 +497,6 @@ namespace PublicTool.HeplerClass
                             }
                         }
                     }
-                    if (theEntry != null)
-                        theEntry = null;
                     if (zipI != null)
                         zipI.Close();
                 }

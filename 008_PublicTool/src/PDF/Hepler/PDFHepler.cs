@@ -513,9 +513,9 @@ namespace PublicTool.PDF.Hepler
             var maxHeight = bitmap.Height;
 
             // top and left start past the far edge and can only shrink toward content. bottom and
-            // tmpRigth start at 0 and only grow.
+            // right start at 0 and only grow.
             int top = bitmap.Height, left = bitmap.Width, bottom = 0,
-            tmpRigth = 0;
+            right = 0;
             //先横着扫
             for (var row = 0; row < maxHeight; ++row)
             {
@@ -537,19 +537,19 @@ namespace PublicTool.PDF.Hepler
                             if (IsInsideImage(bitmap, col + 1, row))
                                 left = col;//获得左边坐标，找非白色，挨着的邻居，必须不是白色
                         }
-                        if (col > tmpRigth)
+                        if (col > right)
                         {
                             // A right edge is taken only if the pixel below lies inside the image,
                             // so content in the last row never sets it.
                             if (IsInsideImage(bitmap, col, row + 1))
-                                tmpRigth = col;//获得右边坐标
+                                right = col;//获得右边坐标
                         }
                     }
                 }
             }
             /*底部区域操作去掉，截断内容图片区域，但是这时数组名单、合计小金额填补空白*/
             // 裁剪区域
-            Rectangle rectangle = Rectangle.FromLTRB(left, top, tmpRigth, bottom);
+            Rectangle rectangle = Rectangle.FromLTRB(left, top, right, bottom);
             //按矩形裁剪
             var bmp1Scale = bitmap.Clone(rectangle, bitmap.PixelFormat);
             //如果这里是个空白，那么报错了.尝试（0,0,1,1）
@@ -563,7 +563,7 @@ namespace PublicTool.PDF.Hepler
         public static Bitmap CropImage1(Bitmap bitmap, int definition = 255)
         {
             // 保留原图像
-            Bitmap mange = bitmap.Clone(new Rectangle(0, 0, bitmap.Width, bitmap.Height), bitmap.PixelFormat);
+            Bitmap originalCopy = bitmap.Clone(new Rectangle(0, 0, bitmap.Width, bitmap.Height), bitmap.PixelFormat);
 
             System.Drawing.Imaging.BitmapData bmData = bitmap.LockBits(new Rectangle(0, 0, bitmap.Width, bitmap.Height),
                System.Drawing.Imaging.ImageLockMode.WriteOnly, bitmap.PixelFormat);
@@ -590,7 +590,7 @@ namespace PublicTool.PDF.Hepler
                 {
                     // Pixels are read from the clone because bitmap itself is locked while its
                     // bytes are rewritten.
-                    Color color = mange.GetPixel(col, row);//不适合用于锁定位模式的高效顺序像素访问，SetPixel和GetPixel函数专门用来访问单个的像素值，不需要顺序访问连续的像素；(ARGB)
+                    Color color = originalCopy.GetPixel(col, row);//不适合用于锁定位模式的高效顺序像素访问，SetPixel和GetPixel函数专门用来访问单个的像素值，不需要顺序访问连续的像素；(ARGB)
                     if (!IsTransparent(color))
                     {//判断颜色退出邻居判定,颜色要和透明区分开
                         if (row < top)
@@ -731,7 +731,7 @@ namespace PublicTool.PDF.Hepler
         public static Bitmap GetImage1(Bitmap bitmap, int definition = 255)
         {
             // 保留原图像
-            Bitmap mange = bitmap.Clone(new Rectangle(0, 0, bitmap.Width, bitmap.Height), bitmap.PixelFormat);
+            Bitmap originalCopy = bitmap.Clone(new Rectangle(0, 0, bitmap.Width, bitmap.Height), bitmap.PixelFormat);
 
             System.Drawing.Imaging.BitmapData bmData = bitmap.LockBits(new Rectangle(0, 0, bitmap.Width, bitmap.Height),
                System.Drawing.Imaging.ImageLockMode.WriteOnly, bitmap.PixelFormat);
@@ -749,7 +749,7 @@ namespace PublicTool.PDF.Hepler
             {
                 for (var col = 0; col < width; ++col)
                 {
-                    Color color = mange.GetPixel(col, row);//不适合用于锁定位模式的高效顺序像素访问，SetPixel和GetPixel函数专门用来访问单个的像素值，不需要顺序访问连续的像素；(ARGB)
+                    Color color = originalCopy.GetPixel(col, row);//不适合用于锁定位模式的高效顺序像素访问，SetPixel和GetPixel函数专门用来访问单个的像素值，不需要顺序访问连续的像素；(ARGB)
                     int offset = row * bmData.Stride + col * (Image.GetPixelFormatSize(bitmap.PixelFormat) / 8);
                     if (definition != 0 && (color.R * 0.29891f + color.G * 0.58661f + color.B * 0.11448) < definition)
                     {
