@@ -26,24 +26,7 @@ namespace PublicTool.HeplerClass
             try
             {
                 //  http请求
-                using (FileStream fs = new FileStream(tempFile, FileMode.Append, FileAccess.Write, FileShare.ReadWrite))
-                {
-                    HttpWebRequest request = WebRequest.Create(url) as HttpWebRequest;
-
-                    using (HttpWebResponse response = request.GetResponse() as HttpWebResponse)
-                    using (Stream stream = response.GetResponseStream())
-                    {
-                        byte[] buffer = new byte[1024];
-                        int length = stream.Read(buffer, 0, buffer.Length);
-                        while (length > 0)
-                        {
-                            fs.Write(buffer, 0, length);
-                            length = stream.Read(buffer, 0, buffer.Length);
-                        }
-                        fs.Close();
-                        stream.Close();
-                    }
-                }
+                HttpDown.DownloadTo(url, tempFile);
 
                 //解压安装包
                 if (!FileOperation.UPZipFile(tempFile, tempPath, "123"))

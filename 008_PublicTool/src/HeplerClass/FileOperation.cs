@@ -108,6 +108,19 @@ namespace PublicTool.HeplerClass
             return result;
         }
 
+        /// <summary>
+        /// The full path of a zip entry's file; an entry that would land outside fileDir is
+        /// refused with an IOException.
+        /// </summary>
+        internal static string ZipEntryTarget(string fileDir, string file, string entryName)
+        {
+            string targetFile = Path.GetFullPath(file);
+            string rootFull = Path.GetFullPath(fileDir.TrimEnd('\\') + "\\");
+            if (!targetFile.StartsWith(rootFull, StringComparison.OrdinalIgnoreCase))
+                throw new IOException("Zip entry outside target folder: " + entryName);
+            return targetFile;
+        }
+
         private static bool UPZipFileByPassword(string TargetFile, string fileDir, string password)
         {
             bool rootFile = true;
@@ -159,10 +172,7 @@ namespace PublicTool.HeplerClass
                         if (fileName != String.Empty)
                         {
 
-                            string targetFile = Path.GetFullPath(path + "\\" + fileName);
-                            string rootFull = Path.GetFullPath(fileDir.TrimEnd('\\') + "\\");
-                            if (!targetFile.StartsWith(rootFull, StringComparison.OrdinalIgnoreCase))
-                                throw new IOException("Zip entry outside target folder: " + theEntry.Name);
+                            string targetFile = ZipEntryTarget(fileDir, path + "\\" + fileName, theEntry.Name);
                             FileStream streamWriter = File.Create(targetFile);
 
                             int size = 2048;

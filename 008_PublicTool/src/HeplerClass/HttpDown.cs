@@ -137,24 +137,7 @@ namespace PublicTool.HeplerClass
                 }
 
                 //  http请求
-                using (FileStream fsWrite = new FileStream(file, FileMode.Append, FileAccess.Write, FileShare.ReadWrite))
-                {
-                    HttpWebRequest request = WebRequest.Create(url) as HttpWebRequest;
-                    using (HttpWebResponse response = request.GetResponse() as HttpWebResponse)
-                    using (System.IO.Stream stream = response.GetResponseStream())
-                    {
-
-                        byte[] buffer = new byte[1024];
-                        int length = stream.Read(buffer, 0, buffer.Length);
-                        while (length > 0)
-                        {
-                            fsWrite.Write(buffer, 0, length);
-                            length = stream.Read(buffer, 0, buffer.Length);
-                        }
-                        fsWrite.Close();
-                        stream.Close();
-                    }
-                }
+                DownloadTo(url, file);
 
                 //解压安装包
                 if (!FileOperation.UPZipFile(file, path, "123"))
@@ -210,23 +193,7 @@ namespace PublicTool.HeplerClass
             try
             {
                 //  http请求
-                using (FileStream fs = new FileStream(tempFile, FileMode.Append, FileAccess.Write, FileShare.ReadWrite))
-                {
-                    HttpWebRequest request = WebRequest.Create(url) as HttpWebRequest;
-                    using (HttpWebResponse response = request.GetResponse() as HttpWebResponse)
-                    using (System.IO.Stream stream = response.GetResponseStream())
-                    {
-                        byte[] buffer = new byte[1024];
-                        int length = stream.Read(buffer, 0, buffer.Length);
-                        while (length > 0)
-                        {
-                            fs.Write(buffer, 0, length);
-                            length = stream.Read(buffer, 0, buffer.Length);
-                        }
-                        fs.Close();
-                        stream.Close();
-                    }
-                }
+                DownloadTo(url, tempFile);
 
                 string[] files = Directory.GetFiles(tempPath, "*.exe");
                 if (files.Length == 0)
@@ -412,6 +379,29 @@ namespace PublicTool.HeplerClass
         /// <param name="zipedFolder">解压路径</param>
         /// <param name="password">解压密码</param>
         /// <returns></returns>
+        /// <summary>
+        /// Appends what url answers to file. The file and the response are closed also when the
+        /// download fails.
+        /// </summary>
+        internal static void DownloadTo(string url, string file)
+        {
+            using (FileStream fs = new FileStream(file, FileMode.Append, FileAccess.Write, FileShare.ReadWrite))
+            {
+                HttpWebRequest request = WebRequest.Create(url) as HttpWebRequest;
+                using (HttpWebResponse response = request.GetResponse() as HttpWebResponse)
+                using (System.IO.Stream stream = response.GetResponseStream())
+                {
+                    byte[] buffer = new byte[1024];
+                    int length = stream.Read(buffer, 0, buffer.Length);
+                    while (length > 0)
+                    {
+                        fs.Write(buffer, 0, length);
+                        length = stream.Read(buffer, 0, buffer.Length);
+                    }
+                }
+            }
+        }
+
         public static bool UPZipFile(string fileToUnZip, string zipedFolder, string password)
         {
             bool result = false;
@@ -477,10 +467,7 @@ namespace PublicTool.HeplerClass
                         //如果父文件夹不为空且子文件名称不为空即第二级目录及其以下目录下的文件  
                         if (fileName != String.Empty)
                         {
-                            string targetFile = Path.GetFullPath(path + "\\" + fileName);
-                            string rootFull = Path.GetFullPath(fileDir.TrimEnd('\\') + "\\");
-                            if (!targetFile.StartsWith(rootFull, StringComparison.OrdinalIgnoreCase))
-                                throw new IOException("Zip entry outside target folder: " + theEntry.Name);
+                            string targetFile = FileOperation.ZipEntryTarget(fileDir, path + "\\" + fileName, theEntry.Name);
                             using (FileStream fileWrite = File.Create(targetFile))
                             {
                                 int size = 2048;
@@ -650,23 +637,7 @@ namespace PublicTool.HeplerClass
                 }
 
                 //  http请求
-                using (FileStream fsWrite = new FileStream(file, FileMode.Append, FileAccess.Write, FileShare.ReadWrite))
-                {
-                    HttpWebRequest request = WebRequest.Create(url) as HttpWebRequest;
-                    using (HttpWebResponse response = request.GetResponse() as HttpWebResponse)
-                    using (System.IO.Stream stream = response.GetResponseStream())
-                    {
-                        byte[] buffer = new byte[1024];
-                        int length = stream.Read(buffer, 0, buffer.Length);
-                        while (length > 0)
-                        {
-                            fsWrite.Write(buffer, 0, length);
-                            length = stream.Read(buffer, 0, buffer.Length);
-                        }
-                        fsWrite.Close();
-                        stream.Close();
-                    }
-                }
+                DownloadTo(url, file);
 
                 //解压安装包
                 if (!UPZipFile(file, path, "123"))
