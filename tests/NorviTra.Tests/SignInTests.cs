@@ -261,6 +261,8 @@ namespace NorviTra.Tests
                     Script.Click(f, "btnSignIn_Click");
                 });
                 Assert.True(Signin(script, out userId, out userName));
+                // The password is kept, but not as it was typed.
+                Assert.DoesNotContain("secret1", File.ReadAllText(Path.Combine(TestSupport.BaseDir, "Main", "AccountPassword.ini")));
 
                 using (FormLogIn next = new FormLogIn())
                 {

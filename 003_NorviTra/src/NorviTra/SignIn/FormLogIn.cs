@@ -6,6 +6,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Net;
+using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -90,7 +91,10 @@ namespace NorviTra.SignIn
                 cbxRememberPassword.Checked = true;
                 tbxPassword.PasswordChar = '*';
                 tbxPhoneNumber.Text = SignInHelper.LanguageAdmin.Read(AccountPassword, "ActiveNumber", "");
-                tbxPassword.Text = SignInHelper.LanguageAdmin.Read(AccountPassword, "ActivePassword", "");
+                // The password is kept protected for this Windows user; one kept in plain text
+                // by an earlier version is not read and has to be typed again.
+                try { tbxPassword.Text = Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(SignInHelper.LanguageAdmin.Read(AccountPassword, "ActivePassword", "")), null, DataProtectionScope.CurrentUser)); }
+                catch (Exception) { tbxPassword.Text = ""; }
                 tbxPassword.Tag = tbxPhoneNumber.Tag = "true";
                 tbxPassword.ForeColor = tbxPhoneNumber.ForeColor = Color.Black;
             }
@@ -378,7 +382,7 @@ namespace NorviTra.SignIn
         {
             SignInHelper.LanguageAdmin.updateinfo(AccountPassword, "Password", "", check);
             SignInHelper.LanguageAdmin.updateinfo(AccountPassword, "ActiveNumber", "", PhoneNumber);
-            SignInHelper.LanguageAdmin.updateinfo(AccountPassword, "ActivePassword", "", Password);
+            SignInHelper.LanguageAdmin.updateinfo(AccountPassword, "ActivePassword", "", Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(Password), null, DataProtectionScope.CurrentUser)));
         }
         /// <summary>
         /// Get personal message.

@@ -81,7 +81,8 @@ namespace NorviTra.SignIn
 			try
 			{
 				string account = LanguageAdmin.Read(AppDomain.CurrentDomain.BaseDirectory + @"Main\AccountPassword.ini", "ActiveNumber", "");
-				string password = LanguageAdmin.Read(AppDomain.CurrentDomain.BaseDirectory + @"Main\AccountPassword.ini", "ActivePassword", "");
+				// Kept protected for this Windows user by the sign-in window.
+				string password = Encoding.UTF8.GetString(System.Security.Cryptography.ProtectedData.Unprotect(Convert.FromBase64String(LanguageAdmin.Read(AppDomain.CurrentDomain.BaseDirectory + @"Main\AccountPassword.ini", "ActivePassword", "")), null, System.Security.Cryptography.DataProtectionScope.CurrentUser));
 				if (account == "" || password == "")
 				{
 					return false;
