@@ -121,7 +121,7 @@ namespace PublicTool.HeplerClass
         {
             if (!url.Contains("http://") && !url.Contains("https://"))
             {
-                url = "http://" + url;
+                url = "https://" + url;
             }
 
             try
@@ -272,7 +272,7 @@ namespace PublicTool.HeplerClass
         private static string NormalizeDownloadUrl(string url)
         {
             if (string.IsNullOrEmpty(url)) return url;
-            if (!url.Contains("http://") && !url.Contains("https://")) return "http://" + url;
+            if (!url.Contains("http://") && !url.Contains("https://")) return "https://" + url;
             return url;
         }
 
@@ -508,7 +508,7 @@ namespace PublicTool.HeplerClass
             int result = -1;
             if (!url.Contains("http://") && !url.Contains("https://"))
             {
-                url = "http://" + url;
+                url = "https://" + url;
             }
             try
             {
@@ -621,7 +621,7 @@ namespace PublicTool.HeplerClass
         {
             if (!url.Contains("http://") && !url.Contains("https://"))
             {
-                url = "http://" + url;
+                url = "https://" + url;
             }
             try
             {
