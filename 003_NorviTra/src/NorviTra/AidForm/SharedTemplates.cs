@@ -239,7 +239,7 @@ namespace NorviTra.AidForm
                 }
                 WebClient client = new WebClient();
                 client.Headers.Add("language", this.Currentlang);
-                parameters["appid"] = "100";
+                parameters["size"] = "100";
                 parameters["page"] = "1";
                 byte[] bytes = client.UploadValues(url, "POST", parameters);
                 string json = Encoding.UTF8.GetString(bytes);
