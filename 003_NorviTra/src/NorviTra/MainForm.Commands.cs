@@ -62,6 +62,7 @@ namespace NorviTra
                     {
                         SimpleLog.Log("文件保存异常！", "文件保存异常");
                         MessageBoxEx.Show(this, MultiLingual.PublicLanguage._SaveFailed);
+                        return;
                     }
                 }
                 else
