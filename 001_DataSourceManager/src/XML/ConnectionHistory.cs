@@ -98,9 +98,8 @@ namespace DataSourceManager.XML
         /// <returns></returns>
         public bool UpdateTableName(string _tablename)
         {
-            // ConnList is never null once read, so this only rejects calls before the list can be
-            // built. An empty list still reaches index 0 below and throws.
-            if (ConnList == null) return false;
+            // With no connection yet there is no table name to change.
+            if (ConnList == null || ConnList.Count == 0) return false;
 
             // An empty name leaves the current table name alone, yet the list is still marked
             // dirty.
@@ -113,7 +112,7 @@ namespace DataSourceManager.XML
 
         public bool UpdateCondition(string _condition, string _orderby)
         {
-            if (ConnList == null) return false;
+            if (ConnList == null || ConnList.Count == 0) return false;
 
             // Both values always go to the newest item at index 0, not to the selected one.
             ConnList[0].Condition = _condition;
