@@ -21,6 +21,7 @@ namespace DrawToolLib
         protected const string entryColumnName = "ColumnName";
         protected const string entryQuerySql = "QuerySql";
         protected const string entryConnectionStr = "ConnectionStr";
+        protected const string entryConnectType = "ConnectType";
         protected const string entryTableName = "TableName";
         public List<String> DataList;
         /// <summary>
@@ -170,6 +171,7 @@ namespace DrawToolLib
             XmlDocumentHelper.AddXmlElement(node, entryQuerySql, this.QuerySql ?? "");
             XmlDocumentHelper.AddXmlElement(node, entryConnectionStr, this.ConnectionStr ?? "");
             XmlDocumentHelper.AddXmlElement(node, entryTableName, this.TableName ?? "");
+            XmlDocumentHelper.AddXmlElement(node, entryConnectType, this.ConnectType ?? "");
 
         }
         /// <summary>
@@ -193,6 +195,14 @@ namespace DrawToolLib
             catch
             {
                 this.TableName = "";
+            }
+            // Older files keep no connection type; it then stays as already set.
+            try
+            {
+                this.ConnectType = XmlDocumentHelper.ReadXmlElement(node, entryConnectType);
+            }
+            catch
+            {
             }
             base.LoadFromXML(node);
         }
