@@ -845,9 +845,9 @@ namespace DrawToolLib
         {
             StringBuilder sb = new StringBuilder();
             // Passes the zoom along with the rectangle so the printer command can scale the symbol
-            // the same way the on-screen bitmap is scaled.
+            // the same way the on-screen bitmap is scaled, and the type so it is the same symbol.
             sb.Append(PrinterManager.ZPL.ZPLPrinterHelper.ZPL_DrawQrcode(this.Rectangle.X, this.Rectangle.Y,
-                this.Rectangle.Width, this.zoom, this.Rectangle.Height, GetData(), dpi));
+                this.Rectangle.Width, this.zoom, this.Rectangle.Height, GetData(), dpi, this.qrCodeType));
             return sb.ToString();
         }
 

@@ -48,13 +48,33 @@ namespace PrinterManager.ZPL
         }
 
         /// <summary>
-        /// A QR code whose modules are zoom page units: ^BQ with the magnification in dots (1-10),
-        /// medium error correction, automatic data mode.
+        /// A code of the designer's type whose modules are zoom page units (the magnification in
+        /// dots, 1-10): ^B7 for PDF_417, ^BX (ECC 200) for DATA_MATRIX, ^B0 for AZTEC, ^BC in
+        /// UCC/EAN mode height high for GS1-128, and otherwise a QR code, ^BQ with medium error
+        /// correction and automatic data mode.
         /// </summary>
-        public static string ZPL_DrawQrcode(int x, int y, int width, int zoom, int height, string data, int dpi)
+        public static string ZPL_DrawQrcode(int x, int y, int width, int zoom, int height, string data, int dpi, string type = null)
         {
             int magnification = Math.Max(1, Math.Min(10, ToDots(Math.Max(1, zoom), dpi)));
-            return string.Format("^FO{0},{1}^BQN,2,{2}^FDMA,{3}^FS", ToDots(x, dpi), ToDots(y, dpi), magnification, data);
+            string symbol;
+            switch (type)
+            {
+                case "PDF_417":
+                    symbol = string.Format("^BY{0}^B7N", magnification);
+                    break;
+                case "DATA_MATRIX":
+                    symbol = string.Format("^BXN,{0},200", magnification);
+                    break;
+                case "AZTEC":
+                    symbol = string.Format("^B0N,{0}", magnification);
+                    break;
+                case "GS1-128":
+                    symbol = string.Format("^BY{0}^BCN,{1},Y,N,N,D", magnification, Math.Max(1, ToDots(height, dpi)));
+                    break;
+                default:
+                    return string.Format("^FO{0},{1}^BQN,2,{2}^FDMA,{3}^FS", ToDots(x, dpi), ToDots(y, dpi), magnification, data);
+            }
+            return string.Format("^FO{0},{1}{2}^FD{3}^FS", ToDots(x, dpi), ToDots(y, dpi), symbol, data);
         }
 
         /// <summary>
