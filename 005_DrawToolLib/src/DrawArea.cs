@@ -529,7 +529,7 @@ namespace DrawToolLib
 
                     // Only entries of type "1" are refreshed, and only when their file still
                     // exists. FirstValue becomes the named column's value in the first data row,
-                    // and an empty sheet makes [0] throw.
+                    // or empty when the sheet has no data rows.
                     if (graphicsList[i].DataSourceList[j]["Type"] == "1")
                     {
                         if (System.IO.File.Exists(graphicsList[i].DataSourceList[j]["ConnectionStr"]))
@@ -537,7 +537,7 @@ namespace DrawToolLib
                             NPoiExcelDataConnection NPoiExcel = new NPoiExcelDataConnection();
 
                             DataTable excelData = NPoiExcel.GetSheetDataFromNew(graphicsList[i].DataSourceList[j]["ConnectionStr"], graphicsList[i].DataSourceList[j]["TableName"], 0);
-                            graphicsList[i].DataSourceList[j]["FirstValue"] = excelData.AsEnumerable().Select(c => c.Field<string>(graphicsList[i].DataSourceList[j]["ColumnName"])).ToList()[0];
+                            graphicsList[i].DataSourceList[j]["FirstValue"] = excelData.AsEnumerable().Select(c => c.Field<string>(graphicsList[i].DataSourceList[j]["ColumnName"])).DefaultIfEmpty("").First();
                         }
                     }
                 }
@@ -1490,9 +1490,8 @@ namespace DrawToolLib
                     lastHeight = currentRect.Height;
                 }
 
-                // A zero firstY counts as "not yet set", so a top edge of exactly 0 can be
-                // replaced by a later, larger Y. The minimum is kept by the else branch.
-                if (firstY == 0)
+                // The first object sets firstY; later ones keep the smallest top edge.
+                if (list.Count == 1)
                     firstY = currentRect.Y;
                 else if (firstY > currentRect.Y)
                     firstY = currentRect.Y;

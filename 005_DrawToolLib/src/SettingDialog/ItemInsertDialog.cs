@@ -222,9 +222,9 @@ namespace DrawToolLib.SettingDialog
                     this.ExcelUrl = this.DataSource["ExcelUrl"];
                     this.TableName = this.DataSource["TableName"];
                     DataTable sheetDataFromNew = new NPoiExcelDataConnection().GetSheetDataFromNew(this.ConnectionStr, this.TableName, 0);
-                    // Takes the first row of the chosen column as a preview; an empty sheet throws
-                    // here.
-                    this.FirstValue = sheetDataFromNew.AsEnumerable().Select((Func<DataRow, string>)((DataRow r) => r.Field<string>(this.ColumnName))).ToList()[0];
+                    // Takes the first row of the chosen column as a preview; empty when the sheet
+                    // has no data rows.
+                    this.FirstValue = sheetDataFromNew.AsEnumerable().Select((Func<DataRow, string>)((DataRow r) => r.Field<string>(this.ColumnName))).DefaultIfEmpty("").First();
                 }
                 else
                 {
