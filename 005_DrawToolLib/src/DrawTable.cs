@@ -245,12 +245,14 @@ namespace DrawToolLib
                         // spanning several rows.
                         if (ListTableInfo.Count == 1)
                         {
+                            // A table of one row has no horizontal line; deleting its row is
+                            // refused like deleting every row below.
+                            if (dicLineLocH.Count == 0) return;
                             var keys = ListTableInfo.FirstOrDefault().Key;
                             Dictionary<List<Point>, TableInfo> newDic = new Dictionary<List<Point>, TableInfo>();
                             Dictionary<float, bool> newdic2 = new Dictionary<float, bool>(dicLineLocH);
                             var minX1 = keys[0].X;
-                            // The loop replaces these start values. ElementAt(0) needs at least
-                            // one horizontal line, otherwise it throws.
+                            // The loop replaces these start values.
                             var minY1 = minX1 == 0 ? 0 : dicLineLocH.ElementAt(0).Key;
                             var maxX1 = keys[0].X;
                             var maxY1 = dicLineLocH.ElementAt(0).Key;
@@ -342,6 +344,7 @@ namespace DrawToolLib
                         // Same as case 4 for columns, using Point.Y and dicLineLocW.
                         if (ListTableInfo.Count == 1)
                         {
+                            if (dicLineLocW.Count == 0) return;
                             var keys = ListTableInfo.FirstOrDefault().Key;
                             Dictionary<List<Point>, TableInfo> newDic = new Dictionary<List<Point>, TableInfo>();
                             Dictionary<float, bool> newdic2 = new Dictionary<float, bool>(dicLineLocW);
@@ -468,9 +471,8 @@ namespace DrawToolLib
             Dictionary<List<Point>, TableInfo> dicNew = new Dictionary<List<Point>, TableInfo>();
             foreach (var item in ListTableInfo)
             {
-                // Meeting a single-cell selection ends the whole method at once, and ListTableInfo
-                // is then not replaced.
-                if (item.Key.Count == 1) return;
+                // A single cell stays selected as it is.
+                if (item.Key.Count == 1) { dicNew.Add(item.Key, item.Value); continue; }
                 dicTabInfo.Remove(item.Key);
                 // The search for the top-left position starts at 100, so row and column indices
                 // are assumed to be below 100.
@@ -1219,7 +1221,9 @@ namespace DrawToolLib
             rectangle.Y = y;
             rectangle.Width = width;
             rectangle.Height = height;
-            float[] keys = dicLineLocW.Keys.ToArray();
+            // The lines are moved outermost first when the table grows, and innermost first
+            // when it shrinks, so no line is moved onto one that has not moved yet.
+            float[] keys = dicLineLocW.Keys.OrderBy(k => width > oldWidth ? -k : k).ToArray();
             foreach (var item in keys)
             {
                 // Lines scale in proportion: going from width 300 to 600 moves a line at 150 to
@@ -1233,7 +1237,7 @@ namespace DrawToolLib
                     dicLineLocW.Add(keyW, false);
                 }
             }
-            keys = dicLineLocH.Keys.ToArray();
+            keys = dicLineLocH.Keys.OrderBy(k => height > oldHeight ? -k : k).ToArray();
             foreach (var item in keys)
             {
                 rec = Convert.ToSingle(item) / Convert.ToSingle(oldHeight);
@@ -1508,11 +1512,7 @@ namespace DrawToolLib
             info.AddValue(string.Format(CultureInfo.InvariantCulture, "{0}{1}", entryRectangle, orderNumber), this.rectangle);
             info.AddValue(string.Format(CultureInfo.InvariantCulture, "{0}{1}", entryDicLineLocW, orderNumber), XmlDocumentHelper.DictionaryListToString(dicLineLocW));
             info.AddValue(string.Format(CultureInfo.InvariantCulture, "{0}{1}", entryDicLineLocH, orderNumber), XmlDocumentHelper.DictionaryListToString(dicLineLocH));
-            // Cell data is not written to info. It is parked in the static CopyDicTabInfo, and
-            // LoadFromStream reads it back from there. A stream round trip therefore carries only
-            // the cells of the table saved most recently in this process, and every table loaded
-            // afterwards shares that one dictionary instance.
-            CopyDicTabInfo = dicTabInfo;
+            info.AddValue(string.Format(CultureInfo.InvariantCulture, "{0}{1}", entryDicTabInfo, orderNumber), dicTabInfo);
 			info.AddValue(string.Format(CultureInfo.InvariantCulture, "{0}{1}",entryAngleRound,orderNumber),AngleRound);
 			DrawToolLib.DrawObjects.DrawTable.TableSerializer.AddCommandToHistoryEvent = AddCommandToHistoryEvent;
             base.SaveToStream(info, orderNumber);
@@ -1523,9 +1523,7 @@ namespace DrawToolLib
             rectangle = (Rectangle)info.GetValue(string.Format(CultureInfo.InvariantCulture, "{0}{1}", entryRectangle, orderNumber), typeof(Rectangle));
             dicLineLocW = XmlDocumentHelper.StringToListDictionary(info.GetString(string.Format(CultureInfo.InvariantCulture, "{0}{1}", entryDicLineLocW, orderNumber)));
             dicLineLocH = XmlDocumentHelper.StringToListDictionary(info.GetString(string.Format(CultureInfo.InvariantCulture, "{0}{1}", entryDicLineLocH, orderNumber)));
-            // This is the dictionary left by the latest SaveToStream of any DrawTable, not one
-            // read from info.
-            dicTabInfo = CopyDicTabInfo;
+            dicTabInfo = (Dictionary<List<Point>, TableInfo>)info.GetValue(string.Format(CultureInfo.InvariantCulture, "{0}{1}", entryDicTabInfo, orderNumber), typeof(Dictionary<List<Point>, TableInfo>));
             // Saved with AddValue as an int and read back as Int16; angles up to 270 fit.
             AngleRound = info.GetInt16(string.Format(CultureInfo.InvariantCulture, "{0}{1}", entryAngleRound, orderNumber));
             AddCommandToHistoryEvent = DrawToolLib.DrawObjects.DrawTable.TableSerializer.AddCommandToHistoryEvent;
@@ -1700,7 +1698,6 @@ namespace DrawToolLib
 		}
 
         #endregion
-        private static Dictionary<List<Point>, TableInfo> CopyDicTabInfo = new Dictionary<List<Point>, TableInfo>();
 		
 		#endregion
 	}
