@@ -69,9 +69,8 @@ namespace NorviTra.Hepler
                 if (BasicElement != null)
                 {
                     Size PrintSize = XmlDocumentHelper.ReadSize4Xml(BasicElement, Constant.XmlPaperSize);
-                    // The format string uses only {0} and {1}, so this line is always "SIZE 203
-                    // mm,203 mm " and the extra arguments are ignored.
-                    sw.WriteLine(@"SIZE {0} mm,{1} mm ", 203, 203, PrintSize.Height, 1);
+                    // The page size is stored in dots, 8 to a millimetre.
+                    sw.WriteLine(@"SIZE {0} mm,{1} mm ", PrintSize.Width / 8, PrintSize.Height / 8);
                     sw.WriteLine(@"CLS");
                 }
                 //获取元素组
@@ -192,9 +191,9 @@ namespace NorviTra.Hepler
                     }
 
 
-                    // StartX and StartY are written next to each other with no separator, e.g. "21
-                    // 1020 1;0 2 3 0;data" for 10, 20 and Zoom 7, where ceil(7/3) = 3.
-                    sw.WriteLine(@"{0} {1}{2} 1;{3} {4} {5} 0;{6}",
+                    // For example "21 10 20 1;0 2 3 0;data" for 10, 20 and Zoom 7, where
+                    // ceil(7/3) = 3.
+                    sw.WriteLine(@"{0} {1} {2} 1;{3} {4} {5} 0;{6}",
                        21, StartX, StartY,0,2, Math.Ceiling(Zoom / 3.0), Data);
                     break;
                 //划线

@@ -339,9 +339,12 @@ namespace NorviTra.Hepler
                         }
                         byte[] databuf = ConvertBitmapToByte(processedImage);
                         processedImage.Dispose();
-                        // The bitmap is sent as Base64 of one byte per pixel, where 1 means dark,
-                        // followed by the height in rows.
-                        sw.WriteLine("BITMAP {0},{1},0,\"{2}\",{3}", index.X, index.Y, Convert.ToBase64String(databuf), height);
+                        // BITMAP takes the width in bytes, the height in rows and mode 0 (overwrite),
+                        // then the rows as raw bytes.
+                        sw.Write("BITMAP {0},{1},{2},{3},0,", index.X, index.Y, (width + 7) / 8, height);
+                        sw.Flush();
+                        sw.BaseStream.Write(databuf, 0, databuf.Length);
+                        sw.WriteLine();
                         break;
                 }                    
             }
@@ -392,16 +395,19 @@ namespace NorviTra.Hepler
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static byte[] ConvertBitmapToByte(Bitmap bitmap)
         {
-            // The buffer is row-major with one byte per pixel, indexed as y * Width + x.
-            byte[] mainbuf = new byte[bitmap.Height * bitmap.Width];
+            // The buffer is row-major with eight pixels a byte, high bit first, and each row padded
+            // to whole bytes. A dark pixel is a 0 bit (printed); a light one or the padding is a 1.
+            int bytesPerRow = (bitmap.Width + 7) / 8;
+            byte[] mainbuf = new byte[bitmap.Height * bytesPerRow];
 
             for (int y = 0; y < bitmap.Height; y++)
             {
-                for (int x = 0; x < bitmap.Width; x++)
+                for (int x = 0; x < bytesPerRow * 8; x++)
                 {
-                    Color pixelColor = bitmap.GetPixel(x, y);
+                    Color pixelColor = x < bitmap.Width ? bitmap.GetPixel(x, y) : Color.White;
                     int grayscale = (int)((pixelColor.R * 0.3) + (pixelColor.G * 0.59) + (pixelColor.B * 0.11));
-                    mainbuf[y * bitmap.Width + x] = (byte)(grayscale < 128 ? 1 : 0);
+                    if (grayscale >= 128)
+                        mainbuf[y * bytesPerRow + x / 8] |= (byte)(0x80 >> (x % 8));
                 }
             }
             return mainbuf;
