@@ -388,10 +388,12 @@ namespace NorviTra.Hepler
                         }
                         else
                         {
-                            if (address.Contains(@"Provider=MSDASQL.1"))
+                            // MySQL: an ODBC address, whose provider entry MySqlConnection does not
+                            // take, or the address MySqlDataConnection makes, the one with a port.
+                            if (address.Contains(@"Provider=MSDASQL.1") || address.Contains("port="))
                             {
                                 string sql = "SELECT " + QuoteMySqlIdentifier(selectColumnName) + " FROM " + QuoteMySqlIdentifier(selectTableName);
-                                using (var conn = new MySqlConnection(address))
+                                using (var conn = new MySqlConnection(address.Replace(@"Provider=MSDASQL.1;", "")))
                                 {
                                     var command = new MySqlCommand(sql, conn);
                                     conn.Open();
