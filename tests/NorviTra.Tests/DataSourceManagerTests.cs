@@ -96,6 +96,18 @@ namespace NorviTra.Tests
             // As the print does (Preview.GetPrintData): EPPlus's cache for .xlsx, NPOI for .xls.
             NPoiExcelDataConnection.ClearSheetColumnCache();
             Assert.Equal(new[] { "3.5", "2.2", "12" }, new NPoiExcelDataConnection().GetColumnValuesCached(path, "Goods", "price"));
+
+            // The label's refresh of a column whose sheet holds only its header gives an empty value.
+            MakeWorkbook(extension, new[] { new[] { "code", "name" } });
+            using (DrawToolLib.DrawArea area = new DrawToolLib.DrawArea())
+            {
+                area.Initialize();
+                DrawToolLib.DrawRectangle bound = new DrawToolLib.DrawRectangle();
+                bound.DataSourceList.Add(new Dictionary<string, string> { { "Type", "1" }, { "ConnectionStr", path }, { "TableName", "Goods" }, { "ColumnName", "name" }, { "FirstValue", "Apple" } });
+                area.GraphicsList.Add(bound);
+                area.RefreshDataSourceList();
+                Assert.Equal("", bound.DataSourceList[0]["FirstValue"]);
+            }
         }
 
         [Fact]
@@ -149,6 +161,12 @@ namespace NorviTra.Tests
             BaseDataConnection print = ConnectionHistory.GetInstance().GetConnection(ConnectionHistory.MySql);
             Assert.True(print.Connection(conn.GetConnectionStr(item)));
             Assert.Equal(new[] { "Apple", "香蕉", "Cherry" }, print.GetDataList(querySql));
+
+            // The print preview reads the column of the label's entry, as the column page makes it.
+            Dictionary<string, string> entry = new Dictionary<string, string> { { "Type", "1" }, { "FirstValue", "Apple" }, { "ColumnName", "name" }, { "QuerySql", querySql }, { "ConnectionStr", conn.GetConnectionStr(item) }, { "TableName", "goods" }, { "ExcelUrl", "" } };
+            object[] args = { entry, new List<string>(), null, 1, null };
+            typeof(NorviTra.Hepler.Preview).GetMethod("ParseDataSourceList", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);
+            Assert.Equal(new[] { "Apple", "香蕉", "Cherry" }, (List<string>)args[1]);
         }
 
         [Fact]
@@ -352,6 +370,9 @@ namespace NorviTra.Tests
             {
                 ConnectionHistory history = new ConnectionHistory();
                 history.Clear();
+                // With no connection there is nothing to change.
+                Assert.False(history.UpdateTableName("Sheet1"));
+                Assert.False(history.UpdateCondition("", ""));
                 for (int i = 0; i < 22; i++)
                     history.AddItem(new DataSourceConnItem { Type = ConnectionHistory.ExcelFile, Excel = "file" + i + ".xlsx" });
                 history.AddItem(new DataSourceConnItem { Type = ConnectionHistory.MySql, Server = "127.0.0.1" });

@@ -228,6 +228,13 @@ namespace NorviTra.Tests
             area.Undo();
             area.Undo();
             Assert.Equal(new Rectangle(10, 60, 20, 20), area.GraphicsList[0].GetBoundingBox());
+
+            // Equal vertical spacing from a top edge at 0: heights 10, 30 and 20 over 0 to 80
+            // leave gaps of 10, so the middle one starts at 20.
+            Draw("Rectangle", 100, 0, 120, 10);
+            area.SelectAll();
+            area.SpaceDown();
+            Assert.Equal(new Rectangle(30, 20, 60, 30), area.GraphicsList[2].GetBoundingBox());
         }
 
         [Fact]
@@ -292,7 +299,32 @@ namespace NorviTra.Tests
                     if (shape.rows == 1) Assert.Equal(table.Rectangle.Height, cell.Rec.Height);
                     if (shape.columns == 1) Assert.Equal(table.Rectangle.Width, cell.Rec.Width);
                 }
+                // Deleting the only row or the only column is refused.
+                table.RecordClick(area, new Point(15, 15));
+                table.OperationType = shape.rows == 1 ? 4 : 5;
+                Assert.Equal(shape.rows * shape.columns, table.dicTabInfo.Count);
             }
+        }
+
+        [Fact]
+        public void TableCellsMergeOverAMergedCellAndItsLinesScaleWithIt()
+        {
+            DrawTable table;
+            using (AnswerOK<FrmDrawTable>())
+                table = (DrawTable)Draw("Table", 10, 10, 130, 70);
+            // The top row's first two cells merged, then a cell below picked before the merged one.
+            table.RecordClick(area, new Point(20, 15));
+            table.RecordClick(area, new Point(60, 15));
+            table.OperationType = 0;
+            table.RecordClick(area, new Point(20, 35));
+            table.RecordClick(area, new Point(20, 15));
+            table.OperationType = 0;
+            Assert.Equal(6, table.dicTabInfo.Count);
+            Assert.Equal(4, table.dicTabInfo.Keys.Max(k => k.Count));
+
+            // Twice as wide: the column lines at 40 and 80 go to 80 and 160.
+            table.MoveHandleTo(new Point(250, 70), 5);
+            Assert.Equal(new[] { 80f, 160f }, table.dicLineLocW.Keys.OrderBy(k => k));
         }
 
         [Fact]
@@ -314,6 +346,25 @@ namespace NorviTra.Tests
             Assert.IsType<DrawRectangle>(area.GraphicsList[1]);
             area.Undo();
             Assert.Equal(2, area.GraphicsList.Count);
+
+            // Two tables copied together each paste with their own cells.
+            DrawTable[] tables = new DrawTable[2];
+            using (AnswerOK<FrmDrawTable>())
+                for (int i = 0; i < 2; i++)
+                {
+                    tables[i] = (DrawTable)Draw("Table", 10, 100 + i * 60, 130, 140 + i * 60);
+                    tables[i].dicTabInfo.Values.First().Text = "table " + i;
+                }
+            area.SelectAll();
+            area.CopySelection();
+            area.PasteSelection();
+            foreach (DrawTable original in tables)
+            {
+                DrawTable copy = (DrawTable)Enumerable.Range(0, area.GraphicsList.Count).Select(i => area.GraphicsList[i])
+                    .Single(o => o is DrawTable && o.ID != original.ID && o.GetBoundingBox() == original.GetBoundingBox());
+                Assert.Equal(original.dicTabInfo.Values.First().Text, copy.dicTabInfo.Values.First().Text);
+                Assert.NotSame(original.dicTabInfo, copy.dicTabInfo);
+            }
         }
 
         [Fact]
@@ -426,6 +477,9 @@ namespace NorviTra.Tests
             // 31.7 / 8 page units a millimetre; 203 dots an inch is 8 dots a millimetre.
             Assert.Equal("^FO20,40^GB202,2,2^FS", line.Translate2ZPL(203));
             Assert.Equal("^FO81,81^BY2^BCN,91,Y,N,N^FD123456789^FS", code.Translate2ZPL(203));
+            DrawQRCode symbol = (DrawQRCode)Draw("QRCode", 40, 100, 40, 100);
+            symbol.QRCodeType = "PDF_417";
+            Assert.Matches(@"^\^FO\d+,\d+\^BY\d+\^B7N\^FD.+\^FS$", symbol.Translate2ZPL(203));
         }
 
         [Fact]

@@ -293,6 +293,7 @@ namespace NorviTra.Tests
         [Fact]
         public void TsplAndCpclExportsWriteACommandForEachObject()
         {
+            Draw("Ellipse", 100, 60, 113, 70);
             DrawToolLib.Hepler.UtilsHelper.EnsureDataSourceList1(area.GraphicsList);
             DocManager docManager = new DocManager(form);
             docManager.SaveEvent += (s, e) => area.Save2XML(e.SerializationStream);
@@ -305,6 +306,14 @@ namespace NorviTra.Tests
             // ConvertTOTSPL writes beside the program; under the test that is the test host's folder.
             string written = Application.StartupPath + @"\temp\goods.txt";
             string[] commands = File.ReadAllLines(written, Encoding.GetEncoding("gb2312"));
+            // The ellipse, 26 by 20 dots, goes as a picture: BITMAP with its width in bytes and its
+            // height, then its rows as raw bytes, 0 bits printed.
+            string raw = Encoding.GetEncoding("iso-8859-1").GetString(File.ReadAllBytes(written));
+            Match bitmap = Regex.Match(raw, @"BITMAP \d+,\d+,4,20,0,");
+            Assert.True(bitmap.Success);
+            string rows = raw.Substring(bitmap.Index + bitmap.Length, 4 * 20);
+            Assert.Contains(rows, c => c != '\xff');
+            Assert.StartsWith(Environment.NewLine, raw.Substring(bitmap.Index + bitmap.Length + 4 * 20));
             File.Delete(written);
             Assert.Equal("SIZE 53 mm,30 mm", commands[0]);
             Assert.Equal("GAP 0 mm,0 mm", commands[1]);
@@ -317,9 +326,10 @@ namespace NorviTra.Tests
             Assert.True(docManager.SaveDocumen(SaveType.Save, ref cpcl, "", ".hpj"));
             ConvertTOCPCL.TOTxt(cpcl);
             commands = File.ReadAllLines(cpcl);
+            Assert.Equal("SIZE 53 mm,30 mm ", commands[0]);
             Assert.Equal("CLS", commands[1]);
             Assert.Contains(commands, c => c.StartsWith("B A5 ") && c.EndsWith(" 20 81 A001"));
-            Assert.Contains(commands, c => c.StartsWith("21 303") && c.EndsWith(";A001"));
+            Assert.Contains(commands, c => c.StartsWith("21 303 20 1;") && c.EndsWith(";A001"));
             Assert.Contains("GW 20,212,383,212,2", commands);
             Assert.Equal("PRINT 1,1", commands.Last());
         }
