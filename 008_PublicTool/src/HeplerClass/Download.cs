@@ -11,7 +11,7 @@ namespace PublicTool.HeplerClass
         {
             if (!url.Contains("http://") && !url.Contains("https://"))
             {
-                url = "http://" + url;
+                url = "https://" + url;
             }
             string tempPath = Path.GetDirectoryName(path);
             Directory.CreateDirectory(tempPath);
