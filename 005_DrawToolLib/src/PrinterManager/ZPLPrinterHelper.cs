@@ -72,7 +72,9 @@ namespace PrinterManager.ZPL
                     symbol = string.Format("^BY{0}^BCN,{1},Y,N,N,D", magnification, Math.Max(1, ToDots(height, dpi)));
                     break;
                 default:
-                    return string.Format("^FO{0},{1}^BQN,2,{2}^FDMA,{3}^FS", ToDots(x, dpi), ToDots(y, dpi), magnification, data);
+                    symbol = string.Format("^BQN,2,{0}", magnification);
+                    data = "MA," + data;
+                    break;
             }
             return string.Format("^FO{0},{1}{2}^FD{3}^FS", ToDots(x, dpi), ToDots(y, dpi), symbol, data);
         }

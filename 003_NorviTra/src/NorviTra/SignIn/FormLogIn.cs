@@ -93,7 +93,7 @@ namespace NorviTra.SignIn
                 tbxPhoneNumber.Text = SignInHelper.LanguageAdmin.Read(AccountPassword, "ActiveNumber", "");
                 // The password is kept protected for this Windows user; one kept in plain text
                 // by an earlier version is not read and has to be typed again.
-                try { tbxPassword.Text = Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(SignInHelper.LanguageAdmin.Read(AccountPassword, "ActivePassword", "")), null, DataProtectionScope.CurrentUser)); }
+                try { tbxPassword.Text = LogIn.RememberedPassword(); }
                 catch (Exception) { tbxPassword.Text = ""; }
                 tbxPassword.Tag = tbxPhoneNumber.Tag = "true";
                 tbxPassword.ForeColor = tbxPhoneNumber.ForeColor = Color.Black;

@@ -75,14 +75,22 @@ namespace NorviTra.SignIn
 			return result;
 		}
 
+		/// <summary>
+		/// The remembered password, which the sign-in window keeps in Main\AccountPassword.ini
+		/// protected for this Windows user. Throws when it was not kept that way.
+		/// </summary>
+		internal static string RememberedPassword()
+		{
+			return Encoding.UTF8.GetString(System.Security.Cryptography.ProtectedData.Unprotect(Convert.FromBase64String(LanguageAdmin.Read(AppDomain.CurrentDomain.BaseDirectory + @"Main\AccountPassword.ini", "ActivePassword", "")), null, System.Security.Cryptography.DataProtectionScope.CurrentUser));
+		}
+
 		// Token: 0x06002466 RID: 9318 RVA: 0x001386D0 File Offset: 0x001376D0
 		public static bool AutomaticLogon()
 		{
 			try
 			{
 				string account = LanguageAdmin.Read(AppDomain.CurrentDomain.BaseDirectory + @"Main\AccountPassword.ini", "ActiveNumber", "");
-				// Kept protected for this Windows user by the sign-in window.
-				string password = Encoding.UTF8.GetString(System.Security.Cryptography.ProtectedData.Unprotect(Convert.FromBase64String(LanguageAdmin.Read(AppDomain.CurrentDomain.BaseDirectory + @"Main\AccountPassword.ini", "ActivePassword", "")), null, System.Security.Cryptography.DataProtectionScope.CurrentUser));
+				string password = RememberedPassword();
 				if (account == "" || password == "")
 				{
 					return false;
