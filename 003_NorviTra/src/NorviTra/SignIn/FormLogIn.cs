@@ -382,7 +382,12 @@ namespace NorviTra.SignIn
         {
             SignInHelper.LanguageAdmin.updateinfo(AccountPassword, "Password", "", check);
             SignInHelper.LanguageAdmin.updateinfo(AccountPassword, "ActiveNumber", "", PhoneNumber);
-            SignInHelper.LanguageAdmin.updateinfo(AccountPassword, "ActivePassword", "", Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(Password), null, DataProtectionScope.CurrentUser)));
+            // Where this user has no key store to protect it with (under Mono, one that can't be
+            // kept in ~/.config), the password is not remembered and the sign-in goes on.
+            string kept = "";
+            try { kept = Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(Password), null, DataProtectionScope.CurrentUser)); }
+            catch (CryptographicException) { }
+            SignInHelper.LanguageAdmin.updateinfo(AccountPassword, "ActivePassword", "", kept);
         }
         /// <summary>
         /// Get personal message.
