@@ -53,7 +53,7 @@ namespace PrinterManager.ZPL
         /// UCC/EAN mode height high for GS1-128, and otherwise a QR code, ^BQ with medium error
         /// correction and automatic data mode.
         /// </summary>
-        public static string ZPL_DrawQrcode(int x, int y, int width, int zoom, int height, string data, int dpi, string type = null)
+        public static string ZPL_DrawQrcode(int x, int y, int width, int zoom, int height, string data, int dpi, string type)
         {
             int magnification = Math.Max(1, Math.Min(10, ToDots(Math.Max(1, zoom), dpi)));
             string symbol;

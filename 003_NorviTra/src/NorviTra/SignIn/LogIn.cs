@@ -77,11 +77,13 @@ namespace NorviTra.SignIn
 
 		/// <summary>
 		/// The remembered password, which the sign-in window keeps in Main\AccountPassword.ini
-		/// protected for this Windows user. Throws when it was not kept that way.
+		/// protected for this Windows user; empty when none is kept. Throws when it was not kept
+		/// that way.
 		/// </summary>
 		internal static string RememberedPassword()
 		{
-			return Encoding.UTF8.GetString(System.Security.Cryptography.ProtectedData.Unprotect(Convert.FromBase64String(LanguageAdmin.Read(AppDomain.CurrentDomain.BaseDirectory + @"Main\AccountPassword.ini", "ActivePassword", "")), null, System.Security.Cryptography.DataProtectionScope.CurrentUser));
+			string kept = LanguageAdmin.Read(AppDomain.CurrentDomain.BaseDirectory + @"Main\AccountPassword.ini", "ActivePassword", "");
+			return kept == "" ? "" : Encoding.UTF8.GetString(System.Security.Cryptography.ProtectedData.Unprotect(Convert.FromBase64String(kept), null, System.Security.Cryptography.DataProtectionScope.CurrentUser));
 		}
 
 		// Token: 0x06002466 RID: 9318 RVA: 0x001386D0 File Offset: 0x001376D0
