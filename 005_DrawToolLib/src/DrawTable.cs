@@ -577,6 +577,7 @@ namespace DrawToolLib
 			DrawTable drawobject = new DrawTable();
 
 			drawobject.rectangle = this.rectangle;
+			drawobject.AngleRound = this.AngleRound;
             // The line dictionaries are copied, so dragging a line in the clone leaves the
             // original alone.
             drawobject.dicLineLocW = new Dictionary<float, bool>(dicLineLocW);

@@ -325,6 +325,13 @@ namespace NorviTra.Tests
             // Twice as wide: the column lines at 40 and 80 go to 80 and 160.
             table.MoveHandleTo(new Point(250, 70), 5);
             Assert.Equal(new[] { 80f, 160f }, table.dicLineLocW.Keys.OrderBy(k => k));
+
+            // A turned table that is deleted comes back turned on Undo.
+            table.AngleRound = 90;
+            area.SelectAll();
+            area.DeleteSelection();
+            area.Undo();
+            Assert.Equal(90, ((DrawTable)area.GraphicsList[0]).AngleRound);
         }
 
         [Fact]
