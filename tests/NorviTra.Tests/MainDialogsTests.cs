@@ -159,9 +159,10 @@ namespace NorviTra.Tests
             File.WriteAllText(notes, "not a picture");
             TemplatesTests.InMainWindow((window, main) =>
             {
+                // Signed up before the catcher: the sign-up's own catcher could take this one's boxes.
+                Post.CloudUserid = SignInTests.NewUser();
                 using (var boxes = new DataSourceManagerTests.MessageBoxCatcher())
                 {
-                    Post.CloudUserid = SignInTests.NewUser();
                     try
                     {
                         using (Script script = new Script())
